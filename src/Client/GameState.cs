@@ -851,7 +851,7 @@ namespace TheInfiniteBlack.Library.Client
                     sb.Append(" for ");
                     // Deconstruct is priced in reward points; every other engineering type is
                     // priced in BlackDollars.
-                    if (type == EngineeringType.Deconstruct)
+                    if (type == EngineeringType.DECONSTRUCT)
                     {
                         sb.Append(item.DeconstructRewardPointValue.ToString("#,#.#####"));
                         sb.Append(" :REWARD points");

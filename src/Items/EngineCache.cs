@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using TheInfiniteBlack.Library.Network.Utility;
 
 namespace TheInfiniteBlack.Library.Items {
     /// <summary>
@@ -78,8 +77,8 @@ namespace TheInfiniteBlack.Library.Items {
                         item.NoDrop, item.BindOnEquip);
 
                 case EngineeringType.RARITY:
-                    // CanUpgrade stops this below CODENAME, so the raised rarity never passes
-                    // CODENAME.
+                    // CanUpgrade stops this below ULTIMATE, so the raised rarity never passes
+                    // ULTIMATE.
                     return Get(item.Class, item.Rarity + 1, item.Durability, item.NoDrop,
                         item.BindOnEquip);
             }

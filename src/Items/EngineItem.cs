@@ -1,5 +1,4 @@
 using System.Text;
-using TheInfiniteBlack.Library.Network.Utility;
 
 namespace TheInfiniteBlack.Library.Items {
     public class EngineItem : EquipmentItem {
@@ -172,7 +171,7 @@ namespace TheInfiniteBlack.Library.Items {
                     return Durability > 1 && Durability < 100;
 
                 case EngineeringType.RARITY:
-                    return Rarity < ItemRarity.CODENAME;
+                    return Rarity < ItemRarity.ULTIMATE;
 
                 case EngineeringType.UNBIND:
                     // Only no-drop items can be unbound.

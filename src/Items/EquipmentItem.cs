@@ -1,7 +1,5 @@
 using System;
 using System.Text;
-using TheInfiniteBlack.Library.Game.Ship.ShipResources;
-using TheInfiniteBlack.Library.Network.Utility;
 
 namespace TheInfiniteBlack.Library.Items {
     /// <summary>

@@ -1,5 +1,4 @@
 using System.Text;
-using TheInfiniteBlack.Library.Generator;
 
 namespace TheInfiniteBlack.Library.Items
 {

@@ -1,0 +1,10 @@
+namespace TheInfiniteBlack.Library.Client
+{
+    public enum CurrencyType
+    {
+        Credits,
+        BlackDollars,
+        RewardPoints,
+        CombatPoints
+    }
+}

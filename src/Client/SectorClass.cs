@@ -1,0 +1,9 @@
+namespace TheInfiniteBlack.Library.Client
+{
+    public enum SectorClass
+    {
+        PROTECTED,
+        NEUTRAL,
+        CONTESTED
+    }
+}

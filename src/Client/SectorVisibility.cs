@@ -1,0 +1,9 @@
+namespace TheInfiniteBlack.Library.Client
+{
+    public enum SectorVisibility
+    {
+        Unexplored,
+        Encountered,
+        Explored
+    }
+}

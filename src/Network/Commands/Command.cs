@@ -1,0 +1,36 @@
+using TheInfiniteBlack.Library.Client;
+
+namespace TheInfiniteBlack.Library.Network.Commands
+{
+    /// <summary>
+    /// A message from the server, read from the wire when it arrives and run later on the game
+    /// thread by GameState.OnUpdate.
+    /// </summary>
+    public abstract class Command
+    {
+        public abstract void Execute(GameState state);
+
+        /// <summary>
+        /// Reads the command id byte and the command's fields; an unknown id gives null.
+        /// </summary>
+        public static Command Create(IByteBuffer input)
+        {
+            switch (input.Get())
+            {
+                case 1: return new UpdatePlayerLoad(input);
+                case 2: return new UpdatePlayer(input);
+                case 3: return new UpdatePlayerStatus(input);
+                case 4: return new UpdatePlayerLocation(input);
+                case 5: return new UpdatePlayerStats(input);
+                case 6: return new UpdatePlayerCredits(input);
+                case 7: return new UpdatePlayerBank(input);
+                case 8: return new UpdatePlayerBuyables(input);
+                case 9: return new UpdatePlayerCooldowns(input);
+                case 10: return new UpdatePlayerShips(input);
+                case 11: return new UpdateSector(input);
+                case 12: return new UpdateEntityInventory(input);
+                default: return null;
+            }
+        }
+    }
+}

@@ -1,0 +1,27 @@
+using System.Net.Sockets;
+
+using TheInfiniteBlack.Library.Client;
+using TheInfiniteBlack.Library.Network.Commands;
+
+namespace TheInfiniteBlack.Library.Network
+{
+    /// <summary>
+    /// The connection a GameState talks through.
+    /// </summary>
+    public interface INetwork
+    {
+        bool Connected { get; }
+
+        byte[] IV { get; }
+
+        void Connect(Socket socket);
+
+        void Disconnect(string reason);
+
+        Command GetNextCommand();
+
+        void Send(INetworkData data);
+
+        void TryDoAlive(IGameState state);
+    }
+}
