@@ -53,6 +53,10 @@ namespace TheInfiniteBlack.Library.Network
                     OnData(data);
                 }
             }
+            catch (SocketException)
+            {
+                // The peer reset or the socket was closed: the connection is over.
+            }
             catch (Exception ex)
             {
                 if (_socket == socket)

@@ -12,7 +12,10 @@ namespace TheInfiniteBlack.Library.Network
     {
         bool Connected { get; }
 
-        byte[] IV { get; }
+        /// <summary>
+        /// Set by the server's handshake; the login is encrypted with it.
+        /// </summary>
+        byte[] IV { get; set; }
 
         void Connect(Socket socket);
 
@@ -23,5 +26,7 @@ namespace TheInfiniteBlack.Library.Network
         void Send(INetworkData data);
 
         void TryDoAlive(IGameState state);
+
+        void GotAlive(IGameState state);
     }
 }

@@ -29,6 +29,9 @@ namespace TheInfiniteBlack.Library.Network.Commands
                 case 10: return new UpdatePlayerShips(input);
                 case 11: return new UpdateSector(input);
                 case 12: return new UpdateEntityInventory(input);
+                case 13: return new Handshake(input);
+                case 14: return new LoginFailed(input);
+                case 15: return new Alive();
                 default: return null;
             }
         }

@@ -1,0 +1,35 @@
+// Stand-in game server: not the real server, only enough of one for the library's jobs to run.
+namespace TheInfiniteBlack.StandIn
+{
+    /// <summary>
+    /// The ids of the library's requests: the Request* classes take -1 to -41 in name order.
+    /// </summary>
+    public static class Requests
+    {
+        public const sbyte ALIVE = -1;
+        public const sbyte PURCHASE = -50;
+        public const sbyte LOGIN = -67;
+
+        private static readonly string[] _names =
+        {
+            "RequestAlive", "RequestAttack", "RequestAuctionBid", "RequestAuctionBuyout", "RequestAuctionCancel",
+            "RequestAuctionPage", "RequestAuctionSell", "RequestBuyShip", "RequestChat", "RequestCorpRoster",
+            "RequestDevelopBlackDollars", "RequestDevelopResources", "RequestEarthJump", "RequestFollow", "RequestHarvest",
+            "RequestInventory", "RequestItemBuy", "RequestItemEngineer", "RequestItemEquip", "RequestItemJettison",
+            "RequestItemMoveToBank", "RequestItemMoveToGarrison", "RequestItemRemoveFromBank", "RequestItemRemoveFromGarrison", "RequestItemSell",
+            "RequestItemUnequip", "RequestJettison", "RequestLoot", "RequestMove", "RequestPlayer",
+            "RequestPlayerStats", "RequestRepairBlackDollar", "RequestRepairStarPort", "RequestRepairTarget", "RequestResourceBuy",
+            "RequestResourceSell", "RequestSetAccountVariables", "RequestSetCorpShipColor", "RequestSetTechnology", "RequestSwapShip",
+            "RequestTransfer"
+        };
+
+        public static string Name(sbyte id)
+        {
+            if (id == LOGIN)
+                return "Login";
+            if (id == PURCHASE)
+                return "Purchase";
+            return id < 0 && -id <= _names.Length ? _names[-id - 1] : "Unknown(" + id + ")";
+        }
+    }
+}

@@ -1,0 +1,147 @@
+// Stand-in game server: not the real server, only enough of one for the library's jobs to run.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+
+namespace TheInfiniteBlack.StandIn
+{
+    /// <summary>
+    /// Listens on loopback, keeps the accounts in memory and records every request it receives,
+    /// so that a test in the same process can look at them.
+    /// </summary>
+    public class StandInServer : IDisposable
+    {
+        private readonly TcpListener _listener;
+        private readonly TextWriter _out;
+        private readonly List<Account> _accounts = new List<Account>();
+        private readonly List<Connection> _connections = new List<Connection>();
+        private readonly List<ReceivedRequest> _received = new List<ReceivedRequest>();
+        private int _nextId = 1;
+
+        /// <summary>
+        /// Port 0 takes a free port; Port tells which.
+        /// </summary>
+        public StandInServer(int port, byte[] key, TextWriter output)
+        {
+            Key = key;
+            _out = output;
+            _listener = new TcpListener(IPAddress.Loopback, port);
+            _listener.Start();
+            Thread thread = new Thread(Accept);
+            thread.IsBackground = true;
+            thread.Start();
+        }
+
+        public int Port { get { return ((IPEndPoint)_listener.LocalEndpoint).Port; } }
+
+        public byte[] Key { get; }
+
+        public List<ReceivedRequest> Received
+        {
+            get { lock (_received) return new List<ReceivedRequest>(_received); }
+        }
+
+        public void Dispose()
+        {
+            _listener.Stop();
+            lock (_connections)
+                foreach (Connection connection in _connections)
+                    connection.Disconnect("Server stopped");
+        }
+
+        internal void Record(ReceivedRequest request)
+        {
+            lock (_received)
+                _received.Add(request);
+            lock (_out)
+                _out.WriteLine(request);
+        }
+
+        /// <summary>
+        /// A new account needs a free name and an existing one its password; the refusal text is
+        /// returned, or null with the account.
+        /// </summary>
+        internal string Login(string name, string password, bool isNew, out Account account)
+        {
+            lock (_accounts)
+            {
+                account = _accounts.Find(a => a.Name.Equals(name, StringComparison.OrdinalIgnoreCase));
+                if (isNew)
+                {
+                    if (account != null)
+                        return "Login Failed - The name '" + name + "' is already taken!";
+                    account = new Account(name, password, _nextId++, _nextId++);
+                    _accounts.Add(account);
+                    return null;
+                }
+                if (account == null)
+                    return "Login Failed - No account named '" + name + "'!";
+                if (account.Password != password)
+                    return "Login Failed - Wrong password!";
+                return null;
+            }
+        }
+
+        private void Accept()
+        {
+            try
+            {
+                while (true)
+                {
+                    Socket socket = _listener.AcceptSocket();
+                    socket.NoDelay = true;
+                    Connection connection = new Connection(this);
+                    lock (_connections)
+                        _connections.Add(connection);
+                    connection.Connect(socket);
+                }
+            }
+            catch (SocketException)
+            {
+                // The listener was stopped.
+            }
+            catch (ObjectDisposedException)
+            {
+            }
+        }
+    }
+
+    public class Account
+    {
+        public Account(string name, string password, int playerId, int shipId)
+        {
+            Name = name;
+            Password = password;
+            PlayerId = playerId;
+            ShipId = shipId;
+        }
+
+        public string Name { get; }
+        public string Password { get; }
+        public int PlayerId { get; }
+        public int ShipId { get; }
+    }
+
+    /// <summary>
+    /// One request as the stand-in read it: its name and its decoded fields.
+    /// </summary>
+    public class ReceivedRequest
+    {
+        public ReceivedRequest(string name, string fields)
+        {
+            Name = name;
+            Fields = fields;
+        }
+
+        public string Name { get; }
+        public string Fields { get; }
+
+        public override string ToString()
+        {
+            return Name + " " + Fields;
+        }
+    }
+}
