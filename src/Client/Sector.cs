@@ -79,17 +79,17 @@ namespace TheInfiniteBlack.Library.Client
         public ClientAlliance Alliance { get { return _alliance ?? _corporation?.Alliance; } set { _alliance = value; OnChanged(); } }
         public ClientCorporation Corporation { get { return _corporation; } set { _corporation = value; OnChanged(); } }
         /// <summary>
-        /// Each neighbour setter unlinks the old neighbour's reverse link and then links the new
-        /// one back. The "!= this" checks stop the mutual setters from recursing forever.
+        /// Each neighbour setter takes the new value first, then unlinks the old neighbour's reverse
+        /// link and links the new one back, so the mutual setters stop at the "!= value" check.
         /// </summary>
-        public Sector NW { get { return _nw; } set { if (_nw != value) { if (_nw != null && _nw._se == this) _nw.SE = null; _nw = value; if (_nw != null && _nw._se != this) _nw.SE = this; OnChanged(); } } }
-        public Sector N { get { return _n; } set { if (_n != value) { if (_n != null && _n._s == this) _n.S = null; _n = value; if (_n != null && _n._s != this) _n.S = this; OnChanged(); } } }
-        public Sector NE { get { return _ne; } set { if (_ne != value) { if (_ne != null && _ne._sw == this) _ne.SW = null; _ne = value; if (_ne != null && _ne._sw != this) _ne.SW = this; OnChanged(); } } }
-        public Sector E { get { return _e; } set { if (_e != value) { if (_e != null && _e._w == this) _e.W = null; _e = value; if (_e != null && _e._w != this) _e.W = this; OnChanged(); } } }
-        public Sector SE { get { return _se; } set { if (_se != value) { if (_se != null && _se._nw == this) _se.NW = null; _se = value; if (_se != null && _se._nw != this) _se.NW = this; OnChanged(); } } }
-        public Sector S { get { return _s; } set { if (_s != value) { if (_s != null && _s._n == this) _s.N = null; _s = value; if (_s != null && _s._n != this) _s.N = this; OnChanged(); } } }
-        public Sector SW { get { return _sw; } set { if (_sw != value) { if (_sw != null && _sw._ne == this) _sw.NE = null; _sw = value; if (_sw != null && _sw._ne != this) _sw.NE = this; OnChanged(); } } }
-        public Sector W { get { return _w; } set { if (_w != value) { if (_w != null && _w._e == this) _w.E = null; _w = value; if (_w != null && _w._e != this) _w.E = this; OnChanged(); } } }
+        public Sector NW { get { return _nw; } set { if (_nw != value) { var old = _nw; _nw = value; if (old != null && old._se == this) old.SE = null; if (value != null && value._se != this) value.SE = this; OnChanged(); } } }
+        public Sector N { get { return _n; } set { if (_n != value) { var old = _n; _n = value; if (old != null && old._s == this) old.S = null; if (value != null && value._s != this) value.S = this; OnChanged(); } } }
+        public Sector NE { get { return _ne; } set { if (_ne != value) { var old = _ne; _ne = value; if (old != null && old._sw == this) old.SW = null; if (value != null && value._sw != this) value.SW = this; OnChanged(); } } }
+        public Sector E { get { return _e; } set { if (_e != value) { var old = _e; _e = value; if (old != null && old._w == this) old.W = null; if (value != null && value._w != this) value.W = this; OnChanged(); } } }
+        public Sector SE { get { return _se; } set { if (_se != value) { var old = _se; _se = value; if (old != null && old._nw == this) old.NW = null; if (value != null && value._nw != this) value.NW = this; OnChanged(); } } }
+        public Sector S { get { return _s; } set { if (_s != value) { var old = _s; _s = value; if (old != null && old._n == this) old.N = null; if (value != null && value._n != this) value.N = this; OnChanged(); } } }
+        public Sector SW { get { return _sw; } set { if (_sw != value) { var old = _sw; _sw = value; if (old != null && old._ne == this) old.NE = null; if (value != null && value._ne != this) value.NE = this; OnChanged(); } } }
+        public Sector W { get { return _w; } set { if (_w != value) { var old = _w; _w = value; if (old != null && old._e == this) old.E = null; if (value != null && value._e != this) value.E = this; OnChanged(); } } }
 
         protected Sector(int x, int y)
         {

@@ -19,7 +19,7 @@ namespace TheInfiniteBlack.StandIn
         private readonly StandInServer _server;
         private readonly byte[] _iv = RandomNumberGenerator.GetBytes(16);
         private DataSender _sender;
-        private Account _account;
+        private PlayerAccount _account;
 
         public Connection(StandInServer server)
         {
@@ -90,7 +90,7 @@ namespace TheInfiniteBlack.StandIn
             _server.Record(new ReceivedRequest(Requests.Name(Requests.LOGIN), "name=" + texts[0] + " device=" + texts[2] + " type=" + texts[3]
                 + " version=" + texts[4] + " new=" + isNew + " hardcore=" + hardcore + " server=" + serverId + look));
 
-            Account account = null;
+            PlayerAccount account = null;
             if (refusal == null)
                 refusal = _server.Login(texts[0], texts[1], isNew, out account);
             if (refusal != null)

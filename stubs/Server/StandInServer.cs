@@ -16,7 +16,7 @@ namespace TheInfiniteBlack.StandIn
     {
         private readonly TcpListener _listener;
         private readonly TextWriter _out;
-        private readonly List<Account> _accounts = new List<Account>();
+        private readonly List<PlayerAccount> _accounts = new List<PlayerAccount>();
         private readonly List<Connection> _connections = new List<Connection>();
         private readonly List<ReceivedRequest> _received = new List<ReceivedRequest>();
         private int _nextId = 1;
@@ -64,7 +64,7 @@ namespace TheInfiniteBlack.StandIn
         /// A new account needs a free name and an existing one its password; the refusal text is
         /// returned, or null with the account.
         /// </summary>
-        internal string Login(string name, string password, bool isNew, out Account account)
+        internal string Login(string name, string password, bool isNew, out PlayerAccount account)
         {
             lock (_accounts)
             {
@@ -73,7 +73,7 @@ namespace TheInfiniteBlack.StandIn
                 {
                     if (account != null)
                         return "Login Failed - The name '" + name + "' is already taken!";
-                    account = new Account(name, password, _nextId++, _nextId++);
+                    account = new PlayerAccount(name, password, _nextId++, _nextId++);
                     _accounts.Add(account);
                     return null;
                 }
@@ -109,9 +109,9 @@ namespace TheInfiniteBlack.StandIn
         }
     }
 
-    public class Account
+    public class PlayerAccount
     {
-        public Account(string name, string password, int playerId, int shipId)
+        public PlayerAccount(string name, string password, int playerId, int shipId)
         {
             Name = name;
             Password = password;

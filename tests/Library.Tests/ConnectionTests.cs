@@ -1,0 +1,171 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Security.Cryptography;
+using System.Threading;
+using TheInfiniteBlack.Library.Client;
+using TheInfiniteBlack.Library.Client.Events;
+using TheInfiniteBlack.Library.Client.Settings;
+using TheInfiniteBlack.Library.Entities;
+using TheInfiniteBlack.StandIn;
+using Xunit;
+
+namespace TheInfiniteBlack.Library.Tests
+{
+    /// <summary>
+    /// JOBS B1-B6: a GameState with its own ClientNet against the stand-in server on a free
+    /// loopback port.
+    /// </summary>
+    public class ConnectionTests : IDisposable
+    {
+        private readonly byte[] _key = RandomNumberGenerator.GetBytes(16);
+        private readonly StandInServer _server;
+
+        public ConnectionTests()
+        {
+            _server = new StandInServer(0, _key, TextWriter.Null);
+        }
+
+        public void Dispose()
+        {
+            _server.Dispose();
+        }
+
+        internal static void Pump(GameState state, Func<bool> until)
+        {
+            DateTime end = DateTime.UtcNow.AddSeconds(10);
+            while (!until() && DateTime.UtcNow < end)
+            {
+                state.OnUpdate();
+                Thread.Sleep(5);
+            }
+            Assert.True(until(), "timed out");
+        }
+
+        internal GameState Start(RecordingUI ui, AccountManager accounts, string name, string password, bool isNew)
+        {
+            LoginRequest login = new LoginRequest
+            {
+                ServerIP = "127.0.0.1", ServerPort = _server.Port, Name = name, Password = password, IsNewAccount = isNew,
+                DeviceID = "device-0001", DeviceOS = "Linux", DeviceModel = "Test", DeviceName = "Bench",
+                FaceByte = 3, AttributeByte = 4, HairByte = 5
+            };
+            GameState state = new GameState(ui, accounts, login);
+            state.Connect((sbyte[])(Array)_key);
+            return state;
+        }
+
+        internal GameState LogIn(RecordingUI ui, AccountManager accounts, string name, string password, bool isNew)
+        {
+            GameState state = Start(ui, accounts, name, password, isNew);
+            Pump(state, () => state.IsLoggedIn);
+            return state;
+        }
+
+        [Fact]
+        public void B1_LogIn_SetsPlayerShipAndAccount()
+        {
+            LogIn(new RecordingUI(), new AccountManager(), "Nova", "secret", true).Disconnect("done");
+            RecordingUI ui = new RecordingUI();
+            GameState state = LogIn(ui, new AccountManager(), "Nova", "secret", false);
+
+            LoginSuccessEventArgs success = ui.Events.OfType<LoginSuccessEventArgs>().Single();
+            Assert.Equal("Nova", state.MyPlayer.Name);
+            Assert.Same(state.MyPlayer, success.Player);
+            Assert.Same(state.MyShip, success.Ship);
+            Assert.Equal("Nova", state.MyAccount.Name);
+            Assert.Contains(ui.Events.OfType<InventoryChangedEventArgs>(), e => e.Entity == state.MyShip && e.Items.Count == 1);
+            Assert.Contains(_server.Received, r => r.Name == "Login" && r.Fields.Contains("name=Nova") && r.Fields.Contains("new=False"));
+        }
+
+        [Fact]
+        public void B2_NewAccount_SendsLookBytes()
+        {
+            GameState state = LogIn(new RecordingUI(), new AccountManager(), "Rookie", "pass", true);
+
+            Assert.True(state.IsLoggedIn);
+            Assert.Contains(_server.Received, r => r.Name == "Login" && r.Fields.Contains("new=True") && r.Fields.Contains("face=3 attribute=4 hair=5"));
+        }
+
+        [Theory]
+        [InlineData("wrong", false, "Login Failed - Wrong password!")]
+        [InlineData("secret", true, "Login Failed - The name 'Taken' is already taken!")]
+        public void B3_ServerRefusal_ShowsReasonAndDisconnects(string password, bool isNew, string reason)
+        {
+            LogIn(new RecordingUI(), new AccountManager(), "Taken", "secret", true).Disconnect("done");
+            RecordingUI ui = new RecordingUI();
+            GameState state = Start(ui, new AccountManager(), "Taken", password, isNew);
+            Pump(state, () => ui.Events.OfType<DisconnectEventArgs>().Any());
+
+            Assert.Equal(reason, ui.Events.OfType<DisconnectEventArgs>().Single().Reason);
+            Assert.Contains(ui.Events.OfType<PopupWindowEventArgs>(), p => p.Text == reason && p.CanClose);
+            Assert.False(state.IsLoggedIn);
+            Assert.False(state.Net.Connected);
+        }
+
+        [Fact]
+        public void B4_AliveReply_SetsPing()
+        {
+            GameState state = LogIn(new RecordingUI(), new AccountManager(), "Pinger", "secret", true);
+            ClientNet net = (ClientNet)state.Net;
+            Pump(state, () => net.Ping >= 0);
+
+            Assert.Contains(_server.Received, r => r.Name == "RequestAlive");
+        }
+
+        [Fact]
+        public void B5_Disconnect_RefreshesAccountAndShowsReason()
+        {
+            AccountManager accounts = new AccountManager();
+            accounts.System.RememberPassword = true;
+            RecordingUI ui = new RecordingUI();
+            GameState state = LogIn(ui, accounts, "Leaver", "secret", true);
+            state.Disconnect("Going home");
+
+            Assert.Equal("Going home", ui.Events.OfType<DisconnectEventArgs>().Single().Reason);
+            Assert.False(state.IsLoggedIn);
+            Assert.Null(state.MyPlayer);
+            Assert.Equal("secret", accounts.Values.Single().Password);
+        }
+
+        [Fact]
+        public void B5_LostConnection_Disconnects()
+        {
+            RecordingUI ui = new RecordingUI();
+            GameState state = LogIn(ui, new AccountManager(), "Dropped", "secret", true);
+            _server.Dispose();
+            Pump(state, () => ui.Events.OfType<DisconnectEventArgs>().Any());
+
+            Assert.Equal("Connection Lost", ui.Events.OfType<DisconnectEventArgs>().First().Reason);
+        }
+
+        [Fact]
+        public void B6_AccountKeepsPasswordOnlyWhenRemembered_TutorialShownOnce()
+        {
+            AccountManager accounts = new AccountManager();
+            RecordingUI first = new RecordingUI();
+            LogIn(first, accounts, "Settler", "secret", true).Disconnect("done");
+            RecordingUI second = new RecordingUI();
+            LogIn(second, accounts, "Settler", "secret", false).Disconnect("done");
+
+            Account account = accounts.Values.Single();
+            Assert.Equal(string.Empty, account.Password);
+            Assert.Single(first.Events.OfType<ShowUrlEventArgs>());
+            Assert.Empty(second.Events.OfType<ShowUrlEventArgs>());
+        }
+
+        [Fact]
+        public void B6_LocalColumns_FollowAccountSettings()
+        {
+            GameState state = LogIn(new RecordingUI(), new AccountManager(), "Viewer", "secret", true);
+            Npc npc = new Npc(state, 900);
+            Asteroid asteroid = new Asteroid(state, 901);
+            state.Local.Add(npc);
+            state.Local.Add(asteroid);
+
+            Assert.Empty(state.Local.ColumnA);
+            Assert.Equal(new Entity[] { npc }, state.Local.ColumnB);
+            Assert.Equal(new Entity[] { asteroid }, state.Local.ColumnD);
+        }
+    }
+}
