@@ -32,6 +32,11 @@ namespace TheInfiniteBlack.Library.Network.Commands
                 case 13: return new Handshake(input);
                 case 14: return new LoginFailed(input);
                 case 15: return new Alive();
+                case 16: return new SectorEntered(input);
+                case 17: return new EntityArrive(input);
+                case 18: return new EntityExit(input);
+                case 19: return new EntityUpdate(input);
+                case 20: return new EntityCombat(input);
                 default: return null;
             }
         }
