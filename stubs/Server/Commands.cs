@@ -1,6 +1,9 @@
 // Stand-in game server: not the real server, only enough of one for the library's jobs to run.
 using System.Collections.Generic;
 
+using TheInfiniteBlack.Library;
+using TheInfiniteBlack.Library.Client;
+using TheInfiniteBlack.Library.Entities;
 using TheInfiniteBlack.Library.Items;
 using TheInfiniteBlack.Library.Network;
 
@@ -57,6 +60,22 @@ namespace TheInfiniteBlack.StandIn
             return data;
         }
 
+        /// <summary>
+        /// Kills and deaths; no garrison fights, a rating of 1000 and no bounty.
+        /// </summary>
+        public static INetworkData PlayerStats(int playerId, int kills, int deaths)
+        {
+            RequestBuffer data = new RequestBuffer(5, 18);
+            data.Write(playerId);
+            data.Write((short)kills);
+            data.Write((short)deaths);
+            data.Write((short)0);
+            data.Write((short)0);
+            data.Write((short)1000);
+            data.Write(0);
+            return data;
+        }
+
         public static INetworkData PlayerCredits(int credits, int blackDollars, float rewardPoints, int combatPoints)
         {
             RequestBuffer data = new RequestBuffer(6, 16);
@@ -73,16 +92,19 @@ namespace TheInfiniteBlack.StandIn
         }
 
         /// <summary>
-        /// No boosts, a bank and an inventory of 20 items each, nothing suspended.
+        /// Hyper drive charges (suspended or not) and no other boosts, a bank and an inventory of
+        /// 20 items each.
         /// </summary>
-        public static INetworkData PlayerBuyables()
+        public static INetworkData PlayerBuyables(short hyperDrive, bool suspendHyperDrive)
         {
             RequestBuffer data = new RequestBuffer(8, 16);
-            for (int i = 0; i < 5; i++)
+            data.Write(hyperDrive);
+            for (int i = 0; i < 4; i++)
                 data.Write((short)0);
             data.Write((sbyte)20);
             data.Write((sbyte)20);
-            for (int i = 0; i < 4; i++)
+            data.Write(suspendHyperDrive);
+            for (int i = 0; i < 3; i++)
                 data.Write(false);
             return data;
         }
@@ -110,12 +132,14 @@ namespace TheInfiniteBlack.StandIn
         }
 
         /// <summary>
-        /// A normal-space sector with no status, no asteroid and no capture point; links run
-        /// clockwise from NW, NW in the top bit. A starport is marked by -1 in the asteroid byte.
+        /// A normal-space sector; links run clockwise from NW, NW in the top bit. The asteroid byte
+        /// carries the class, 100 more with a starport, -1 for a starport alone and -128 for
+        /// neither; the timer is sent only for a status that has one, the owner only for a capture
+        /// point (127), here always unowned.
         /// </summary>
-        public static INetworkData Sector(int x, int y, bool[] links, bool starPort)
+        public static INetworkData Sector(int x, int y, bool[] links, bool starPort, SectorStatus status, int statusMS, AsteroidClass asteroid, bool capturePoint)
         {
-            RequestBuffer data = new RequestBuffer(11, 8);
+            RequestBuffer data = new RequestBuffer(11, 16);
             int config = 0;
             for (int i = 0; i < 8; i++)
                 if (links[i])
@@ -123,9 +147,16 @@ namespace TheInfiniteBlack.StandIn
             data.Write((sbyte)x);
             data.Write((sbyte)y);
             data.Write((sbyte)config);
-            data.Write((sbyte)0);
-            data.Write(starPort ? (sbyte)-1 : (sbyte)-128);
-            data.Write((sbyte)0);
+            data.Write((sbyte)status);
+            if (asteroid == AsteroidClass.NULL)
+                data.Write(starPort ? (sbyte)-1 : (sbyte)-128);
+            else
+                data.Write((sbyte)((int)asteroid + (starPort ? 100 : 0)));
+            if (status.HasStatusTimer())
+                data.Write(statusMS);
+            data.Write(capturePoint ? (sbyte)127 : (sbyte)0);
+            if (capturePoint)
+                data.Write(short.MinValue);
             return data;
         }
 
@@ -153,6 +184,121 @@ namespace TheInfiniteBlack.StandIn
         public static INetworkData Alive()
         {
             return new RequestBuffer(15, 0);
+        }
+
+        /// <summary>
+        /// The player arrived in a normal-space sector holding these entities.
+        /// </summary>
+        public static INetworkData SectorEntered(int x, int y, List<WorldEntity> entities)
+        {
+            RequestBuffer data = new RequestBuffer(16, 128);
+            data.Write(false);
+            data.Write((sbyte)x);
+            data.Write((sbyte)y);
+            data.Write((sbyte)entities.Count);
+            foreach (WorldEntity entity in entities)
+                Entity(data, entity);
+            return data;
+        }
+
+        public static INetworkData EntityArrive(WorldEntity entity)
+        {
+            RequestBuffer data = new RequestBuffer(17, 32);
+            Entity(data, entity);
+            return data;
+        }
+
+        public static INetworkData EntityExit(int entityId, EntityExitType type, Direction direction)
+        {
+            RequestBuffer data = new RequestBuffer(18, 6);
+            data.Write(entityId);
+            data.Write((sbyte)type);
+            data.Write((sbyte)direction);
+            return data;
+        }
+
+        public static INetworkData EntityUpdate(WorldEntity entity)
+        {
+            RequestBuffer data = new RequestBuffer(19, 32);
+            Entity(data, entity);
+            return data;
+        }
+
+        /// <summary>
+        /// Stunned for some seconds (0 for not), grappled or freed, and whether the receiver's
+        /// attack on the entity landed.
+        /// </summary>
+        public static INetworkData EntityCombat(int entityId, int stunSeconds, bool grappled, bool attackLanded)
+        {
+            RequestBuffer data = new RequestBuffer(20, 8);
+            data.Write(entityId);
+            data.Write((short)stunSeconds);
+            data.Write(grappled);
+            data.Write(attackLanded);
+            return data;
+        }
+
+        /// <summary>
+        /// Type byte and id, then the fields each entity class's Set reads, base class first.
+        /// </summary>
+        private static void Entity(IByteBuffer data, WorldEntity entity)
+        {
+            data.Write((sbyte)entity.Type);
+            data.Write(entity.Id);
+            switch (entity.Type)
+            {
+                case EntityType.SHIP:
+                    Owned(data, entity);
+                    data.Write((sbyte)entity.Kind);
+                    data.Write(false);
+                    foreach (int count in entity.Resources)
+                        data.Write((short)count);
+                    data.Write((sbyte)entity.Items.Count);
+                    foreach (EquipmentItem item in entity.Items)
+                        item.Write(data);
+                    break;
+                case EntityType.NPC:
+                    data.Write((short)entity.Hull);
+                    data.Write((sbyte)entity.Kind);
+                    data.Write((sbyte)entity.Level);
+                    break;
+                case EntityType.PLANET:
+                    Owned(data, entity);
+                    data.Write((sbyte)entity.Kind);
+                    data.Write(0f);
+                    break;
+                case EntityType.REPAIR_DRONE:
+                    Owned(data, entity);
+                    break;
+                case EntityType.ASTEROID:
+                    data.Write((sbyte)entity.Kind);
+                    break;
+                case EntityType.CAPTURE_POINT:
+                    data.Write(short.MinValue);
+                    break;
+                case EntityType.CARGO_ITEM:
+                    entity.Items[0].Write(data);
+                    break;
+                case EntityType.CARGO_MONEY:
+                    data.Write(entity.Amount);
+                    data.Write(0);
+                    break;
+                case EntityType.CARGO_RESOURCE:
+                    data.Write((sbyte)entity.Kind);
+                    data.Write((short)entity.Amount);
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// Hull, then the owning player (int.MinValue for none); no corporation or alliance.
+        /// </summary>
+        private static void Owned(IByteBuffer data, WorldEntity entity)
+        {
+            data.Write((short)entity.Hull);
+            data.Write(entity.Owner);
+            data.Write(short.MinValue);
+            data.Write(short.MinValue);
         }
 
         private static INetworkData Items(RequestBuffer data, List<EquipmentItem> items)

@@ -1,30 +1,58 @@
 // Stand-in game server: not the real server, only enough of one for the library's jobs to run.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Net.Sockets;
 using System.Security.Cryptography;
 using System.Text;
 
 using TheInfiniteBlack.Library;
+using TheInfiniteBlack.Library.Client;
+using TheInfiniteBlack.Library.Entities;
 using TheInfiniteBlack.Library.Items;
 using TheInfiniteBlack.Library.Network;
 
 namespace TheInfiniteBlack.StandIn
 {
     /// <summary>
-    /// One connected client: greets it with the handshake, then reads its requests.
+    /// One connected client: greets it with the handshake, logs it in, puts its ship in the world
+    /// and acts on its requests. A logged-in connection flies an interceptor whose armor brings its
+    /// move cooldown down to the 1 s least, so that courses are quick.
     /// </summary>
     public class Connection : DataReceiver
     {
+        private const int INTERCEPTOR_HULL = 3000;
+        private const int INTERCEPTOR_HOLD = 15;
+        private const int DAMAGE = 300;
+        private const int NPC_DAMAGE = 40;
+        private const int STUN_SECONDS = 2;
+        private const int HARVEST = 2;
+        private const int HARVEST_MS = 3000;
+        private const int REPAIR = 250;
+        private const int REPAIR_MS = 1000;
+
         private readonly StandInServer _server;
+        private readonly World _world;
         private readonly byte[] _iv = RandomNumberGenerator.GetBytes(16);
+        private readonly List<EquipmentItem> _inventory = new List<EquipmentItem> { WeaponCache.Get(WeaponClass.AUTO_CANNON, 2, ItemRarity.COMMON, 100, false, false) };
         private DataSender _sender;
         private PlayerAccount _account;
+        private WorldEntity _ship;
+        private WorldEntity _target;
+        private bool _grappled;
+        private int _credits = 25000;
+        private long _harvestAt;
+        private long _repairAt;
 
         public Connection(StandInServer server)
         {
             _server = server;
+            _world = server.World;
         }
+
+        public PlayerAccount Account { get { return _account; } }
+
+        public WorldEntity Ship { get { return _ship; } }
 
         public override void Connect(Socket socket)
         {
@@ -48,18 +76,92 @@ namespace TheInfiniteBlack.StandIn
         {
             ByteBuffer input = new ByteBuffer(data);
             sbyte id = input.Get();
-            switch (id)
+            if (id == Requests.LOGIN)
             {
-                case Requests.LOGIN:
-                    OnLogin(input);
-                    break;
-                case Requests.ALIVE:
-                    _server.Record(new ReceivedRequest(Requests.Name(id), string.Empty));
-                    Send(Commands.Alive());
-                    break;
-                default:
-                    _server.Record(new ReceivedRequest(Requests.Name(id), "(" + (data.Length - 1) + " bytes)"));
-                    break;
+                OnLogin(input);
+                return;
+            }
+            if (id == Requests.ALIVE)
+            {
+                Record(id, string.Empty);
+                Send(Commands.Alive());
+                return;
+            }
+            if (_ship == null)
+            {
+                Record(id, "(" + (data.Length - 1) + " bytes, not logged in)");
+                return;
+            }
+            lock (_world)
+            {
+                switch (id)
+                {
+                    case Requests.MOVE:
+                        OnMove((Direction)input.Get());
+                        break;
+                    case Requests.ATTACK:
+                        OnAttack(input.GetInt());
+                        break;
+                    case Requests.FOLLOW:
+                        Record(id, "target=" + input.GetInt());
+                        break;
+                    case Requests.HARVEST:
+                        OnHarvest(input.GetInt());
+                        break;
+                    case Requests.LOOT:
+                        OnLoot(input.GetInt());
+                        break;
+                    case Requests.REPAIR_TARGET:
+                        OnRepair(input.GetInt());
+                        break;
+                    case Requests.REPAIR_STARPORT:
+                        OnRepairAtStarPort();
+                        break;
+                    case Requests.INVENTORY:
+                        OnInventory(input.GetInt());
+                        break;
+                    case Requests.PLAYER:
+                    case Requests.PLAYER_STATS:
+                        OnPlayer(id, input.GetInt());
+                        break;
+                    default:
+                        Record(id, "(" + (data.Length - 1) + " bytes)");
+                        break;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Called by the world's tick: the NPC under attack loses hull, and hits back, grappling
+        /// the attacker and stunning it at the first hit; at zero hull it dies and lets go.
+        /// </summary>
+        public void Fight()
+        {
+            if (_target == null)
+                return;
+            if (!_world.IsHere(_target, _ship))
+            {
+                StopAttack();
+                return;
+            }
+            _target.Hull = Math.Max(0, _target.Hull - DAMAGE);
+            _world.Tell(_ship.X, _ship.Y, Commands.EntityUpdate(_target), null);
+            Send(Commands.EntityCombat(_target.Id, 0, false, true));
+            if (_target.Hull == 0)
+            {
+                _world.Remove(_target);
+                _world.Tell(_ship.X, _ship.Y, Commands.EntityExit(_target.Id, EntityExitType.Died, Direction.None), null);
+                _account.Kills++;
+                Send(Commands.PlayerStats(_account.PlayerId, _account.Kills, 0));
+                StopAttack();
+                return;
+            }
+            _ship.Hull = Math.Max(1, _ship.Hull - NPC_DAMAGE);
+            _world.Tell(_ship.X, _ship.Y, Commands.EntityUpdate(_ship), null);
+            if (!_grappled)
+            {
+                _grappled = true;
+                _world.Tell(_ship.X, _ship.Y, Commands.EntityCombat(_ship.Id, STUN_SECONDS, true, false), null);
             }
         }
 
@@ -98,6 +200,8 @@ namespace TheInfiniteBlack.StandIn
                 Send(Commands.LoginFailed(refusal));
                 return;
             }
+            if (_ship != null)
+                return;
             _account = account;
             SendOpeningState(hardcore);
         }
@@ -120,22 +224,224 @@ namespace TheInfiniteBlack.StandIn
 
         /// <summary>
         /// The player is named before the load command, because logging in stores the account
-        /// under the player's name; the ship exists only after it, so its inventory comes last.
+        /// under the player's name; the ship exists only after it, so its inventory, its entity
+        /// and its sector come last.
         /// </summary>
         private void SendOpeningState(bool hardcore)
         {
+            _ship = new WorldEntity(EntityType.SHIP, _account.ShipId, World.SOL, World.SOL) { Kind = (int)ShipClass.Interceptor, Owner = _account.PlayerId };
+            _ship.Items.Add(ArmorCache.Get(ArmorClass.TITANIUM_HULL, 6, ItemRarity.COMMON, 100, false, false));
+            _ship.Items.Add(WeaponCache.Get(WeaponClass.AUTO_CANNON, 3, ItemRarity.COMMON, 100, false, false));
+            _ship.MaxHull = INTERCEPTOR_HULL + _ship.Items.Sum(i => i.MaxHullBonus);
+            _ship.Hull = _ship.MaxHull;
+            _ship.Resources[(int)ResourceType.METAL] = 5;
+
             Send(Commands.Player(_account.Name, _account.PlayerId, hardcore));
             Send(Commands.PlayerStatus(_account.PlayerId, short.MinValue, true, 0));
-            Send(Commands.PlayerCredits(25000, 500, 12.5f, 100));
-            Send(Commands.PlayerBuyables());
+            Send(Commands.PlayerStats(_account.PlayerId, _account.Kills, 0));
+            SendCredits();
+            Send(Commands.PlayerBuyables(10, true));
             Send(Commands.PlayerCooldowns(0, 0, 0, 0, 0));
-            Send(Commands.PlayerShips(1));
-            foreach (int[] sector in World.Sectors)
-                Send(Commands.Sector(sector[0], sector[1], World.Links(sector[0], sector[1]), World.IsSol(sector[0], sector[1])));
-            Send(Commands.PlayerLocation(_account.PlayerId, World.SOL, World.SOL));
+            Send(Commands.PlayerShips((int)ShipClass.Shuttle, (int)ShipClass.Interceptor));
             Send(Commands.PlayerBank(new List<EquipmentItem> { ArmorCache.Get(ArmorClass.TITANIUM_HULL, 3, ItemRarity.COMMON, 100, false, true) }));
             Send(Commands.PlayerLoad(_account.PlayerId, _account.ShipId));
-            Send(Commands.EntityInventory(_account.ShipId, new List<EquipmentItem> { WeaponCache.Get(WeaponClass.AUTO_CANNON, 2, ItemRarity.COMMON, 100, false, false) }));
+            Send(Commands.EntityInventory(_account.ShipId, _inventory));
+            lock (_world)
+            {
+                Send(Commands.EntityUpdate(_ship));
+                _world.Join(this);
+                _world.ShowSector(this);
+            }
+        }
+
+        /// <summary>
+        /// Moves over an existing link unless grappled: the others in the sector left see the ship
+        /// travel off, those in the new one see it arrive, and the pilot gets the new sector.
+        /// </summary>
+        private void OnMove(Direction direction)
+        {
+            string refusal = !World.IsLinked(_ship.X, _ship.Y, direction) ? "no link" : _grappled ? "grappled" : null;
+            Record(Requests.MOVE, "direction=" + direction + Refused(refusal));
+            if (refusal != null)
+                return;
+            StopAttack();
+            _world.Tell(_ship.X, _ship.Y, Commands.EntityExit(_ship.Id, EntityExitType.Traveled, direction), this);
+            int[] to = World.Step(_ship.X, _ship.Y, direction);
+            _ship.X = to[0];
+            _ship.Y = to[1];
+            _world.Tell(_ship.X, _ship.Y, Commands.EntityArrive(_ship), this);
+            _world.ShowSector(this);
+            _world.TellAll(Commands.PlayerLocation(_account.PlayerId, _ship.X, _ship.Y), null);
+        }
+
+        /// <summary>
+        /// Only the NPCs fight here, and not in a sector whose engagement has yet to begin; -1
+        /// stops the attack.
+        /// </summary>
+        private void OnAttack(int targetId)
+        {
+            WorldEntity target = _world.Find(targetId);
+            string refusal = targetId == -1 ? null : !_world.IsHere(target, _ship) ? "not here" : target.Type != EntityType.NPC ? "not an NPC"
+                : World.Status(_ship.X, _ship.Y) == SectorStatus.PRE_ENGAGE ? "engagement not begun" : null;
+            Record(Requests.ATTACK, "target=" + targetId + Refused(refusal));
+            if (targetId == -1)
+                StopAttack();
+            else if (refusal == null)
+                _target = target;
+        }
+
+        private void OnHarvest(int targetId)
+        {
+            WorldEntity asteroid = _world.Find(targetId);
+            string refusal = !_world.IsHere(asteroid, _ship) || asteroid.Type != EntityType.ASTEROID ? "not here"
+                : Environment.TickCount64 < _harvestAt ? "cooling down" : null;
+            Record(Requests.HARVEST, "target=" + targetId + Refused(refusal));
+            if (refusal != null)
+                return;
+            _harvestAt = Environment.TickCount64 + HARVEST_MS;
+            Stow(asteroid.Kind / 3, HARVEST);
+            SendCooldowns();
+        }
+
+        /// <summary>
+        /// The drop leaves as looted; money goes to the credits, resources to the hold and an item
+        /// to the inventory.
+        /// </summary>
+        private void OnLoot(int targetId)
+        {
+            WorldEntity cargo = _world.Find(targetId);
+            bool isCargo = cargo != null && (cargo.Type == EntityType.CARGO_ITEM || cargo.Type == EntityType.CARGO_MONEY || cargo.Type == EntityType.CARGO_RESOURCE);
+            string refusal = !_world.IsHere(cargo, _ship) || !isCargo ? "not here" : null;
+            Record(Requests.LOOT, "target=" + targetId + Refused(refusal));
+            if (refusal != null)
+                return;
+            _world.Remove(cargo);
+            _world.Tell(_ship.X, _ship.Y, Commands.EntityExit(cargo.Id, EntityExitType.Looted, Direction.None), null);
+            if (cargo.Type == EntityType.CARGO_MONEY)
+            {
+                _credits += cargo.Amount;
+                SendCredits();
+            }
+            else if (cargo.Type == EntityType.CARGO_RESOURCE)
+                Stow(cargo.Kind, cargo.Amount);
+            else
+            {
+                _inventory.Add(cargo.Items[0]);
+                Send(Commands.EntityInventory(_ship.Id, _inventory));
+            }
+        }
+
+        /// <summary>
+        /// One metal mends a ship or drone in the sector by a fixed amount.
+        /// </summary>
+        private void OnRepair(int targetId)
+        {
+            WorldEntity target = _world.Find(targetId);
+            string refusal = !_world.IsHere(target, _ship) || (target.Type != EntityType.SHIP && target.Type != EntityType.REPAIR_DRONE) ? "not here"
+                : _ship.Resources[(int)ResourceType.METAL] == 0 ? "no metal" : target.Hull >= target.MaxHull ? "fully repaired"
+                : Environment.TickCount64 < _repairAt ? "cooling down" : null;
+            Record(Requests.REPAIR_TARGET, "target=" + targetId + Refused(refusal));
+            if (refusal != null)
+                return;
+            _repairAt = Environment.TickCount64 + REPAIR_MS;
+            _ship.Resources[(int)ResourceType.METAL]--;
+            target.Hull = Math.Min(target.MaxHull, target.Hull + REPAIR);
+            _world.Tell(_ship.X, _ship.Y, Commands.EntityUpdate(target), null);
+            if (target != _ship)
+                _world.Tell(_ship.X, _ship.Y, Commands.EntityUpdate(_ship), null);
+            SendCooldowns();
+        }
+
+        /// <summary>
+        /// A starport mends the whole hull for two credits a point, or for what credits are left.
+        /// </summary>
+        private void OnRepairAtStarPort()
+        {
+            bool starPort = _world.In(_ship.X, _ship.Y).Any(e => e.Type == EntityType.STARPORT);
+            int cost = Math.Min(_credits, (_ship.MaxHull - _ship.Hull) * 2);
+            string refusal = !starPort ? "no starport" : _credits <= 0 ? "no credits" : null;
+            Record(Requests.REPAIR_STARPORT, (refusal == null ? "cost=" + cost : string.Empty) + Refused(refusal));
+            if (refusal != null)
+                return;
+            _credits -= cost;
+            _ship.Hull = _ship.MaxHull;
+            SendCredits();
+            _world.Tell(_ship.X, _ship.Y, Commands.EntityUpdate(_ship), null);
+        }
+
+        private void OnInventory(int entityId)
+        {
+            WorldEntity starPort = _world.Find(entityId);
+            bool isStarPort = _world.IsHere(starPort, _ship) && starPort.Type == EntityType.STARPORT;
+            Record(Requests.INVENTORY, "entity=" + entityId + Refused(entityId == _ship.Id || isStarPort ? null : "not here"));
+            if (entityId == _ship.Id)
+                Send(Commands.EntityInventory(_ship.Id, _inventory));
+            else if (isStarPort)
+                Send(Commands.EntityInventory(starPort.Id, starPort.Items));
+        }
+
+        /// <summary>
+        /// Who a player is (name, status, location while online, stats), or only the stats.
+        /// </summary>
+        private void OnPlayer(sbyte id, int playerId)
+        {
+            PlayerAccount account = _server.Find(playerId);
+            Record(id, "player=" + playerId + Refused(account == null ? "unknown" : null));
+            if (account == null)
+                return;
+            Connection pilot = _world.Pilot(playerId);
+            if (id == Requests.PLAYER)
+            {
+                Send(Commands.Player(account.Name, account.PlayerId, false));
+                Send(Commands.PlayerStatus(account.PlayerId, short.MinValue, pilot != null, 0));
+                if (pilot != null)
+                    Send(Commands.PlayerLocation(account.PlayerId, pilot.Ship.X, pilot.Ship.Y));
+            }
+            Send(Commands.PlayerStats(account.PlayerId, account.Kills, 0));
+        }
+
+        private void StopAttack()
+        {
+            _target = null;
+            if (_grappled)
+            {
+                _grappled = false;
+                _world.Tell(_ship.X, _ship.Y, Commands.EntityCombat(_ship.Id, 0, false, false), null);
+            }
+        }
+
+        /// <summary>
+        /// Adds resources to the hold, up to the hold's size, and shows the ship to the sector.
+        /// </summary>
+        private void Stow(int resource, int count)
+        {
+            int hold = INTERCEPTOR_HOLD + _ship.Items.Sum(i => i.ResourceCapacity);
+            _ship.Resources[resource] = Math.Min(hold, _ship.Resources[resource] + count);
+            _world.Tell(_ship.X, _ship.Y, Commands.EntityUpdate(_ship), null);
+        }
+
+        /// <summary>
+        /// The harvest and repair cooldowns that are left; attack and move are the client's own.
+        /// </summary>
+        private void SendCooldowns()
+        {
+            long now = Environment.TickCount64;
+            Send(Commands.PlayerCooldowns(0, 0, (int)Math.Max(0, _harvestAt - now), (int)Math.Max(0, _repairAt - now), 0));
+        }
+
+        private void SendCredits()
+        {
+            Send(Commands.PlayerCredits(_credits, 500, 12.5f, 100));
+        }
+
+        private void Record(sbyte id, string fields)
+        {
+            _server.Record(new ReceivedRequest(Requests.Name(id), fields));
+        }
+
+        private static string Refused(string refusal)
+        {
+            return refusal == null ? string.Empty : " refused: " + refusal;
         }
     }
 }

@@ -7,6 +7,16 @@ namespace TheInfiniteBlack.StandIn
     public static class Requests
     {
         public const sbyte ALIVE = -1;
+        public const sbyte ATTACK = -2;
+        public const sbyte FOLLOW = -14;
+        public const sbyte HARVEST = -15;
+        public const sbyte INVENTORY = -16;
+        public const sbyte LOOT = -28;
+        public const sbyte MOVE = -29;
+        public const sbyte PLAYER = -30;
+        public const sbyte PLAYER_STATS = -31;
+        public const sbyte REPAIR_STARPORT = -33;
+        public const sbyte REPAIR_TARGET = -34;
         public const sbyte PURCHASE = -50;
         public const sbyte LOGIN = -67;
 

@@ -9,8 +9,8 @@ using System.Threading;
 namespace TheInfiniteBlack.StandIn
 {
     /// <summary>
-    /// Listens on loopback, keeps the accounts in memory and records every request it receives,
-    /// so that a test in the same process can look at them.
+    /// Listens on loopback, keeps the accounts and the world in memory and records every request
+    /// it receives, so that a test in the same process can look at them.
     /// </summary>
     public class StandInServer : IDisposable
     {
@@ -28,6 +28,7 @@ namespace TheInfiniteBlack.StandIn
         {
             Key = key;
             _out = output;
+            World = new World();
             _listener = new TcpListener(IPAddress.Loopback, port);
             _listener.Start();
             Thread thread = new Thread(Accept);
@@ -39,6 +40,8 @@ namespace TheInfiniteBlack.StandIn
 
         public byte[] Key { get; }
 
+        public World World { get; }
+
         public List<ReceivedRequest> Received
         {
             get { lock (_received) return new List<ReceivedRequest>(_received); }
@@ -47,6 +50,7 @@ namespace TheInfiniteBlack.StandIn
         public void Dispose()
         {
             _listener.Stop();
+            World.Dispose();
             lock (_connections)
                 foreach (Connection connection in _connections)
                     connection.Disconnect("Server stopped");
@@ -83,6 +87,12 @@ namespace TheInfiniteBlack.StandIn
                     return "Login Failed - Wrong password!";
                 return null;
             }
+        }
+
+        internal PlayerAccount Find(int playerId)
+        {
+            lock (_accounts)
+                return _accounts.Find(a => a.PlayerId == playerId);
         }
 
         private void Accept()
@@ -123,6 +133,7 @@ namespace TheInfiniteBlack.StandIn
         public string Password { get; }
         public int PlayerId { get; }
         public int ShipId { get; }
+        public int Kills { get; set; }
     }
 
     /// <summary>

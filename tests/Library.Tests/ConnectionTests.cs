@@ -1,13 +1,9 @@
 using System;
-using System.IO;
 using System.Linq;
-using System.Security.Cryptography;
-using System.Threading;
 using TheInfiniteBlack.Library.Client;
 using TheInfiniteBlack.Library.Client.Events;
 using TheInfiniteBlack.Library.Client.Settings;
 using TheInfiniteBlack.Library.Entities;
-using TheInfiniteBlack.StandIn;
 using Xunit;
 
 namespace TheInfiniteBlack.Library.Tests
@@ -16,52 +12,8 @@ namespace TheInfiniteBlack.Library.Tests
     /// JOBS B1-B6: a GameState with its own ClientNet against the stand-in server on a free
     /// loopback port.
     /// </summary>
-    public class ConnectionTests : IDisposable
+    public class ConnectionTests : StandInTests
     {
-        private readonly byte[] _key = RandomNumberGenerator.GetBytes(16);
-        private readonly StandInServer _server;
-
-        public ConnectionTests()
-        {
-            _server = new StandInServer(0, _key, TextWriter.Null);
-        }
-
-        public void Dispose()
-        {
-            _server.Dispose();
-        }
-
-        internal static void Pump(GameState state, Func<bool> until)
-        {
-            DateTime end = DateTime.UtcNow.AddSeconds(10);
-            while (!until() && DateTime.UtcNow < end)
-            {
-                state.OnUpdate();
-                Thread.Sleep(5);
-            }
-            Assert.True(until(), "timed out");
-        }
-
-        internal GameState Start(RecordingUI ui, AccountManager accounts, string name, string password, bool isNew)
-        {
-            LoginRequest login = new LoginRequest
-            {
-                ServerIP = "127.0.0.1", ServerPort = _server.Port, Name = name, Password = password, IsNewAccount = isNew,
-                DeviceID = "device-0001", DeviceOS = "Linux", DeviceModel = "Test", DeviceName = "Bench",
-                FaceByte = 3, AttributeByte = 4, HairByte = 5
-            };
-            GameState state = new GameState(ui, accounts, login);
-            state.Connect((sbyte[])(Array)_key);
-            return state;
-        }
-
-        internal GameState LogIn(RecordingUI ui, AccountManager accounts, string name, string password, bool isNew)
-        {
-            GameState state = Start(ui, accounts, name, password, isNew);
-            Pump(state, () => state.IsLoggedIn);
-            return state;
-        }
-
         [Fact]
         public void B1_LogIn_SetsPlayerShipAndAccount()
         {
@@ -69,12 +21,13 @@ namespace TheInfiniteBlack.Library.Tests
             RecordingUI ui = new RecordingUI();
             GameState state = LogIn(ui, new AccountManager(), "Nova", "secret", false);
 
+            Pump(state, () => ui.Events.OfType<InventoryChangedEventArgs>().Any(e => e.Entity == state.MyShip));
             LoginSuccessEventArgs success = ui.Events.OfType<LoginSuccessEventArgs>().Single();
             Assert.Equal("Nova", state.MyPlayer.Name);
             Assert.Same(state.MyPlayer, success.Player);
             Assert.Same(state.MyShip, success.Ship);
             Assert.Equal("Nova", state.MyAccount.Name);
-            Assert.Contains(ui.Events.OfType<InventoryChangedEventArgs>(), e => e.Entity == state.MyShip && e.Items.Count == 1);
+            Assert.Single(ui.Events.OfType<InventoryChangedEventArgs>().Last(e => e.Entity == state.MyShip).Items);
             Assert.Contains(_server.Received, r => r.Name == "Login" && r.Fields.Contains("name=Nova") && r.Fields.Contains("new=False"));
         }
 
