@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Threading;
 using TheInfiniteBlack.Library.Client;
 using TheInfiniteBlack.Library.Client.Events;
 using TheInfiniteBlack.Library.Client.Settings;
@@ -248,6 +249,24 @@ namespace TheInfiniteBlack.Library.Tests
             Assert.True(state.MyShip.Hull < state.MyShip.MaxHull);
             Pump(state, () => state.MyPlayer.Kills == 1);
             Assert.True(Received("RequestAttack", "target=-1"));
+        }
+
+        [Fact]
+        public void C5_AttackTarget_DroppedAfter30sWithoutAHit()
+        {
+            GameState state = LogIn(new RecordingUI(), "Idler");
+            Npc ghost = new Npc(state, 999);
+            state.Local.Add(ghost);
+            state.DoAttack(ghost);
+            DateTime end = DateTime.UtcNow.AddSeconds(29);
+            while (DateTime.UtcNow < end)
+            {
+                state.OnUpdate();
+                Thread.Sleep(20);
+            }
+
+            Assert.Same(ghost, state.MyAttackTarget);
+            Pump(state, () => state.MyAttackTarget == null);
         }
 
         [Fact]
