@@ -610,58 +610,13 @@ namespace TheInfiniteBlack.Library {
         /// and III seven apart, up to item_06_28.
         /// </summary>
         public static string IconTag(this ComputerClass type) {
-            switch (type) {
-                case ComputerClass.SAGE_MK_1:
-                case ComputerClass.SAGE_MK_2:
-                case ComputerClass.SAGE_MK_3:
-                case ComputerClass.SAGE_MK_4: return "item_06_01";
-                case ComputerClass.TOIL_MK_1:
-                case ComputerClass.TOIL_MK_2:
-                case ComputerClass.TOIL_MK_3:
-                case ComputerClass.TOIL_MK_4: return "item_06_02";
-                case ComputerClass.HAVOK_MK_1:
-                case ComputerClass.HAVOK_MK_2:
-                case ComputerClass.HAVOK_MK_3:
-                case ComputerClass.HAVOK_MK_4: return "item_06_03";
-                case ComputerClass.CABAL_MK_1:
-                case ComputerClass.CABAL_MK_2:
-                case ComputerClass.CABAL_MK_3:
-                case ComputerClass.CABAL_MK_4: return "item_06_04";
-                case ComputerClass.AGENT_MK_1:
-                case ComputerClass.AGENT_MK_2:
-                case ComputerClass.AGENT_MK_3:
-                case ComputerClass.AGENT_MK_4: return "item_06_05";
-                case ComputerClass.DRONE_MK_1:
-                case ComputerClass.DRONE_MK_2:
-                case ComputerClass.DRONE_MK_3:
-                case ComputerClass.DRONE_MK_4: return "item_06_06";
-                case ComputerClass.WARRIOR_MK_1:
-                case ComputerClass.WARRIOR_MK_2:
-                case ComputerClass.WARRIOR_MK_3:
-                case ComputerClass.WARRIOR_MK_4: return "item_06_07";
-                case ComputerClass.A1_SAGE: return "item_06_08";
-                case ComputerClass.A1_TOIL: return "item_06_09";
-                case ComputerClass.A1_HAVOK: return "item_06_10";
-                case ComputerClass.A1_CABAL: return "item_06_11";
-                case ComputerClass.A1_AGENT: return "item_06_12";
-                case ComputerClass.A1_DRONE: return "item_06_13";
-                case ComputerClass.A1_WARRIOR: return "item_06_14";
-                case ComputerClass.A2_SAGE: return "item_06_15";
-                case ComputerClass.A2_TOIL: return "item_06_16";
-                case ComputerClass.A2_HAVOK: return "item_06_17";
-                case ComputerClass.A2_CABAL: return "item_06_18";
-                case ComputerClass.A2_AGENT: return "item_06_19";
-                case ComputerClass.A2_DRONE: return "item_06_20";
-                case ComputerClass.A2_WARRIOR: return "item_06_21";
-                case ComputerClass.A3_SAGE: return "item_06_22";
-                case ComputerClass.A3_TOIL: return "item_06_23";
-                case ComputerClass.A3_HAVOK: return "item_06_24";
-                case ComputerClass.A3_CABAL: return "item_06_25";
-                case ComputerClass.A3_AGENT: return "item_06_26";
-                case ComputerClass.A3_DRONE: return "item_06_27";
-                case ComputerClass.A3_WARRIOR: return "item_06_28";
-                default: return "ERR";
-            }
+            // The four MK classes of a family are neighbours (SAGE_MK_1 = 0 to WARRIOR_MK_4 = 27);
+            // each tech class (A1_SAGE = 28 to A3_WARRIOR = 48) has its own icon.
+            int value = (int)type;
+            if (value < 0 || value > 48)
+                return "ERR";
+            int icon = value < 28 ? 1 + value / 4 : value - 20;
+            return "item_06_" + icon.ToString("00");
         }
 
         public static string Name(this ComputerClass type) {
@@ -763,111 +718,17 @@ namespace TheInfiniteBlack.Library {
         /// Two harvester icons per family: versions 1 to 6 and versions 7 to 12.
         /// </summary>
         public static string IconTag(this HarvesterClass type) {
-            switch (type) {
-                case HarvesterClass.LCD_V1:
-                case HarvesterClass.LCD_V2:
-                case HarvesterClass.LCD_V3:
-                case HarvesterClass.LCD_V4:
-                case HarvesterClass.LCD_V5:
-                case HarvesterClass.LCD_V6: return "item_04_01";
-                case HarvesterClass.LCD_V7:
-                case HarvesterClass.LCD_V8:
-                case HarvesterClass.LCD_V9:
-                case HarvesterClass.LCD_V10:
-                case HarvesterClass.LCD_V11:
-                case HarvesterClass.LCD_V12: return "item_04_02";
-                case HarvesterClass.HX_V1:
-                case HarvesterClass.HX_V2:
-                case HarvesterClass.HX_V3:
-                case HarvesterClass.HX_V4:
-                case HarvesterClass.HX_V5:
-                case HarvesterClass.HX_V6: return "item_04_03";
-                case HarvesterClass.HX_V7:
-                case HarvesterClass.HX_V8:
-                case HarvesterClass.HX_V9:
-                case HarvesterClass.HX_V10:
-                case HarvesterClass.HX_V11:
-                case HarvesterClass.HX_V12: return "item_04_04";
-                case HarvesterClass.WP_V1:
-                case HarvesterClass.WP_V2:
-                case HarvesterClass.WP_V3:
-                case HarvesterClass.WP_V4:
-                case HarvesterClass.WP_V5:
-                case HarvesterClass.WP_V6: return "item_04_05";
-                case HarvesterClass.WP_V7:
-                case HarvesterClass.WP_V8:
-                case HarvesterClass.WP_V9:
-                case HarvesterClass.WP_V10:
-                case HarvesterClass.WP_V11:
-                case HarvesterClass.WP_V12: return "item_04_06";
-                case HarvesterClass.DCD_V1:
-                case HarvesterClass.DCD_V2:
-                case HarvesterClass.DCD_V3:
-                case HarvesterClass.DCD_V4:
-                case HarvesterClass.DCD_V5:
-                case HarvesterClass.DCD_V6: return "item_04_07";
-                case HarvesterClass.DCD_V7:
-                case HarvesterClass.DCD_V8:
-                case HarvesterClass.DCD_V9:
-                case HarvesterClass.DCD_V10:
-                case HarvesterClass.DCD_V11:
-                case HarvesterClass.DCD_V12: return "item_04_08";
-                default: return "ERR";
-            }
+            // Families are twelve values apart, LCD_V1 = 0 to DCD_V12 = 47.
+            int value = (int)type;
+            return value >= 0 && value <= 47 ? "item_04_0" + (1 + value / 6) : "ERR";
         }
 
+        /// <summary>
+        /// The family and version, e.g. HX_V7 gives "HX V7".
+        /// </summary>
         public static string Name(this HarvesterClass type) {
-            switch (type) {
-                case HarvesterClass.LCD_V1: return "LCD V1";
-                case HarvesterClass.LCD_V2: return "LCD V2";
-                case HarvesterClass.LCD_V3: return "LCD V3";
-                case HarvesterClass.LCD_V4: return "LCD V4";
-                case HarvesterClass.LCD_V5: return "LCD V5";
-                case HarvesterClass.LCD_V6: return "LCD V6";
-                case HarvesterClass.LCD_V7: return "LCD V7";
-                case HarvesterClass.LCD_V8: return "LCD V8";
-                case HarvesterClass.LCD_V9: return "LCD V9";
-                case HarvesterClass.LCD_V10: return "LCD V10";
-                case HarvesterClass.LCD_V11: return "LCD V11";
-                case HarvesterClass.LCD_V12: return "LCD V12";
-                case HarvesterClass.HX_V1: return "HX V1";
-                case HarvesterClass.HX_V2: return "HX V2";
-                case HarvesterClass.HX_V3: return "HX V3";
-                case HarvesterClass.HX_V4: return "HX V4";
-                case HarvesterClass.HX_V5: return "HX V5";
-                case HarvesterClass.HX_V6: return "HX V6";
-                case HarvesterClass.HX_V7: return "HX V7";
-                case HarvesterClass.HX_V8: return "HX V8";
-                case HarvesterClass.HX_V9: return "HX V9";
-                case HarvesterClass.HX_V10: return "HX V10";
-                case HarvesterClass.HX_V11: return "HX V11";
-                case HarvesterClass.HX_V12: return "HX V12";
-                case HarvesterClass.WP_V1: return "WP V1";
-                case HarvesterClass.WP_V2: return "WP V2";
-                case HarvesterClass.WP_V3: return "WP V3";
-                case HarvesterClass.WP_V4: return "WP V4";
-                case HarvesterClass.WP_V5: return "WP V5";
-                case HarvesterClass.WP_V6: return "WP V6";
-                case HarvesterClass.WP_V7: return "WP V7";
-                case HarvesterClass.WP_V8: return "WP V8";
-                case HarvesterClass.WP_V9: return "WP V9";
-                case HarvesterClass.WP_V10: return "WP V10";
-                case HarvesterClass.WP_V11: return "WP V11";
-                case HarvesterClass.WP_V12: return "WP V12";
-                case HarvesterClass.DCD_V1: return "DCD V1";
-                case HarvesterClass.DCD_V2: return "DCD V2";
-                case HarvesterClass.DCD_V3: return "DCD V3";
-                case HarvesterClass.DCD_V4: return "DCD V4";
-                case HarvesterClass.DCD_V5: return "DCD V5";
-                case HarvesterClass.DCD_V6: return "DCD V6";
-                case HarvesterClass.DCD_V7: return "DCD V7";
-                case HarvesterClass.DCD_V8: return "DCD V8";
-                case HarvesterClass.DCD_V9: return "DCD V9";
-                case HarvesterClass.DCD_V10: return "DCD V10";
-                case HarvesterClass.DCD_V11: return "DCD V11";
-                case HarvesterClass.DCD_V12: return "DCD V12";
-                default: return "ERR";
-            }
+            int value = (int)type;
+            return value >= 0 && value <= 47 ? type.ToString().Replace('_', ' ') : "ERR";
         }
 
         /// <summary>

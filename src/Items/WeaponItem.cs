@@ -23,81 +23,9 @@ namespace TheInfiniteBlack.Library.Items
         {
             get
             {
-                switch(_class)
-                {
-                    case WeaponClass.BURST_CANNON:
-                    case WeaponClass.PROTON_LAUNCHER:
-                    case WeaponClass.FUSION_BEAM:
-                    case WeaponClass.PHASER:
-                    case WeaponClass.GAUSS_CANNON:
-                    case WeaponClass.MESON_BLASTER:
-                    case WeaponClass.OMEGA_RIFLE:
-                    case WeaponClass.ACCELERATOR:
-                    case WeaponClass.RAIL_GUN:
-                    case WeaponClass.DISRUPTOR:
-                    case WeaponClass.GRAVITY_SMASHER:
-                    case WeaponClass.ION_CANNON:
-                    case WeaponClass.PLASMA_LANCE:
-                    case WeaponClass.MATTER_INVERTER:
-                        if(Rarity == ItemRarity.COMMON) return 2000 + _baseEp * 50;
-                        else return (int)Rarity * (int)Rarity * (int)Rarity * 4000 + _baseEp * 100 * (int)Rarity;
-                    case WeaponClass.RAPTURE:
-                    case WeaponClass.GLORY:
-                    case WeaponClass.OBLIVION:
-                    case WeaponClass.HORROR:
-                    case WeaponClass.RUIN:
-                    case WeaponClass.CATACLYSM:
-                    case WeaponClass.TORMENT:
-                    case WeaponClass.SMOLDER:
-                    case WeaponClass.DESTRUCTION:
-                    case WeaponClass.FRENZY:
-                    case WeaponClass.SILENCE:
-                    case WeaponClass.EXODUS:
-                    case WeaponClass.DARKNESS:
-                    case WeaponClass.AGONY:
-                    case WeaponClass.PROPHECY:
-                    case WeaponClass.RADIANCE:
-                    case WeaponClass.ANIMUS:
-                    case WeaponClass.PAIN:
-                    case WeaponClass.SUCCUBUS:
-                    case WeaponClass.BANSHEE:
-                    case WeaponClass.BASILISK:
-                    case WeaponClass.HARPY:
-                    case WeaponClass.WYVERN:
-                    case WeaponClass.VIPER:
-                    case WeaponClass.PENATRATOR:
-                    case WeaponClass.SERPENT:
-                    case WeaponClass.HYDRA:
-                    case WeaponClass.FIRECAT:
-                    case WeaponClass.OPHIDIAN:
-                    case WeaponClass.BEHEMOTH:
-                    case WeaponClass.GARGOYLE:
-                    case WeaponClass.KRAKEN:
-                    case WeaponClass.DRAGON:
-                    case WeaponClass.MUTILATOR:
-                    case WeaponClass.STARSHATTER:
-                    case WeaponClass.STRIKER:
-                    case WeaponClass.EXTERMINATOR:
-                    case WeaponClass.VOIDBLASTER:
-                    case WeaponClass.RAVAGER:
-                    case WeaponClass.BRUTALIZER:
-                    case WeaponClass.VAPORIZER:
-                    case WeaponClass.DESOLATOR:
-                    case WeaponClass.ATOMIZER:
-                    case WeaponClass.CORRUPTOR:
-                    case WeaponClass.MINDSLAYER:
-                    case WeaponClass.RIFTBREAKER:
-                    case WeaponClass.SOULTAKER:
-                    case WeaponClass.NULLCANNON:
-                    case WeaponClass.DEMOLISHER:
-                    case WeaponClass.INCINERATOR:
-                    case WeaponClass.ERADICATOR:
-                        if(Rarity == ItemRarity.COMMON) return 2800 + _baseEp * 50;
-                        else return (int)Rarity * (int)Rarity * (int)Rarity * 5600 + _baseEp * 100 * (int)Rarity;
-                    default:
-                        if(Rarity == ItemRarity.COMMON) return 1400 + _baseEp * 50;
-                        else return (int)Rarity * (int)Rarity * (int)Rarity * 2800 + _baseEp * 100 * (int)Rarity;
-                }
+                int rate = Tier == 2 ? 5600 : Tier == 1 ? 4000 : 2800;
+                if(Rarity == ItemRarity.COMMON) return rate / 2 + _baseEp * 50;
+                else return (int)Rarity * (int)Rarity * (int)Rarity * rate + _baseEp * 100 * (int)Rarity;
             }
         }
         /// <summary>
@@ -114,84 +42,26 @@ namespace TheInfiniteBlack.Library.Items
         {
             get
             {
-                switch(_class)
+                switch(Tier)
                 {
-                    case WeaponClass.AUTO_CANNON: return 24 * _baseEp;
-                    case WeaponClass.MASS_DRIVER: return 26 * _baseEp;
-                    case WeaponClass.LEVIATHAN: return 28 * _baseEp;
-                    case WeaponClass.PULVERIZER: return 30 * _baseEp;
-                    case WeaponClass.RIPPER: return 32 * _baseEp;
-                    case WeaponClass.SCREAMER: return 34 * _baseEp;
-                    case WeaponClass.HELLCANNON: return 36 * _baseEp;
-                    case WeaponClass.BURST_CANNON:
-                    case WeaponClass.PROTON_LAUNCHER:
-                    case WeaponClass.FUSION_BEAM:
-                    case WeaponClass.PHASER:
-                    case WeaponClass.GAUSS_CANNON:
-                    case WeaponClass.MESON_BLASTER:
-                    case WeaponClass.OMEGA_RIFLE:
-                    case WeaponClass.ACCELERATOR:
-                    case WeaponClass.RAIL_GUN:
-                    case WeaponClass.DISRUPTOR:
-                    case WeaponClass.GRAVITY_SMASHER:
-                    case WeaponClass.ION_CANNON:
-                    case WeaponClass.PLASMA_LANCE:
-                    case WeaponClass.MATTER_INVERTER:
-                        return 30 * _baseEp;
-                    case WeaponClass.RAPTURE:
-                    case WeaponClass.GLORY:
-                    case WeaponClass.OBLIVION:
-                    case WeaponClass.HORROR:
-                    case WeaponClass.RUIN:
-                    case WeaponClass.CATACLYSM:
-                    case WeaponClass.TORMENT:
-                    case WeaponClass.SMOLDER:
-                    case WeaponClass.DESTRUCTION:
-                    case WeaponClass.FRENZY:
-                    case WeaponClass.SILENCE:
-                    case WeaponClass.EXODUS:
-                    case WeaponClass.DARKNESS:
-                    case WeaponClass.AGONY:
-                    case WeaponClass.PROPHECY:
-                    case WeaponClass.RADIANCE:
-                    case WeaponClass.ANIMUS:
-                    case WeaponClass.PAIN:
-                    case WeaponClass.SUCCUBUS:
-                    case WeaponClass.BANSHEE:
-                    case WeaponClass.BASILISK:
-                    case WeaponClass.HARPY:
-                    case WeaponClass.WYVERN:
-                    case WeaponClass.VIPER:
-                    case WeaponClass.PENATRATOR:
-                    case WeaponClass.SERPENT:
-                    case WeaponClass.HYDRA:
-                    case WeaponClass.FIRECAT:
-                    case WeaponClass.OPHIDIAN:
-                    case WeaponClass.BEHEMOTH:
-                    case WeaponClass.GARGOYLE:
-                    case WeaponClass.KRAKEN:
-                    case WeaponClass.DRAGON:
-                    case WeaponClass.MUTILATOR:
-                    case WeaponClass.STARSHATTER:
-                    case WeaponClass.STRIKER:
-                    case WeaponClass.EXTERMINATOR:
-                    case WeaponClass.VOIDBLASTER:
-                    case WeaponClass.RAVAGER:
-                    case WeaponClass.BRUTALIZER:
-                    case WeaponClass.VAPORIZER:
-                    case WeaponClass.DESOLATOR:
-                    case WeaponClass.ATOMIZER:
-                    case WeaponClass.CORRUPTOR:
-                    case WeaponClass.MINDSLAYER:
-                    case WeaponClass.RIFTBREAKER:
-                    case WeaponClass.SOULTAKER:
-                    case WeaponClass.NULLCANNON:
-                    case WeaponClass.DEMOLISHER:
-                    case WeaponClass.INCINERATOR:
-                    case WeaponClass.ERADICATOR:
-                        return 38 * _baseEp;
+                    case 0: return (24 + 2 * (int)_class) * _baseEp;
+                    case 1: return 30 * _baseEp;
+                    case 2: return 38 * _baseEp;
                     default: return 0;
                 }
+            }
+        }
+
+        /// <summary>
+        /// 0 for the seven standard weapons (values 0 to 6), 1 for the advanced ones (10 to 27),
+        /// 2 for the named ones (30 and up); NULL gives -1.
+        /// </summary>
+        private int Tier
+        {
+            get
+            {
+                int value = (int)_class;
+                return value < 0 ? -1 : value < 10 ? 0 : value < 30 ? 1 : 2;
             }
         }
 
@@ -306,35 +176,10 @@ namespace TheInfiniteBlack.Library.Items
                 }
             }
         }
-        public override float GrappleChance
-        {
-            get
-            {
-                switch(_class)
-                {
-                    case WeaponClass.MUTILATOR:
-                    case WeaponClass.STARSHATTER:
-                    case WeaponClass.STRIKER:
-                    case WeaponClass.EXTERMINATOR:
-                    case WeaponClass.VOIDBLASTER:
-                    case WeaponClass.RAVAGER:
-                    case WeaponClass.BRUTALIZER:
-                    case WeaponClass.VAPORIZER:
-                    case WeaponClass.DESOLATOR:
-                    case WeaponClass.ATOMIZER:
-                    case WeaponClass.CORRUPTOR:
-                    case WeaponClass.MINDSLAYER:
-                    case WeaponClass.RIFTBREAKER:
-                    case WeaponClass.SOULTAKER:
-                    case WeaponClass.NULLCANNON:
-                    case WeaponClass.DEMOLISHER:
-                    case WeaponClass.INCINERATOR:
-                    case WeaponClass.ERADICATOR:
-                        return (_baseEp + (int)Rarity) * 0.75f;
-                    default: return 0f;
-                }
-            }
-        }
+        /// <summary>
+        /// MUTILATOR to ERADICATOR, the named weapons numbered 70 and up.
+        /// </summary>
+        public override float GrappleChance { get { return (int)_class >= 70 ? (_baseEp + (int)Rarity) * 0.75f : 0f; } }
 
         public WeaponClass Class { get { return _class; } }
         public sbyte BaseEP { get { return _baseEp; } }
