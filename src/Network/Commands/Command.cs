@@ -37,6 +37,10 @@ namespace TheInfiniteBlack.Library.Network.Commands
                 case 18: return new EntityExit(input);
                 case 19: return new EntityUpdate(input);
                 case 20: return new EntityCombat(input);
+                case 21: return new Chat(input);
+                case 22: return new CorporationUpdate(input);
+                case 23: return new AllianceUpdate(input);
+                case 24: return new AuctionUpdate(input);
                 default: return null;
             }
         }
