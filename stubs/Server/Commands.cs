@@ -1,4 +1,5 @@
 // Stand-in game server: not the real server, only enough of one for the library's jobs to run.
+using System;
 using System.Collections.Generic;
 
 using TheInfiniteBlack.Library;
@@ -45,6 +46,14 @@ namespace TheInfiniteBlack.StandIn
             data.Write(online);
             data.Write(rank);
             return data;
+        }
+
+        /// <summary>
+        /// The account's corporation and rank, online or not.
+        /// </summary>
+        public static INetworkData PlayerStatus(PlayerAccount account, bool online)
+        {
+            return PlayerStatus(account.PlayerId, account.CorpId, online, (sbyte)account.Rank);
         }
 
         /// <summary>
@@ -239,6 +248,79 @@ namespace TheInfiniteBlack.StandIn
         }
 
         /// <summary>
+        /// A chat line; sender and recipient are empty for the server's own alerts, the recipient
+        /// is empty but for a private message.
+        /// </summary>
+        public static INetworkData Chat(ChatType type, string text, string sender, string recipient)
+        {
+            RequestBuffer data = new RequestBuffer(21, 128);
+            data.Write((sbyte)type);
+            data.Write(text);
+            data.Write(sender);
+            data.Write(recipient);
+            return data;
+        }
+
+        public static INetworkData Alert(string text)
+        {
+            return Chat(ChatType.ALERT, text, string.Empty, string.Empty);
+        }
+
+        public static INetworkData CorporationUpdate(Corporation corp)
+        {
+            RequestBuffer data = new RequestBuffer(22, 48);
+            data.Write(corp.Id);
+            data.Write(corp.Name);
+            data.Write(corp.Alliance);
+            data.Write(corp.GarrisonRank);
+            data.Write(corp.ShipColor);
+            Location(data, corp.Garrison);
+            corp.Tech.Write(data);
+            return data;
+        }
+
+        public static INetworkData AllianceUpdate(Alliance alliance)
+        {
+            RequestBuffer data = new RequestBuffer(23, 8);
+            data.Write(alliance.Id);
+            data.Write(alliance.Leader);
+            data.Write((sbyte)alliance.Planet);
+            Location(data, alliance.PlanetEntity);
+            return data;
+        }
+
+        /// <summary>
+        /// The bidder is int.MinValue while nobody has bid; the time left counts down to the end.
+        /// </summary>
+        public static INetworkData AuctionUpdate(Auction auction)
+        {
+            RequestBuffer data = new RequestBuffer(24, 48);
+            data.Write(auction.Id);
+            auction.Item.Write(data);
+            data.Write(auction.Owner);
+            data.Write(auction.Bid);
+            data.Write(auction.Buyout);
+            data.Write(auction.Bidder);
+            data.Write((int)Math.Max(0, auction.EndsAt - Environment.TickCount64));
+            return data;
+        }
+
+        /// <summary>
+        /// A garrison's or planet's sector in normal space, or -1 for none deployed.
+        /// </summary>
+        private static void Location(IByteBuffer data, WorldEntity at)
+        {
+            if (at == null)
+            {
+                data.Write((sbyte)-1);
+                return;
+            }
+            data.Write((sbyte)at.X);
+            data.Write((sbyte)at.Y);
+            data.Write(false);
+        }
+
+        /// <summary>
         /// Type byte and id, then the fields each entity class's Set reads, base class first.
         /// </summary>
         private static void Entity(IByteBuffer data, WorldEntity entity)
@@ -267,6 +349,12 @@ namespace TheInfiniteBlack.StandIn
                     data.Write((sbyte)entity.Kind);
                     data.Write(0f);
                     break;
+                case EntityType.GARRISON:
+                    Owned(data, entity);
+                    data.Write((sbyte)entity.Level);
+                    data.Write(0f);
+                    data.Write((sbyte)0);
+                    break;
                 case EntityType.REPAIR_DRONE:
                     Owned(data, entity);
                     break;
@@ -291,14 +379,14 @@ namespace TheInfiniteBlack.StandIn
         }
 
         /// <summary>
-        /// Hull, then the owning player (int.MinValue for none); no corporation or alliance.
+        /// Hull, then the owning player (int.MinValue for none), corporation and alliance.
         /// </summary>
         private static void Owned(IByteBuffer data, WorldEntity entity)
         {
             data.Write((short)entity.Hull);
             data.Write(entity.Owner);
-            data.Write(short.MinValue);
-            data.Write(short.MinValue);
+            data.Write(entity.Corp);
+            data.Write(entity.Alliance);
         }
 
         private static INetworkData Items(RequestBuffer data, List<EquipmentItem> items)

@@ -33,8 +33,9 @@ namespace TheInfiniteBlack.StandIn
 
         private readonly StandInServer _server;
         private readonly World _world;
+        private readonly Social _social;
         private readonly byte[] _iv = RandomNumberGenerator.GetBytes(16);
-        private readonly List<EquipmentItem> _inventory = new List<EquipmentItem> { WeaponCache.Get(WeaponClass.AUTO_CANNON, 2, ItemRarity.COMMON, 100, false, false) };
+        private readonly List<EquipmentItem> _inventory = new List<EquipmentItem> { WeaponCache.Get(WeaponClass.AUTO_CANNON, 2, ItemRarity.UNCOMMON, 100, false, false) };
         private DataSender _sender;
         private PlayerAccount _account;
         private WorldEntity _ship;
@@ -48,11 +49,14 @@ namespace TheInfiniteBlack.StandIn
         {
             _server = server;
             _world = server.World;
+            _social = server.Social;
         }
 
         public PlayerAccount Account { get { return _account; } }
 
         public WorldEntity Ship { get { return _ship; } }
+
+        public int Credits { get { return _credits; } }
 
         public override void Connect(Socket socket)
         {
@@ -123,6 +127,21 @@ namespace TheInfiniteBlack.StandIn
                     case Requests.PLAYER:
                     case Requests.PLAYER_STATS:
                         OnPlayer(id, input.GetInt());
+                        break;
+                    case Requests.CHAT:
+                        _social.OnChat(this, input);
+                        break;
+                    case Requests.CORP_ROSTER:
+                        _social.OnRoster(this, input.GetShort(), (CorpRankType)input.Get());
+                        break;
+                    case Requests.SET_TECHNOLOGY:
+                        _social.OnTechnology(this, new Technology(input));
+                        break;
+                    case Requests.AUCTION_PAGE:
+                        _social.OnAuctionPage(this, (ItemType)input.Get(), (ItemRarity)input.Get());
+                        break;
+                    case Requests.AUCTION_BID:
+                        _social.OnAuctionBid(this, input.GetInt(), input.GetInt());
                         break;
                     default:
                         Record(id, "(" + (data.Length - 1) + " bytes)");
@@ -237,7 +256,7 @@ namespace TheInfiniteBlack.StandIn
             _ship.Resources[(int)ResourceType.METAL] = 5;
 
             Send(Commands.Player(_account.Name, _account.PlayerId, hardcore));
-            Send(Commands.PlayerStatus(_account.PlayerId, short.MinValue, true, 0));
+            Send(Commands.PlayerStatus(_account, true));
             Send(Commands.PlayerStats(_account.PlayerId, _account.Kills, 0));
             SendCredits();
             Send(Commands.PlayerBuyables(10, true));
@@ -248,6 +267,7 @@ namespace TheInfiniteBlack.StandIn
             Send(Commands.EntityInventory(_account.ShipId, _inventory));
             lock (_world)
             {
+                _social.Welcome(this);
                 Send(Commands.EntityUpdate(_ship));
                 _world.Join(this);
                 _world.ShowSector(this);
@@ -393,7 +413,7 @@ namespace TheInfiniteBlack.StandIn
             if (id == Requests.PLAYER)
             {
                 Send(Commands.Player(account.Name, account.PlayerId, false));
-                Send(Commands.PlayerStatus(account.PlayerId, short.MinValue, pilot != null, 0));
+                Send(Commands.PlayerStatus(account, pilot != null));
                 if (pilot != null)
                     Send(Commands.PlayerLocation(account.PlayerId, pilot.Ship.X, pilot.Ship.Y));
             }
@@ -439,7 +459,7 @@ namespace TheInfiniteBlack.StandIn
             _server.Record(new ReceivedRequest(Requests.Name(id), fields));
         }
 
-        private static string Refused(string refusal)
+        internal static string Refused(string refusal)
         {
             return refusal == null ? string.Empty : " refused: " + refusal;
         }

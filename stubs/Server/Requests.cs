@@ -8,6 +8,10 @@ namespace TheInfiniteBlack.StandIn
     {
         public const sbyte ALIVE = -1;
         public const sbyte ATTACK = -2;
+        public const sbyte AUCTION_BID = -3;
+        public const sbyte AUCTION_PAGE = -6;
+        public const sbyte CHAT = -9;
+        public const sbyte CORP_ROSTER = -10;
         public const sbyte FOLLOW = -14;
         public const sbyte HARVEST = -15;
         public const sbyte INVENTORY = -16;
@@ -17,6 +21,7 @@ namespace TheInfiniteBlack.StandIn
         public const sbyte PLAYER_STATS = -31;
         public const sbyte REPAIR_STARPORT = -33;
         public const sbyte REPAIR_TARGET = -34;
+        public const sbyte SET_TECHNOLOGY = -39;
         public const sbyte PURCHASE = -50;
         public const sbyte LOGIN = -67;
 

@@ -6,11 +6,13 @@ using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 
+using TheInfiniteBlack.Library.Client;
+
 namespace TheInfiniteBlack.StandIn
 {
     /// <summary>
-    /// Listens on loopback, keeps the accounts and the world in memory and records every request
-    /// it receives, so that a test in the same process can look at them.
+    /// Listens on loopback, keeps the accounts, the world and its social side in memory and
+    /// records every request it receives, so that a test in the same process can look at them.
     /// </summary>
     public class StandInServer : IDisposable
     {
@@ -29,6 +31,7 @@ namespace TheInfiniteBlack.StandIn
             Key = key;
             _out = output;
             World = new World();
+            Social = new Social(this);
             _listener = new TcpListener(IPAddress.Loopback, port);
             _listener.Start();
             Thread thread = new Thread(Accept);
@@ -41,6 +44,8 @@ namespace TheInfiniteBlack.StandIn
         public byte[] Key { get; }
 
         public World World { get; }
+
+        public Social Social { get; }
 
         public List<ReceivedRequest> Received
         {
@@ -95,6 +100,30 @@ namespace TheInfiniteBlack.StandIn
                 return _accounts.Find(a => a.PlayerId == playerId);
         }
 
+        internal PlayerAccount Find(string name)
+        {
+            lock (_accounts)
+                return _accounts.Find(a => a.Name.Equals(name, StringComparison.OrdinalIgnoreCase));
+        }
+
+        internal List<PlayerAccount> Accounts
+        {
+            get { lock (_accounts) return new List<PlayerAccount>(_accounts); }
+        }
+
+        /// <summary>
+        /// An account nobody logs in to (it has no password), which owns auctions.
+        /// </summary>
+        internal PlayerAccount Seller(string name)
+        {
+            lock (_accounts)
+            {
+                PlayerAccount account = new PlayerAccount(name, null, _nextId++, _nextId++);
+                _accounts.Add(account);
+                return account;
+            }
+        }
+
         private void Accept()
         {
             try
@@ -134,6 +163,8 @@ namespace TheInfiniteBlack.StandIn
         public int PlayerId { get; }
         public int ShipId { get; }
         public int Kills { get; set; }
+        public short CorpId { get; set; } = short.MinValue;
+        public CorpRankType Rank { get; set; }
     }
 
     /// <summary>

@@ -111,9 +111,19 @@ namespace TheInfiniteBlack.StandIn
             return entity != null && _entities.Contains(entity) && entity.X == ship.X && entity.Y == ship.Y;
         }
 
+        public void Add(WorldEntity entity)
+        {
+            _entities.Add(entity);
+        }
+
         public void Remove(WorldEntity entity)
         {
             _entities.Remove(entity);
+        }
+
+        public List<Connection> Pilots
+        {
+            get { return new List<Connection>(_pilots); }
         }
 
         public Connection Pilot(int playerId)
@@ -193,7 +203,7 @@ namespace TheInfiniteBlack.StandIn
             _entities.Add(pilot.Ship);
             _pilots.Add(pilot);
             Tell(pilot.Ship.X, pilot.Ship.Y, Commands.EntityArrive(pilot.Ship), pilot);
-            TellAll(Commands.PlayerStatus(pilot.Account.PlayerId, short.MinValue, true, 0), pilot);
+            TellAll(Commands.PlayerStatus(pilot.Account, true), pilot);
             TellAll(Commands.PlayerLocation(pilot.Account.PlayerId, pilot.Ship.X, pilot.Ship.Y), null);
         }
 
@@ -203,7 +213,7 @@ namespace TheInfiniteBlack.StandIn
                 return;
             _entities.Remove(pilot.Ship);
             Tell(pilot.Ship.X, pilot.Ship.Y, Commands.EntityExit(pilot.Ship.Id, type, Direction.None), null);
-            TellAll(Commands.PlayerStatus(pilot.Account.PlayerId, short.MinValue, false, 0), null);
+            TellAll(Commands.PlayerStatus(pilot.Account, false), null);
         }
 
         /// <summary>
@@ -232,8 +242,9 @@ namespace TheInfiniteBlack.StandIn
 
     /// <summary>
     /// Anything in a sector. Kind is the class of a ship, NPC, planet or asteroid, or the resource
-    /// of a drop; Amount the credits or resources of a drop; Items a ship's equipment, a
-    /// starport's stock or a dropped item; Resources a ship's hold.
+    /// of a drop; Level a garrison's; Amount the credits or resources of a drop; Items a ship's
+    /// equipment, a starport's stock or a dropped item; Resources a ship's hold; Corp and
+    /// Alliance the owners of a ship, garrison or planet (short.MinValue for none).
     /// </summary>
     public class WorldEntity
     {
@@ -252,6 +263,8 @@ namespace TheInfiniteBlack.StandIn
         public int Hull { get; set; }
         public int MaxHull { get; set; }
         public int Owner { get; set; } = int.MinValue;
+        public short Corp { get; set; } = short.MinValue;
+        public short Alliance { get; set; } = short.MinValue;
         public int Kind { get; set; }
         public int Level { get; set; }
         public int Amount { get; set; }

@@ -58,5 +58,15 @@ namespace TheInfiniteBlack.Library.Tests
             Pump(state, () => state.IsLoggedIn);
             return state;
         }
+
+        /// <summary>
+        /// A new account that waits until it has arrived in the start sector.
+        /// </summary>
+        internal GameState LogIn(RecordingUI ui, string name)
+        {
+            GameState state = Start(ui, new AccountManager(), name, "secret", true);
+            Pump(state, () => state.MyLoc != null);
+            return state;
+        }
     }
 }

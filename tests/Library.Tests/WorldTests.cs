@@ -16,13 +16,6 @@ namespace TheInfiniteBlack.Library.Tests
     /// </summary>
     public class WorldTests : StandInTests
     {
-        private GameState LogIn(RecordingUI ui, string name)
-        {
-            GameState state = Start(ui, new AccountManager(), name, "secret", true);
-            Pump(state, () => state.MyLoc != null);
-            return state;
-        }
-
         private static Sector At(GameState state, int x, int y)
         {
             return state.Map.Get(false, x, y);
