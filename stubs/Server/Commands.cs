@@ -25,15 +25,16 @@ namespace TheInfiniteBlack.StandIn
         }
 
         /// <summary>
-        /// Name, id, hardcore flag, ship skin and the seven account bytes.
+        /// Name, id, hardcore flag, ship skin and the seven account bytes (all 0).
         /// </summary>
-        public static INetworkData Player(string name, int playerId, bool hardcore)
+        public static INetworkData Player(string name, int playerId, bool hardcore, sbyte skin)
         {
             RequestBuffer data = new RequestBuffer(2, 32);
             data.Write(name);
             data.Write(playerId);
             data.Write(hardcore);
-            for (int i = 0; i < 8; i++)
+            data.Write(skin);
+            for (int i = 0; i < 7; i++)
                 data.Write((sbyte)0);
             return data;
         }
@@ -101,20 +102,18 @@ namespace TheInfiniteBlack.StandIn
         }
 
         /// <summary>
-        /// Hyper drive charges (suspended or not) and no other boosts, a bank and an inventory of
-        /// 20 items each.
+        /// The charges of hyper drive, super charge, tactics, mind surge and accelerate, the bank
+        /// and inventory caps, and whether each of the first four boosts is suspended.
         /// </summary>
-        public static INetworkData PlayerBuyables(short hyperDrive, bool suspendHyperDrive)
+        public static INetworkData PlayerBuyables(short[] charges, int bankCap, int inventoryCap, bool[] suspended)
         {
             RequestBuffer data = new RequestBuffer(8, 16);
-            data.Write(hyperDrive);
-            for (int i = 0; i < 4; i++)
-                data.Write((short)0);
-            data.Write((sbyte)20);
-            data.Write((sbyte)20);
-            data.Write(suspendHyperDrive);
-            for (int i = 0; i < 3; i++)
-                data.Write(false);
+            foreach (short count in charges)
+                data.Write(count);
+            data.Write((sbyte)bankCap);
+            data.Write((sbyte)inventoryCap);
+            foreach (bool off in suspended)
+                data.Write(off);
             return data;
         }
 
@@ -132,11 +131,11 @@ namespace TheInfiniteBlack.StandIn
         /// <summary>
         /// One byte per ship class; 0 marks an unlocked class.
         /// </summary>
-        public static INetworkData PlayerShips(params int[] unlocked)
+        public static INetworkData PlayerShips(bool[] unlocked)
         {
             RequestBuffer data = new RequestBuffer(10, 19);
-            for (int i = 0; i < 19; i++)
-                data.Write(System.Array.IndexOf(unlocked, i) >= 0 ? (sbyte)0 : (sbyte)1);
+            foreach (bool open in unlocked)
+                data.Write(open ? (sbyte)0 : (sbyte)1);
             return data;
         }
 
@@ -353,7 +352,9 @@ namespace TheInfiniteBlack.StandIn
                     Owned(data, entity);
                     data.Write((sbyte)entity.Level);
                     data.Write(0f);
-                    data.Write((sbyte)0);
+                    data.Write((sbyte)entity.Items.Count);
+                    foreach (EquipmentItem item in entity.Items)
+                        item.Write(data);
                     break;
                 case EntityType.REPAIR_DRONE:
                     Owned(data, entity);

@@ -16,10 +16,11 @@ namespace TheInfiniteBlack.StandIn
 {
     /// <summary>
     /// One connected client: greets it with the handshake, logs it in, puts its ship in the world
-    /// and acts on its requests. A logged-in connection flies an interceptor whose armor brings its
-    /// move cooldown down to the 1 s least, so that courses are quick.
+    /// and acts on its requests (the player's actions are in Actions.cs). A logged-in connection
+    /// flies an interceptor whose armor brings its move cooldown down to the 1 s least, so that
+    /// courses are quick; its hull and hold stay the interceptor's whatever class it swaps to.
     /// </summary>
-    public class Connection : DataReceiver
+    public partial class Connection : DataReceiver
     {
         private const int INTERCEPTOR_HULL = 3000;
         private const int INTERCEPTOR_HOLD = 15;
@@ -57,6 +58,8 @@ namespace TheInfiniteBlack.StandIn
         public WorldEntity Ship { get { return _ship; } }
 
         public int Credits { get { return _credits; } }
+
+        public List<EquipmentItem> Inventory { get { return _inventory; } }
 
         public override void Connect(Socket socket)
         {
@@ -144,7 +147,8 @@ namespace TheInfiniteBlack.StandIn
                         _social.OnAuctionBid(this, input.GetInt(), input.GetInt());
                         break;
                     default:
-                        Record(id, "(" + (data.Length - 1) + " bytes)");
+                        if (!OnAction(id, input))
+                            Record(id, "(" + (data.Length - 1) + " bytes)");
                         break;
                 }
             }
@@ -253,16 +257,20 @@ namespace TheInfiniteBlack.StandIn
             _ship.Items.Add(WeaponCache.Get(WeaponClass.AUTO_CANNON, 3, ItemRarity.COMMON, 100, false, false));
             _ship.MaxHull = INTERCEPTOR_HULL + _ship.Items.Sum(i => i.MaxHullBonus);
             _ship.Hull = _ship.MaxHull;
+            _ship.Resources[(int)ResourceType.GAS] = 8;
             _ship.Resources[(int)ResourceType.METAL] = 5;
+            _ship.Resources[(int)ResourceType.RADIOACTIVE] = 4;
+            _ships[(int)ShipClass.Shuttle] = true;
+            _ships[(int)ShipClass.Interceptor] = true;
 
-            Send(Commands.Player(_account.Name, _account.PlayerId, hardcore));
+            Send(Commands.Player(_account.Name, _account.PlayerId, hardcore, _account.Skin));
             Send(Commands.PlayerStatus(_account, true));
             Send(Commands.PlayerStats(_account.PlayerId, _account.Kills, 0));
             SendCredits();
-            Send(Commands.PlayerBuyables(10, true));
+            Send(Commands.PlayerBuyables(new short[] { 10, 5, 5, 0, 0 }, CAP, CAP, new[] { true, true, false, false }));
             Send(Commands.PlayerCooldowns(0, 0, 0, 0, 0));
-            Send(Commands.PlayerShips((int)ShipClass.Shuttle, (int)ShipClass.Interceptor));
-            Send(Commands.PlayerBank(new List<EquipmentItem> { ArmorCache.Get(ArmorClass.TITANIUM_HULL, 3, ItemRarity.COMMON, 100, false, true) }));
+            Send(Commands.PlayerShips(_ships));
+            Send(Commands.PlayerBank(_bank));
             Send(Commands.PlayerLoad(_account.PlayerId, _account.ShipId));
             Send(Commands.EntityInventory(_account.ShipId, _inventory));
             lock (_world)
@@ -284,11 +292,20 @@ namespace TheInfiniteBlack.StandIn
             Record(Requests.MOVE, "direction=" + direction + Refused(refusal));
             if (refusal != null)
                 return;
-            StopAttack();
-            _world.Tell(_ship.X, _ship.Y, Commands.EntityExit(_ship.Id, EntityExitType.Traveled, direction), this);
             int[] to = World.Step(_ship.X, _ship.Y, direction);
-            _ship.X = to[0];
-            _ship.Y = to[1];
+            Relocate(to[0], to[1], EntityExitType.Traveled, direction);
+        }
+
+        /// <summary>
+        /// The others in the sector left see the ship go, those in the new one see it arrive, and
+        /// the pilot gets the new sector.
+        /// </summary>
+        private void Relocate(int x, int y, EntityExitType exit, Direction direction)
+        {
+            StopAttack();
+            _world.Tell(_ship.X, _ship.Y, Commands.EntityExit(_ship.Id, exit, direction), this);
+            _ship.X = x;
+            _ship.Y = y;
             _world.Tell(_ship.X, _ship.Y, Commands.EntityArrive(_ship), this);
             _world.ShowSector(this);
             _world.TellAll(Commands.PlayerLocation(_account.PlayerId, _ship.X, _ship.Y), null);
@@ -389,15 +406,19 @@ namespace TheInfiniteBlack.StandIn
             _world.Tell(_ship.X, _ship.Y, Commands.EntityUpdate(_ship), null);
         }
 
+        /// <summary>
+        /// A ship's inventory (its pilot's), or a starport's stock or a garrison's store, when
+        /// in the sector.
+        /// </summary>
         private void OnInventory(int entityId)
         {
-            WorldEntity starPort = _world.Find(entityId);
-            bool isStarPort = _world.IsHere(starPort, _ship) && starPort.Type == EntityType.STARPORT;
-            Record(Requests.INVENTORY, "entity=" + entityId + Refused(entityId == _ship.Id || isStarPort ? null : "not here"));
-            if (entityId == _ship.Id)
-                Send(Commands.EntityInventory(_ship.Id, _inventory));
-            else if (isStarPort)
-                Send(Commands.EntityInventory(starPort.Id, starPort.Items));
+            WorldEntity entity = _world.Find(entityId);
+            Connection pilot = _world.Pilots.Find(p => p.Ship == entity);
+            List<EquipmentItem> items = !_world.IsHere(entity, _ship) ? null : pilot != null ? pilot.Inventory
+                : entity.Type == EntityType.STARPORT || entity.Type == EntityType.GARRISON ? entity.Items : null;
+            Record(Requests.INVENTORY, "entity=" + entityId + Refused(items == null ? "not here" : null));
+            if (items != null)
+                Send(Commands.EntityInventory(entityId, items));
         }
 
         /// <summary>
@@ -412,7 +433,7 @@ namespace TheInfiniteBlack.StandIn
             Connection pilot = _world.Pilot(playerId);
             if (id == Requests.PLAYER)
             {
-                Send(Commands.Player(account.Name, account.PlayerId, false));
+                Send(Commands.Player(account.Name, account.PlayerId, false, account.Skin));
                 Send(Commands.PlayerStatus(account, pilot != null));
                 if (pilot != null)
                     Send(Commands.PlayerLocation(account.PlayerId, pilot.Ship.X, pilot.Ship.Y));
@@ -435,9 +456,16 @@ namespace TheInfiniteBlack.StandIn
         /// </summary>
         private void Stow(int resource, int count)
         {
-            int hold = INTERCEPTOR_HOLD + _ship.Items.Sum(i => i.ResourceCapacity);
-            _ship.Resources[resource] = Math.Min(hold, _ship.Resources[resource] + count);
+            _ship.Resources[resource] = Math.Min(Hold(_ship), _ship.Resources[resource] + count);
             _world.Tell(_ship.X, _ship.Y, Commands.EntityUpdate(_ship), null);
+        }
+
+        /// <summary>
+        /// How much of each resource a ship holds at most.
+        /// </summary>
+        private static int Hold(WorldEntity ship)
+        {
+            return INTERCEPTOR_HOLD + ship.Items.Sum(i => i.ResourceCapacity);
         }
 
         /// <summary>
@@ -451,7 +479,7 @@ namespace TheInfiniteBlack.StandIn
 
         private void SendCredits()
         {
-            Send(Commands.PlayerCredits(_credits, 500, 12.5f, 100));
+            Send(Commands.PlayerCredits(_credits, _blackDollars, _rewardPoints, _combatPoints));
         }
 
         private void Record(sbyte id, string fields)

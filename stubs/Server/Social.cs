@@ -14,7 +14,8 @@ namespace TheInfiniteBlack.StandIn
     /// <summary>
     /// Chat, corporations, alliances and auctions. Chat goes to the players it is meant for. Of
     /// the ':' commands it acts on :CREATE, :INVITE, :DEPLOYGARRISON, :ALLIANCECREATE,
-    /// :ALLIANCEINVITE and :DEPLOYPLANET and only prints the others. Nothing costs credits here;
+    /// :ALLIANCEINVITE, :DEPLOYPLANET and :UNLOCK (a ship for points, see Connection.Unlock) and
+    /// only prints the others (the boost toggles among them). Nothing costs credits here;
     /// an invite makes the named player a recruit at once and an alliance invite takes the
     /// corporation in at once, with no accept step. Corporation and alliance news goes to every
     /// pilot. Callers hold the world's lock.
@@ -173,6 +174,9 @@ namespace TheInfiniteBlack.StandIn
                 case ":DEPLOYPLANET":
                     refusal = DeployPlanet(from);
                     break;
+                case ":UNLOCK":
+                    refusal = Unlock(from, argument);
+                    break;
                 default:
                     return null;
             }
@@ -274,11 +278,37 @@ namespace TheInfiniteBlack.StandIn
         }
 
         /// <summary>
-        /// A garrison or planet of the pilot's, arriving in the pilot's sector.
+        /// ":UNLOCK name ShipClass", the class named without spaces, for the named pilot online.
+        /// </summary>
+        private string Unlock(Connection from, string argument)
+        {
+            string[] words = argument.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            PlayerAccount account = words.Length == 2 ? _server.Find(words[0]) : null;
+            Connection pilot = account == null ? null : _world.Pilot(account.PlayerId);
+            if (pilot == null)
+                return "Usage: :UNLOCK <online player> <ship class>";
+            foreach (ShipClass ship in Enum.GetValues<ShipClass>())
+                if (ship.Name().Replace(" ", string.Empty).Equals(words[1], StringComparison.OrdinalIgnoreCase))
+                    return pilot.Unlock(ship);
+            return "No ship class named '" + words[1] + "'!";
+        }
+
+        /// <summary>
+        /// The garrison of the account's corporation, or null.
+        /// </summary>
+        public WorldEntity GarrisonOf(PlayerAccount account)
+        {
+            Corporation corp = CorpOf(account);
+            return corp == null ? null : corp.Garrison;
+        }
+
+        /// <summary>
+        /// A garrison or planet, the corporation's or alliance's rather than the pilot's, arriving
+        /// in the pilot's sector.
         /// </summary>
         private WorldEntity Deploy(Connection from, EntityType type, int id, int level, int hull)
         {
-            WorldEntity entity = new WorldEntity(type, id, from.Ship.X, from.Ship.Y) { Owner = from.Account.PlayerId, Level = level, Kind = level, Hull = hull, MaxHull = hull };
+            WorldEntity entity = new WorldEntity(type, id, from.Ship.X, from.Ship.Y) { Level = level, Kind = level, Hull = hull, MaxHull = hull };
             Dress(entity, from.Account);
             _world.Add(entity);
             _world.Tell(entity.X, entity.Y, Commands.EntityArrive(entity), null);

@@ -163,6 +163,7 @@ namespace TheInfiniteBlack.StandIn
         public int PlayerId { get; }
         public int ShipId { get; }
         public int Kills { get; set; }
+        public sbyte Skin { get; set; }
         public short CorpId { get; set; } = short.MinValue;
         public CorpRankType Rank { get; set; }
     }

@@ -18,30 +18,6 @@ namespace TheInfiniteBlack.Library.Tests
     /// </summary>
     public class SocialTests : StandInTests
     {
-        // Sends what the last confirmation window sends on accept, as a host would.
-        private static void Accept(GameState state, RecordingUI ui)
-        {
-            state.Net.Send(Windows(ui).Last().Accept);
-        }
-
-        private static AcceptDeclineWindowEventArgs[] Windows(RecordingUI ui)
-        {
-            return ui.Events.OfType<AcceptDeclineWindowEventArgs>().ToArray();
-        }
-
-        private static string Popup(RecordingUI ui)
-        {
-            return ui.Events.OfType<PopupWindowEventArgs>().Select(p => p.Text).LastOrDefault();
-        }
-
-        // The first line of the window the call opened, or else the popup it showed.
-        private static string Shown(RecordingUI ui, Action call)
-        {
-            int windows = Windows(ui).Length;
-            call();
-            return Windows(ui).Length > windows ? Windows(ui).Last().Text.Split('\n')[0] : Popup(ui);
-        }
-
         private static bool Heard(RecordingUI ui, ChatType type, string text)
         {
             return ui.Events.OfType<ChatEventArgs>().Any(c => c.Type == type && c.Text.Contains(text));
@@ -50,14 +26,6 @@ namespace TheInfiniteBlack.Library.Tests
         private void Sent(GameState state, string fields)
         {
             Pump(state, () => _server.Received.Any(r => r.Name == "RequestChat" && r.Fields == fields));
-        }
-
-        private static void CreateCorp(GameState state, RecordingUI ui, string name)
-        {
-            state.Bank.Credits = 20000000;
-            state.DoCorpCreate(name);
-            Accept(state, ui);
-            Pump(state, () => state.MyPlayer.IsCorpLeader && state.MyPlayer.MyCorporation.Name == name);
         }
 
         // The leader's corporation takes in the other player; gives that member as the leader sees it.
@@ -70,13 +38,6 @@ namespace TheInfiniteBlack.Library.Tests
             Pump(leader, () => member.MyCorporation == leader.MyPlayer.MyCorporation && member.Name == other.MyPlayer.Name);
             Pump(other, () => other.MyPlayer.MyCorporation != null);
             return member;
-        }
-
-        private static void Deploy(GameState state, RecordingUI ui, Action deploy, Func<bool> deployed)
-        {
-            deploy();
-            Accept(state, ui);
-            Pump(state, deployed);
         }
 
         [Fact]

@@ -1,8 +1,10 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Security.Cryptography;
 using System.Threading;
 using TheInfiniteBlack.Library.Client;
+using TheInfiniteBlack.Library.Client.Events;
 using TheInfiniteBlack.Library.Client.Settings;
 using TheInfiniteBlack.StandIn;
 using Xunit;
@@ -57,6 +59,63 @@ namespace TheInfiniteBlack.Library.Tests
             GameState state = Start(ui, accounts, name, password, isNew);
             Pump(state, () => state.IsLoggedIn);
             return state;
+        }
+
+        internal static Sector At(GameState state, int x, int y)
+        {
+            return state.Map.Get(false, x, y);
+        }
+
+        internal static void Fly(GameState state, int x, int y)
+        {
+            state.Course.Set(At(state, x, y));
+            state.Course.Resume();
+            Pump(state, () => state.MyLoc == At(state, x, y));
+        }
+
+        internal static bool Alerted(RecordingUI ui, string text)
+        {
+            return ui.Events.OfType<ChatEventArgs>().Any(c => c.Type == ChatType.ALERT && c.Text.Contains(text));
+        }
+
+        internal static AcceptDeclineWindowEventArgs[] Windows(RecordingUI ui)
+        {
+            return ui.Events.OfType<AcceptDeclineWindowEventArgs>().ToArray();
+        }
+
+        // The last popup the player can close (the login's progress popups are left out).
+        internal static string Popup(RecordingUI ui)
+        {
+            return ui.Events.OfType<PopupWindowEventArgs>().Where(p => p.CanClose).Select(p => p.Text).LastOrDefault();
+        }
+
+        // The first line of the window the call opened, or else the popup it showed.
+        internal static string Shown(RecordingUI ui, Action call)
+        {
+            int windows = Windows(ui).Length;
+            call();
+            return Windows(ui).Length > windows ? Windows(ui).Last().Text.Split('\n')[0] : Popup(ui);
+        }
+
+        // Sends what the last confirmation window sends on accept, as a host would.
+        internal static void Accept(GameState state, RecordingUI ui)
+        {
+            state.Net.Send(Windows(ui).Last().Accept);
+        }
+
+        internal static void CreateCorp(GameState state, RecordingUI ui, string name)
+        {
+            state.Bank.Credits = 20000000;
+            state.DoCorpCreate(name);
+            Accept(state, ui);
+            Pump(state, () => state.MyPlayer.IsCorpLeader && state.MyPlayer.MyCorporation.Name == name);
+        }
+
+        internal static void Deploy(GameState state, RecordingUI ui, Action deploy, Func<bool> deployed)
+        {
+            deploy();
+            Accept(state, ui);
+            Pump(state, deployed);
         }
 
         /// <summary>

@@ -16,18 +16,6 @@ namespace TheInfiniteBlack.Library.Tests
     /// </summary>
     public class WorldTests : StandInTests
     {
-        private static Sector At(GameState state, int x, int y)
-        {
-            return state.Map.Get(false, x, y);
-        }
-
-        private static void Fly(GameState state, int x, int y)
-        {
-            state.Course.Set(At(state, x, y));
-            state.Course.Resume();
-            Pump(state, () => state.MyLoc == At(state, x, y));
-        }
-
         private static void Wait(GameState state, int ms)
         {
             DateTime end = DateTime.UtcNow.AddMilliseconds(ms);
@@ -37,11 +25,6 @@ namespace TheInfiniteBlack.Library.Tests
         private static T Local<T>(GameState state) where T : Entity
         {
             return state.Local.Values.OfType<T>().First();
-        }
-
-        private static bool Alerted(RecordingUI ui, string text)
-        {
-            return ui.Events.OfType<ChatEventArgs>().Any(c => c.Type == ChatType.ALERT && c.Text.Contains(text));
         }
 
         private bool Received(string name, string fields)
