@@ -9,8 +9,8 @@ namespace Example
 {
     /// <summary>
     /// dotnet run --project example -- SERVER PORT NAME PASSWORD KEY [new]
-    /// KEY is the 16-byte login key as 32 hex digits. Each typed line is sent as sector chat;
-    /// the end of input disconnects.
+    /// KEY is the 16-byte login key as 32 hex digits. Once logged in, each typed line is sent as
+    /// sector chat; the end of input disconnects.
     /// </summary>
     public static class Program
     {
@@ -38,12 +38,13 @@ namespace Example
             GameState state = new GameState(new ConsoleUserInterface(), new AccountManager(), login);
             state.Connect(key);
 
-            // Lines are read on their own thread, so the game keeps updating while waiting.
+            // Lines are read on their own thread, so the game keeps updating while waiting; they are
+            // taken only once logged in, so piped input waits for the login too.
             Task<string> line = Task.Run(() => Console.ReadLine());
             while (state.Net.Connected)
             {
                 state.OnUpdate();
-                if (line.IsCompleted)
+                if (state.IsLoggedIn && line.IsCompleted)
                 {
                     if (line.Result == null)
                     {

@@ -40,6 +40,8 @@ namespace TheInfiniteBlack.Library.Client {
             Sector prev = _state.MyLoc;
             Sector current = prev;
             List<Sector> disconnected = null;
+            // Not located yet, as after a reconnect until the login's sector arrives.
+            if (prev == null) return;
 
             // Walks the course from the current location; any sector not connected to the last
             // reachable one is dropped, and the trimmed list replaces the course.

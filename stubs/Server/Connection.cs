@@ -42,7 +42,8 @@ namespace TheInfiniteBlack.StandIn
         private WorldEntity _ship;
         private WorldEntity _target;
         private bool _grappled;
-        private int _credits = 25000;
+        // Enough for the dearest thing a player can start: an alliance.
+        private int _credits = 10000000;
         private long _harvestAt;
         private long _repairAt;
 
@@ -226,7 +227,9 @@ namespace TheInfiniteBlack.StandIn
             if (_ship != null)
                 return;
             _account = account;
-            SendOpeningState(hardcore);
+            if (isNew)
+                _account.Hardcore = hardcore;
+            SendOpeningState();
         }
 
         private string Decrypt(byte[] bytes)
@@ -250,7 +253,7 @@ namespace TheInfiniteBlack.StandIn
         /// under the player's name; the ship exists only after it, so its inventory, its entity
         /// and its sector come last.
         /// </summary>
-        private void SendOpeningState(bool hardcore)
+        private void SendOpeningState()
         {
             _ship = new WorldEntity(EntityType.SHIP, _account.ShipId, World.SOL, World.SOL) { Kind = (int)ShipClass.Interceptor, Owner = _account.PlayerId };
             _ship.Items.Add(ArmorCache.Get(ArmorClass.TITANIUM_HULL, 6, ItemRarity.COMMON, 100, false, false));
@@ -263,7 +266,7 @@ namespace TheInfiniteBlack.StandIn
             _ships[(int)ShipClass.Shuttle] = true;
             _ships[(int)ShipClass.Interceptor] = true;
 
-            Send(Commands.Player(_account.Name, _account.PlayerId, hardcore, _account.Skin));
+            Send(Commands.Player(_account.Name, _account.PlayerId, _account.Hardcore, _account.Skin));
             Send(Commands.PlayerStatus(_account, true));
             Send(Commands.PlayerStats(_account.PlayerId, _account.Kills, 0));
             SendCredits();
@@ -433,7 +436,7 @@ namespace TheInfiniteBlack.StandIn
             Connection pilot = _world.Pilot(playerId);
             if (id == Requests.PLAYER)
             {
-                Send(Commands.Player(account.Name, account.PlayerId, false, account.Skin));
+                Send(Commands.Player(account.Name, account.PlayerId, account.Hardcore, account.Skin));
                 Send(Commands.PlayerStatus(account, pilot != null));
                 if (pilot != null)
                     Send(Commands.PlayerLocation(account.PlayerId, pilot.Ship.X, pilot.Ship.Y));

@@ -145,6 +145,10 @@ namespace TheInfiniteBlack.StandIn
             catch (ObjectDisposedException)
             {
             }
+            catch (InvalidOperationException)
+            {
+                // Stopped before AcceptSocket was called again ("Not listening").
+            }
         }
     }
 
@@ -162,6 +166,7 @@ namespace TheInfiniteBlack.StandIn
         public string Password { get; }
         public int PlayerId { get; }
         public int ShipId { get; }
+        public bool Hardcore { get; set; }
         public int Kills { get; set; }
         public sbyte Skin { get; set; }
         public short CorpId { get; set; } = short.MinValue;

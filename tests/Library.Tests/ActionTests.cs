@@ -12,7 +12,7 @@ namespace TheInfiniteBlack.Library.Tests
     /// JOBS E1-E6 through GameState against the stand-in. A new player starts at Earth beside a
     /// starport: 8 gas, 5 metals, 4 radioactives (hold 15), an uncommon weapon in the inventory,
     /// one item of each type in the bank (harvester and special no-drop, armor and engine
-    /// bind-on-equip), 25,000 credits, 5,000 BlackDollars, 120.5 reward and 1,200 combat points,
+    /// bind-on-equip), 10,000,000 credits, 5,000 BlackDollars, 120.5 reward and 1,200 combat points,
     /// shuttle and interceptor unlocked, hyper drive and super charge off, tactics on.
     /// </summary>
     public class ActionTests : StandInTests
@@ -67,7 +67,7 @@ namespace TheInfiniteBlack.Library.Tests
             Pump(state, () => state.Bank.BlackDollars == 4990 && state.MyShip.Organics == 2);
 
             Assert.Equal(new[] { 0, 0, 0 }, new[] { state.MyShip.Gas, state.MyShip.Metals, state.MyShip.Radioactives });
-            Assert.Equal(25000 + 10 * 100 - 2 * 100, state.Bank.Credits);
+            Assert.Equal(10000000 + 10 * 100 - 2 * 100, state.Bank.Credits);
             Pump(other, () => other.MyShip.Gas == 9 && other.MyShip.Metals == 7);
             Assert.Equal(new[] { "organics=0 gas=1 metals=0 radioactives=0 darkMatter=0" }, Got("RequestJettison"));
             Assert.Equal(new[] { "organics=0 gas=1 metals=2 radioactives=0 darkMatter=0 target=" + hauler.ID }, Got("RequestTransfer"));
@@ -119,7 +119,7 @@ namespace TheInfiniteBlack.Library.Tests
             Pump(state, () => state.MyShip.Inventory.Count == 0 && ui.Events.OfType<InventoryChangedEventArgs>().Count(e => e.Entity == port) > shown);
 
             Assert.Null(state.MyShip.GetEquippedItem(ItemType.WEAPON));
-            Assert.Equal(25000 + storage.StarPortSellValue, state.Bank.Credits);
+            Assert.Equal(10000000 + storage.StarPortSellValue, state.Bank.Credits);
             Assert.True(Alerted(ui, "Un-Equipping"));
             Assert.Equal(new[] { Item(storage) }, Got("RequestItemRemoveFromBank"));
             Assert.Equal(new[] { Item(cannon) }, Got("RequestItemMoveToBank"));
@@ -241,7 +241,6 @@ namespace TheInfiniteBlack.Library.Tests
         [InlineData(ShipClass.WyrdInvader, CurrencyType.BlackDollars, true, "Unlock the Wyrd Invader for 2,000 BlackDollars", "Purchase item=Wyrd Invader")]
         [InlineData(ShipClass.Titan, CurrencyType.RewardPoints, false, "Unlock the Titan for 100.0 :REWARD Points", "RequestChat type=SECTOR text=:UNLOCK Buyer Titan")]
         [InlineData(ShipClass.WyrdInvader, CurrencyType.CombatPoints, false, "Unlock the Wyrd Invader for 1,000 :COMBAT Points", "RequestChat type=SECTOR text=:UNLOCK Buyer WyrdInvader")]
-        [InlineData(ShipClass.Frigate, CurrencyType.Credits, false, "The Frigate costs $60,000 Credits!\nYou only have $25,000...", null)]
         [InlineData(ShipClass.Flagship, CurrencyType.RewardPoints, false, "The Flagship costs 150 Reward Points!\nYou only have 120.5...\nType :REWARD in chat for details!", null)]
         [InlineData(ShipClass.Devastator, CurrencyType.Credits, false, "The Devastator can not be purchased with Credits!", null)]
         [InlineData(ShipClass.Corvette, CurrencyType.Credits, true, "You may only do that at a friendly planet!", null)]

@@ -32,11 +32,15 @@ namespace TheInfiniteBlack.Library.Tests
         }
 
         [Fact]
-        public void B2_NewAccount_SendsLookBytes()
+        public void B2_NewAccount_SendsLookBytesAndKeepsHardcore()
         {
-            GameState state = LogIn(new RecordingUI(), new AccountManager(), "Rookie", "pass", true);
+            GameState state = LogIn(new RecordingUI(), new AccountManager(), "Rookie", "pass", true, true);
+            GameState other = LogIn(new RecordingUI(), "Watcher");
+            ClientPlayer rookie = other.Players.Get(state.MyPlayer.ID);
+            Pump(other, () => rookie.Name == "Rookie");
 
-            Assert.True(state.IsLoggedIn);
+            Assert.True(rookie.Hardcore);
+            Assert.True(state.MyPlayer.Hardcore);
             Assert.Contains(_server.Received, r => r.Name == "Login" && r.Fields.Contains("new=True") && r.Fields.Contains("face=3 attribute=4 hair=5"));
         }
 
@@ -79,6 +83,21 @@ namespace TheInfiniteBlack.Library.Tests
             Assert.False(state.IsLoggedIn);
             Assert.Null(state.MyPlayer);
             Assert.Equal("secret", accounts.Values.Single().Password);
+        }
+
+        [Fact]
+        public void B5_Reconnect_FliesTheCourseSetBefore()
+        {
+            LogIn(new RecordingUI(), new AccountManager(), "Rover", "secret", true).Disconnect("done");
+            GameState state = LogIn(new RecordingUI(), new AccountManager(), "Rover", "secret", false);
+            Pump(state, () => state.MyLoc != null);
+            state.Course.Set(At(state, 40, 39));
+            state.Course.Resume();
+            state.Disconnect("Away");
+            state.Connect(null);
+            Pump(state, () => state.MyLoc == At(state, 40, 39));
+
+            Assert.Contains(_server.Received, r => r.ToString() == "RequestMove direction=E");
         }
 
         [Fact]

@@ -11,7 +11,7 @@ namespace TheInfiniteBlack.Library.Tests
 {
     /// <summary>
     /// JOBS D1-D6 through GameState against the stand-in, which charges nothing for corporations
-    /// and alliances (the tests give the client the credits its own checks ask for), makes an
+    /// and alliances (a new player's credits pass the client's own checks for them), makes an
     /// invited player a recruit at once, and holds three auctions: a common Mass Driver (bid
     /// 1,000, buyout 5,000) and a common Ripper (no buyout) on the common weapons page, and an
     /// uncommon armor on another page.
@@ -272,7 +272,6 @@ namespace TheInfiniteBlack.Library.Tests
         {
             RecordingUI ui = new RecordingUI();
             GameState state = LogIn(ui, "Founder");
-            state.Bank.Credits = 1000000;
             if (rename)
                 CreateCorp(state, ui, "Star Fleet");
 

@@ -41,22 +41,22 @@ namespace TheInfiniteBlack.Library.Tests
             Assert.True(until(), "timed out");
         }
 
-        internal GameState Start(RecordingUI ui, AccountManager accounts, string name, string password, bool isNew)
+        internal GameState Start(RecordingUI ui, AccountManager accounts, string name, string password, bool isNew, bool hardcore = false)
         {
             LoginRequest login = new LoginRequest
             {
                 ServerIP = "127.0.0.1", ServerPort = _server.Port, Name = name, Password = password, IsNewAccount = isNew,
                 DeviceID = "device-0001", DeviceOS = "Linux", DeviceModel = "Test", DeviceName = "Bench",
-                FaceByte = 3, AttributeByte = 4, HairByte = 5
+                FaceByte = 3, AttributeByte = 4, HairByte = 5, IsHardcore = hardcore
             };
             GameState state = new GameState(ui, accounts, login);
             state.Connect((sbyte[])(Array)_key);
             return state;
         }
 
-        internal GameState LogIn(RecordingUI ui, AccountManager accounts, string name, string password, bool isNew)
+        internal GameState LogIn(RecordingUI ui, AccountManager accounts, string name, string password, bool isNew, bool hardcore = false)
         {
-            GameState state = Start(ui, accounts, name, password, isNew);
+            GameState state = Start(ui, accounts, name, password, isNew, hardcore);
             Pump(state, () => state.IsLoggedIn);
             return state;
         }
@@ -105,7 +105,6 @@ namespace TheInfiniteBlack.Library.Tests
 
         internal static void CreateCorp(GameState state, RecordingUI ui, string name)
         {
-            state.Bank.Credits = 20000000;
             state.DoCorpCreate(name);
             Accept(state, ui);
             Pump(state, () => state.MyPlayer.IsCorpLeader && state.MyPlayer.MyCorporation.Name == name);
