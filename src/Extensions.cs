@@ -241,78 +241,36 @@ namespace TheInfiniteBlack.Library {
 
         public static string Name(this NpcClass type) {
             switch (type) {
-                case NpcClass.Swarmer: return "Swarmer";
-                case NpcClass.Stinger: return "Stinger";
-                case NpcClass.Brood: return "Brood";
-                case NpcClass.Behemoth: return "Behemoth";
                 case NpcClass.Hive: return "Hive";
                 case NpcClass.Raider: return "Raider";
-                case NpcClass.Marauder: return "Marauder";
-                case NpcClass.Corsair: return "Corsair";
-                case NpcClass.Warlord: return "Warlord";
                 case NpcClass.Stronghold: return "Stronghold";
                 case NpcClass.Scout: return "Scout";
-                case NpcClass.Invader: return "Invader";
-                case NpcClass.Assassin: return "Assassin";
-                case NpcClass.Reaper: return "Reaper";
                 case NpcClass.SeedWorld: return "Seed World";
-                case NpcClass.Wraith: return "Wraith";
-                case NpcClass.Phantom: return "Phantom";
-                case NpcClass.Leviathan: return "Leviathan";
                 default: return "ERR";
             }
         }
 
         public static NpcFaction Faction(this NpcClass type) {
             switch (type) {
-                case NpcClass.Swarmer:
-                case NpcClass.Stinger:
-                case NpcClass.Brood:
-                case NpcClass.Behemoth:
                 case NpcClass.Hive: return NpcFaction.HETEROCLITE;
                 case NpcClass.Raider:
-                case NpcClass.Marauder:
-                case NpcClass.Corsair:
-                case NpcClass.Warlord:
                 case NpcClass.Stronghold: return NpcFaction.PIRATE;
                 case NpcClass.Scout:
-                case NpcClass.Invader:
-                case NpcClass.Assassin:
-                case NpcClass.Reaper:
                 case NpcClass.SeedWorld: return NpcFaction.WYRD;
-                case NpcClass.Wraith:
-                case NpcClass.Phantom:
-                case NpcClass.Leviathan: return NpcFaction.RIFT;
                 default: return NpcFaction.NULL;
             }
         }
 
         /// <summary>
         /// Hull points of the class plus the level value, times 150; e.g. a Raider (9) as ELITE
-        /// gives (9 + 1) * 150 = 1500, which Npc.MaxHull then doubles. Immobile classes have
-        /// points too, though Npc.MaxHull gives them fixed hulls instead.
+        /// gives (9 + 1) * 150 = 1500, which Npc.MaxHull then doubles. Immobile classes get fixed
+        /// hulls from Npc.MaxHull instead.
         /// </summary>
         public static int HullBase(this NpcClass type, NpcLevel level) {
             int points;
             switch (type) {
-                case NpcClass.Swarmer: points = 8; break;
-                case NpcClass.Stinger: points = 11; break;
-                case NpcClass.Brood: points = 14; break;
-                case NpcClass.Behemoth: points = 20; break;
-                case NpcClass.Hive: points = 30; break;
                 case NpcClass.Raider: points = 9; break;
-                case NpcClass.Marauder: points = 12; break;
-                case NpcClass.Corsair: points = 15; break;
-                case NpcClass.Warlord: points = 21; break;
-                case NpcClass.Stronghold: points = 30; break;
                 case NpcClass.Scout: points = 10; break;
-                case NpcClass.Invader: points = 13; break;
-                case NpcClass.Assassin: points = 16; break;
-                case NpcClass.Reaper: points = 22; break;
-                case NpcClass.SeedWorld: points = 30; break;
-                case NpcClass.Wraith: points = 18; break;
-                case NpcClass.Phantom: points = 24; break;
-                case NpcClass.Leviathan: points = 32; break;
                 default: return 0;
             }
             return (points + (int)level) * 150;

@@ -26,8 +26,7 @@ namespace TheInfiniteBlack.Library
 
         private static string GetName(object sender)
         {
-            // SocketHelper logs with a socket that may still be null.
-            return sender != null ? sender.GetType().Name : "null";
+            return sender.GetType().Name;
         }
     }
 }

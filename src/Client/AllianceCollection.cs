@@ -9,8 +9,6 @@ namespace TheInfiniteBlack.Library.Client {
         private readonly Dictionary<short, ClientAlliance> _values = new Dictionary<short, ClientAlliance>();
         private readonly IGameState _state;
 
-        public IEnumerable<ClientAlliance> Values { get { return _values.Values; } }
-
         public AllianceCollection(IGameState state) {
             _state = state;
         }

@@ -7,8 +7,6 @@ namespace TheInfiniteBlack.Library.Client
     {
         readonly IGameState _state;
 
-        public IGameState State { get { return _state; } }
-
         public CasinoManager(IGameState state)
         {
             _state = state;

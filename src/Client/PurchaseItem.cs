@@ -1,3 +1,4 @@
+using TheInfiniteBlack.Library.Entities;
 using TheInfiniteBlack.Library.Network;
 
 namespace TheInfiniteBlack.Library.Client
@@ -11,9 +12,9 @@ namespace TheInfiniteBlack.Library.Client
         public static readonly PurchaseItem EarthJump = new PurchaseItem(0, "Earth Jump", 100, false);
         public static readonly PurchaseItem CorpJump = new PurchaseItem(1, "Corp Jump", 250, false);
         public static readonly PurchaseItem FullRepair = new PurchaseItem(2, "Full Repair", 50, false);
-        public static readonly PurchaseItem WyrdInvader = new PurchaseItem(3, "Wyrd Invader", 2000, true);
-        public static readonly PurchaseItem WyrdAssassin = new PurchaseItem(4, "Wyrd Assassin", 3000, true);
-        public static readonly PurchaseItem WyrdReaper = new PurchaseItem(5, "Wyrd Reaper", 4500, true);
+        public static readonly PurchaseItem WyrdInvader = new PurchaseItem(3, "Wyrd Invader", ShipClass.WyrdInvader.BlackDollarCost(), true);
+        public static readonly PurchaseItem WyrdAssassin = new PurchaseItem(4, "Wyrd Assassin", ShipClass.WyrdAssassin.BlackDollarCost(), true);
+        public static readonly PurchaseItem WyrdReaper = new PurchaseItem(5, "Wyrd Reaper", ShipClass.WyrdReaper.BlackDollarCost(), true);
 
         readonly string _name;
         readonly int _cost;
