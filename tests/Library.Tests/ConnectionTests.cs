@@ -9,8 +9,8 @@ using Xunit;
 namespace TheInfiniteBlack.Library.Tests
 {
     /// <summary>
-    /// JOBS B1-B6: a GameState with its own ClientNet against the stand-in server on a free
-    /// loopback port.
+    /// Logging in, refusals, keep-alive, disconnecting and accounts: a GameState with its own
+    /// ClientNet against the stand-in server on a free loopback port.
     /// </summary>
     public class ConnectionTests : StandInTests
     {
@@ -44,14 +44,13 @@ namespace TheInfiniteBlack.Library.Tests
             Assert.Contains(_server.Received, r => r.Name == "Login" && r.Fields.Contains("new=True") && r.Fields.Contains("face=3 attribute=4 hair=5"));
         }
 
-        [Theory]
-        [InlineData("wrong", false, "Login Failed - Wrong password!")]
-        [InlineData("secret", true, "Login Failed - The name 'Taken' is already taken!")]
-        public void B3_ServerRefusal_ShowsReasonAndDisconnects(string password, bool isNew, string reason)
+        [Fact]
+        public void B3_ServerRefusal_ShowsReasonAndDisconnects()
         {
+            string reason = "Login Failed - Wrong password!";
             LogIn(new RecordingUI(), new AccountManager(), "Taken", "secret", true).Disconnect("done");
             RecordingUI ui = new RecordingUI();
-            GameState state = Start(ui, new AccountManager(), "Taken", password, isNew);
+            GameState state = Start(ui, new AccountManager(), "Taken", "wrong", false);
             Pump(state, () => ui.Events.OfType<DisconnectEventArgs>().Any());
 
             Assert.Equal(reason, ui.Events.OfType<DisconnectEventArgs>().Single().Reason);

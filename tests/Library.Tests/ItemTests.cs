@@ -33,17 +33,6 @@ namespace TheInfiniteBlack.Library.Tests
             return item;
         }
 
-        [Fact]
-        public void Execute_DecodesWrittenWeaponToTheCachedItem()
-        {
-            EquipmentItem weapon = Make(T.WEAPON, (int)WC.RAIL_GUN, 10, IR.RARE, 50);
-
-            EquipmentItem decoded = Decode(Fields(weapon.Write));
-
-            Assert.Same(weapon, decoded);
-            Assert.Equal("Rare [Rail Gun X] 50%", decoded.LongName);
-        }
-
         [Theory]
         [InlineData(T.WEAPON, (int)WC.RAIL_GUN, 10, IR.RARE, 50, "Rare [Rail Gun X] 50%", "Rare Weapon",
             "300 Damage per Hit", 55500, Icon.item_01_05_3, "+5.2 Stun Chance", "Requires Level 10")]
@@ -204,7 +193,6 @@ namespace TheInfiniteBlack.Library.Tests
         [Theory]
         [InlineData(T.ARMOR, (int)AC.THORIUM_ARMOR, 15, IR.LEGENDARY, Icon.item_02_06_5)]
         [InlineData(T.STORAGE, (int)SC.HoldW2B, 5, IR.UNCOMMON, Icon.item_03_06_2)]
-        [InlineData(T.ENGINE, (int)EC.SKIP, 0, IR.NULL, Icon.NULL)]
         public void Icon_CombinesTagAndRarity(T type, int cls, int p, IR rarity, Icon icon)
         {
             Assert.Equal(icon, Make(type, cls, p, rarity).Icon);

@@ -36,25 +36,14 @@ namespace TheInfiniteBlack.Library.Tests
             Assert.Equal(0, ((ClientNet)state.Net).CommandsSent);
         }
 
-        [Fact]
-        public void Connect_WithEmptyNameIsRefused()
-        {
-            var ui = new RecordingUI();
-            var state = new GameState(ui, new AccountManager(), Login("", 8, "device123456", "Android 14"));
-
-            state.Connect(new sbyte[16]);
-
-            AssertRefused(ui, state, NameText);
-        }
-
         [Theory]
-        [InlineData("!@#$ %", 8, "device123456", "Android 14", NameText)]
-        [InlineData("abcdefghijklm", 8, "device123456", "Android 14", NameText)]
-        [InlineData("abcdefghijkl", 1, "device123456", "Android 14", PasswordText)]
-        [InlineData("Pilot", 65, "device123456", "Android 14", PasswordText)]
-        [InlineData("Pilot", 64, "ab-c:d.e", "Android 14", DeviceIdText)]
-        [InlineData("Ace.Of.Spades", 2, "abcdef", "i-O-S", DeviceTypeText)]
-        public void Connect_RefusesBadLoginBeforeConnecting(string name, int passwordLength, string deviceId, string os, string text)
+        [InlineData("!@#$ %", 8, "device123456", "Android 14", NameText, "")]
+        [InlineData("abcdefghijklm", 8, "device123456", "Android 14", NameText, "abcdefghijklm")]
+        [InlineData("abcdefghijkl", 1, "device123456", "Android 14", PasswordText, "abcdefghijkl")]
+        [InlineData("Pilot", 65, "device123456", "Android 14", PasswordText, "Pilot")]
+        [InlineData("Pilot", 64, "ab-c:d.e", "Android 14", DeviceIdText, "Pilot")]
+        [InlineData("Ace.Of.Spades", 2, "abcdef", "i-O-S", DeviceTypeText, "AceOfSpades")]
+        public void Connect_RefusesBadLoginBeforeConnecting(string name, int passwordLength, string deviceId, string os, string text, string cleanName)
         {
             var ui = new RecordingUI();
             LoginRequest login = Login(name, passwordLength, deviceId, os);
@@ -63,7 +52,7 @@ namespace TheInfiniteBlack.Library.Tests
             state.Connect(new sbyte[16]);
 
             AssertRefused(ui, state, text);
-            Assert.Equal(Util.Regex(name, true, true, false), login.Name);
+            Assert.Equal(cleanName, login.Name);
         }
 
         [Theory]

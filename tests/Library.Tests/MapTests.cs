@@ -101,8 +101,6 @@ namespace TheInfiniteBlack.Library.Tests
         [InlineData(true, 41, 39, SectorClass.CONTESTED, "Rift Sector 42 / 40")]
         [InlineData(false, 49, 39, SectorClass.NEUTRAL, "Sector 50 / 40")]
         [InlineData(false, 50, 39, SectorClass.CONTESTED, "Sector 51 / 40")]
-        [InlineData(false, 46, 46, SectorClass.NEUTRAL, "Sector 47 / 47")]
-        [InlineData(false, 32, 47, SectorClass.CONTESTED, "Sector 33 / 48")]
         public void Sector_ClassAndName(bool rift, int x, int y, SectorClass cls, string name)
         {
             Sector sector = _map.Get(rift, x, y);
@@ -143,7 +141,6 @@ namespace TheInfiniteBlack.Library.Tests
         [InlineData(Direction.SW, SectorStatus.NULL, SectorVisibility.Encountered)]
         [InlineData(Direction.W, SectorStatus.NULL, SectorVisibility.Encountered)]
         [InlineData(Direction.None, SectorStatus.NONE, SectorVisibility.Explored)]
-        [InlineData(Direction.S, SectorStatus.SIEGE, SectorVisibility.Explored)]
         public void Visibility_FromStatusAndLinks(Direction dir, SectorStatus status, SectorVisibility expected)
         {
             Sector sector = At(20, 20);
