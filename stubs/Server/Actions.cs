@@ -16,10 +16,11 @@ namespace TheInfiniteBlack.StandIn
     /// done when the stand-in's few rules allow it, or printed with its refusal. Resources trade
     /// at a starport for 100 credits each; transfers top up the other ship's hold and lose the
     /// rest; developing a planet or garrison in the sector takes the whole resource or the
-    /// BlackDollars. Items move between the inventory, the equipped slots, the bank (20 items
-    /// each, an equipped slot must be empty) and a friendly garrison in the sector; a starport
-    /// pays a tenth of an item's value and sells its stock for the value in credits or
-    /// BlackDollars; engineering costs its BlackDollars, deconstructing pays reward points.
+    /// BlackDollars and raises its progress. Items move between the inventory, the equipped
+    /// slots, the bank (20 items each, an equipped slot must be empty) and a friendly garrison in
+    /// the sector; a starport pays a tenth of an item's value and sells its stock for the value in
+    /// credits or BlackDollars; engineering costs its BlackDollars, deconstructing pays reward
+    /// points.
     /// Ships swap and are bought at Earth or a planet of the own alliance, with the library's
     /// own prices and build levels; BlackDollars pay the Earth jump, the jump to the own
     /// garrison, a full repair and the Wyrd ships at their PurchaseItem prices.
@@ -28,6 +29,10 @@ namespace TheInfiniteBlack.StandIn
     {
         private const int CAP = 20;
         private const int RESOURCE_PRICE = 100;
+        // The library gives progress no scale; here it is a fraction that stops at 1: a resource
+        // unit adds a hundredth, a BlackDollar a thousandth.
+        private const float RESOURCE_PROGRESS = 0.01f;
+        private const float BLACKDOLLAR_PROGRESS = 0.001f;
 
         private static readonly string[] _resources = { "organics", "gas", "metals", "radioactives", "darkMatter" };
         private static readonly PurchaseItem[] _purchases =
@@ -177,22 +182,32 @@ namespace TheInfiniteBlack.StandIn
         private void OnDevelop(int targetId, ResourceType resource)
         {
             int r = (int)resource;
-            string refusal = Developable(targetId) == null ? "nothing to develop" : r < 0 || r >= _resources.Length || _ship.Resources[r] == 0 ? "none held" : null;
+            WorldEntity target = Developable(targetId);
+            string refusal = target == null ? "nothing to develop" : r < 0 || r >= _resources.Length || _ship.Resources[r] == 0 ? "none held" : null;
             Record(Requests.DEVELOP_RESOURCES, "target=" + targetId + " resource=" + resource + Refused(refusal));
             if (refusal != null)
                 return;
+            Develop(target, _ship.Resources[r] * RESOURCE_PROGRESS);
             _ship.Resources[r] = 0;
             ShowShip(_ship);
         }
 
         private void OnDevelop(int targetId, int blackDollars)
         {
-            string refusal = Developable(targetId) == null ? "nothing to develop" : blackDollars <= 0 || blackDollars > _blackDollars ? "not enough BlackDollars" : null;
+            WorldEntity target = Developable(targetId);
+            string refusal = target == null ? "nothing to develop" : blackDollars <= 0 || blackDollars > _blackDollars ? "not enough BlackDollars" : null;
             Record(Requests.DEVELOP_BLACKDOLLARS, "target=" + targetId + " blackDollars=" + blackDollars + Refused(refusal));
             if (refusal != null)
                 return;
+            Develop(target, blackDollars * BLACKDOLLAR_PROGRESS);
             _blackDollars -= blackDollars;
             SendCredits();
+        }
+
+        private void Develop(WorldEntity target, float progress)
+        {
+            target.Progress = Math.Min(1f, target.Progress + progress);
+            _world.Tell(target.X, target.Y, Commands.EntityUpdate(target), null);
         }
 
         /// <summary>

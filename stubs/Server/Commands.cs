@@ -346,12 +346,12 @@ namespace TheInfiniteBlack.StandIn
                 case EntityType.PLANET:
                     Owned(data, entity);
                     data.Write((sbyte)entity.Kind);
-                    data.Write(0f);
+                    data.Write(entity.Progress);
                     break;
                 case EntityType.GARRISON:
                     Owned(data, entity);
                     data.Write((sbyte)entity.Level);
-                    data.Write(0f);
+                    data.Write(entity.Progress);
                     data.Write((sbyte)entity.Items.Count);
                     foreach (EquipmentItem item in entity.Items)
                         item.Write(data);

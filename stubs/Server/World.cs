@@ -242,9 +242,10 @@ namespace TheInfiniteBlack.StandIn
 
     /// <summary>
     /// Anything in a sector. Kind is the class of a ship, NPC, planet or asteroid, or the resource
-    /// of a drop; Level a garrison's; Amount the credits or resources of a drop; Items a ship's
-    /// equipment, a starport's stock or a dropped item; Resources a ship's hold; Corp and
-    /// Alliance the owners of a ship, garrison or planet (short.MinValue for none).
+    /// of a drop; Level a garrison's; Progress a planet's or garrison's development; Amount the
+    /// credits or resources of a drop; Items a ship's equipment, a starport's stock or a dropped
+    /// item; Resources a ship's hold; Corp and Alliance the owners of a ship, garrison or planet
+    /// (short.MinValue for none).
     /// </summary>
     public class WorldEntity
     {
@@ -268,6 +269,7 @@ namespace TheInfiniteBlack.StandIn
         public int Kind { get; set; }
         public int Level { get; set; }
         public int Amount { get; set; }
+        public float Progress { get; set; }
         public int[] Resources { get; } = new int[5];
         public List<EquipmentItem> Items { get; } = new List<EquipmentItem>();
     }

@@ -64,7 +64,7 @@ namespace TheInfiniteBlack.Library.Tests
             state.DoResourcesBuy(2, 0, 0, 0, 0);
             state.DoDevelopment(state.Local.Planet, ResourceType.METAL);
             state.DoDevelopment(state.Local.Planet, 10);
-            Pump(state, () => state.Bank.BlackDollars == 4990 && state.MyShip.Organics == 2);
+            Pump(state, () => state.Bank.BlackDollars == 4990 && state.MyShip.Organics == 2 && state.Local.Planet.Progress > 0);
 
             Assert.Equal(new[] { 0, 0, 0 }, new[] { state.MyShip.Gas, state.MyShip.Metals, state.MyShip.Radioactives });
             Assert.Equal(10000000 + 10 * 100 - 2 * 100, state.Bank.Credits);
@@ -75,6 +75,24 @@ namespace TheInfiniteBlack.Library.Tests
             Assert.Equal(new[] { "resource=ORGANIC amount=2" }, Got("RequestResourceBuy"));
             Assert.Equal(new[] { "target=0 resource=METAL" }, Got("RequestDevelopResources"));
             Assert.Equal(new[] { "target=0 blackDollars=10" }, Got("RequestDevelopBlackDollars"));
+        }
+
+        [Fact]
+        public void E1_Development_RaisesAGarrisonsProgress()
+        {
+            RecordingUI ui = new RecordingUI();
+            GameState state = LogIn(ui, "Builder");
+            CreateCorp(state, ui, "Masons");
+            Deploy(state, ui, state.DoCorpDeployGarrison, () => state.Local.Garrison != null);
+            Garrison garrison = state.Local.Garrison;
+            state.DoDevelopment(garrison, ResourceType.GAS);
+            Pump(state, () => garrison.Progress > 0);
+            float progress = garrison.Progress;
+            state.DoDevelopment(garrison, 10);
+            Pump(state, () => garrison.Progress > progress);
+
+            Assert.Equal(new[] { "target=" + garrison.ID + " resource=GAS" }, Got("RequestDevelopResources"));
+            Assert.Equal(new[] { "target=" + garrison.ID + " blackDollars=10" }, Got("RequestDevelopBlackDollars"));
         }
 
         [Theory]
