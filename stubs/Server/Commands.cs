@@ -357,6 +357,9 @@ namespace TheInfiniteBlack.StandIn
                         item.Write(data);
                     break;
                 case EntityType.REPAIR_DRONE:
+                case EntityType.DEFENSE_PLATFORM:
+                case EntityType.INTRADICTOR:
+                case EntityType.MINES:
                     Owned(data, entity);
                     break;
                 case EntityType.ASTEROID:

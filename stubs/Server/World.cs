@@ -15,15 +15,17 @@ namespace TheInfiniteBlack.StandIn
     /// <summary>
     /// The stand-in's small world: the 5x5 sectors around Earth (Sol, in the middle of the map),
     /// each linked to its neighbours except across a wall between the first and second columns
-    /// east of Sol, which has one gate in Sol's row (shown as 41/40 to 42/40); what lies in them;
-    /// and the connected pilots. Callers hold the world's lock (lock (world)) around every use;
-    /// its tick takes it too.
+    /// east of Sol, which has one gate in Sol's row (shown as 41/40 to 42/40); what lies in them,
+    /// an enemy corporation's holdings among it; and the connected pilots. Callers hold the
+    /// world's lock (lock (world)) around every use; its tick takes it too.
     /// </summary>
     public class World : IDisposable
     {
         public const int SOL = 39;
         public const int TICK_MS = 250;
         public const int DRONE_IDS = 2000000;
+        // The enemy corporation's and its alliance's id: players' are counted up from 1.
+        public const short ENEMY = short.MaxValue;
 
         private static readonly int[][] _directions = { new[] { -1, -1 }, new[] { 0, -1 }, new[] { 1, -1 }, new[] { 1, 0 }, new[] { 1, 1 }, new[] { 0, 1 }, new[] { -1, 1 }, new[] { -1, 0 } };
 
@@ -36,6 +38,10 @@ namespace TheInfiniteBlack.StandIn
         /// Earth and a starport at Sol; one jump away a metal asteroid (E), a Wyrd scout in a
         /// sector about to be engaged (N), a drop of each cargo kind (S), a capture point (NW)
         /// and each pilot's own repair drone (W); a pirate raider two jumps east, through the gate.
+        /// Two columns west an enemy corporation's holdings, so that each protection of an attack
+        /// target is met: in Sol's row a planet, garrison, defense platform, intradictor and
+        /// mines; north of them a planet and a defense platform; south a planet and an
+        /// intradictor; two south a garrison and an intradictor.
         /// </summary>
         public World()
         {
@@ -54,6 +60,10 @@ namespace TheInfiniteBlack.StandIn
             _entities.Add(new WorldEntity(EntityType.CARGO_MONEY, 1000006, SOL, SOL + 1) { Amount = 5000 });
             _entities.Add(new WorldEntity(EntityType.CARGO_RESOURCE, 1000007, SOL, SOL + 1) { Kind = (int)ResourceType.ORGANIC, Amount = 4 });
             _entities.Add(new WorldEntity(EntityType.CAPTURE_POINT, 1000008, SOL - 1, SOL - 1));
+            Enemy(1000009, SOL - 2, SOL, EntityType.PLANET, EntityType.GARRISON, EntityType.DEFENSE_PLATFORM, EntityType.INTRADICTOR, EntityType.MINES);
+            Enemy(1000014, SOL - 2, SOL - 1, EntityType.PLANET, EntityType.DEFENSE_PLATFORM);
+            Enemy(1000016, SOL - 2, SOL + 1, EntityType.PLANET, EntityType.INTRADICTOR);
+            Enemy(1000018, SOL - 2, SOL + 2, EntityType.GARRISON, EntityType.INTRADICTOR);
             _timer = new Timer(_ => Tick(), null, TICK_MS, TICK_MS);
         }
 
@@ -233,6 +243,15 @@ namespace TheInfiniteBlack.StandIn
             }
         }
 
+        /// <summary>
+        /// The enemy's entities of these types in the sector, under ids counted up from the first.
+        /// </summary>
+        private void Enemy(int id, int x, int y, params EntityType[] types)
+        {
+            foreach (EntityType type in types)
+                _entities.Add(new WorldEntity(type, id++, x, y) { Hull = 100, Corp = ENEMY, Alliance = ENEMY });
+        }
+
         private static WorldEntity Npc(int id, int x, int y, NpcClass kind)
         {
             int hull = kind.HullBase(NpcLevel.NORMAL);
@@ -244,8 +263,8 @@ namespace TheInfiniteBlack.StandIn
     /// Anything in a sector. Kind is the class of a ship, NPC, planet or asteroid, or the resource
     /// of a drop; Level a garrison's; Progress a planet's or garrison's development; Amount the
     /// credits or resources of a drop; Items a ship's equipment, a starport's stock or a dropped
-    /// item; Resources a ship's hold; Corp and Alliance the owners of a ship, garrison or planet
-    /// (short.MinValue for none).
+    /// item; Resources a ship's hold; Corp and Alliance the owners of a ship, garrison, planet,
+    /// defense platform, intradictor or mines (short.MinValue for none).
     /// </summary>
     public class WorldEntity
     {

@@ -12,7 +12,9 @@ namespace TheInfiniteBlack.Library.Tests
     /// <summary>
     /// JOBS C1-C6 through GameState against the stand-in's world: Earth and a starport at Sol
     /// (39,39), an asteroid east, a Wyrd scout north (engagement pending), cargo south, the
-    /// player's drone west and a pirate raider two jumps east.
+    /// player's drone west, a pirate raider two jumps east, and an enemy corporation's holdings
+    /// two columns west: all five kinds at (37,39), a planet and a defense platform at (37,38),
+    /// a planet and an intradictor at (37,40), a garrison and an intradictor at (37,41).
     /// </summary>
     public class WorldTests : StandInTests
     {
@@ -58,6 +60,17 @@ namespace TheInfiniteBlack.Library.Tests
             Assert.Single(state.MyShip.Inventory);
             Assert.Equal(ShipClass.Interceptor, state.MyShip.Class);
             Assert.Contains(ui.Events.OfType<InventoryChangedEventArgs>(), e => e.Entity == state.Local.StarPort);
+        }
+
+        [Fact]
+        public void C1_EnemyHoldings_ArriveAsEnemies()
+        {
+            GameState state = LogIn(new RecordingUI(), "Scout");
+            Fly(state, 37, 39);
+
+            Assert.Equal(new[] { EntityType.PLANET, EntityType.GARRISON, EntityType.DEFENSE_PLATFORM, EntityType.INTRADICTOR, EntityType.MINES },
+                state.Local.Values.Select(e => e.Type));
+            Assert.All(state.Local.Values, e => Assert.Equal(RelationType.ENEMY, e.Relation));
         }
 
         [Fact]
@@ -194,6 +207,45 @@ namespace TheInfiniteBlack.Library.Tests
             Assert.Equal("| FOLLOW |", state.FollowStatusHeader);
             Assert.Equal("Wyrd Scout", state.FollowStatus);
             Pump(state, () => Received("RequestFollow", "target=" + scout.ID));
+        }
+
+        [Fact]
+        public void C4_EnemyTaps_ShowOrAttack()
+        {
+            RecordingUI ui = new RecordingUI();
+            GameState state = LogIn(ui, "Prober");
+            Fly(state, 37, 39);
+            state.Local.Planet.OnClick();
+            state.Local.Garrison.OnClick();
+            Local<Mines>(state).OnClick();
+            state.Local.Intradictor.OnClick();
+            DefensePlatform platform = Local<DefensePlatform>(state);
+            platform.OnClick();
+
+            Assert.Equal(new Entity[] { state.Local.Planet, state.Local.Garrison }, ui.Events.OfType<ShowEntityDetailEventArgs>().Select(e => e.Entity));
+            Assert.True(Alerted(ui, "Intradictor is protected by a Defense Platform!"));
+            Assert.Same(platform, state.MyAttackTarget);
+            Pump(state, () => _server.Received.Any(r => r.Name == "RequestAttack"));
+            Assert.StartsWith("target=" + platform.ID, _server.Received.Single(r => r.Name == "RequestAttack").Fields);
+        }
+
+        [Theory]
+        [InlineData(37, 39, EntityType.PLANET, "Planet is protected by a Garrison!")]
+        [InlineData(37, 38, EntityType.PLANET, "Planet is protected by a Defense Platform!")]
+        [InlineData(37, 40, EntityType.PLANET, "Planet is protected by an Intradictor!")]
+        [InlineData(37, 39, EntityType.GARRISON, "Garrison is protected by a Defense Platform!")]
+        [InlineData(37, 41, EntityType.GARRISON, "Garrison is protected by an Intradictor!")]
+        [InlineData(37, 39, EntityType.INTRADICTOR, "Intradictor is protected by a Defense Platform!")]
+        public void C5_ProtectedTargets_AreNotAttacked(int x, int y, EntityType type, string alert)
+        {
+            RecordingUI ui = new RecordingUI();
+            GameState state = LogIn(ui, "Besieger");
+            Fly(state, x, y);
+            state.DoAttack((CombatEntity)state.Local.Values.First(e => e.Type == type));
+
+            Assert.True(Alerted(ui, alert));
+            Assert.Null(state.MyAttackTarget);
+            Assert.DoesNotContain(_server.Received, r => r.Name == "RequestAttack");
         }
 
         [Fact]
