@@ -346,17 +346,20 @@ namespace TheInfiniteBlack.StandIn
                 case EntityType.PLANET:
                     Owned(data, entity);
                     data.Write((sbyte)entity.Kind);
-                    data.Write(0f);
+                    data.Write(entity.Progress);
                     break;
                 case EntityType.GARRISON:
                     Owned(data, entity);
                     data.Write((sbyte)entity.Level);
-                    data.Write(0f);
+                    data.Write(entity.Progress);
                     data.Write((sbyte)entity.Items.Count);
                     foreach (EquipmentItem item in entity.Items)
                         item.Write(data);
                     break;
                 case EntityType.REPAIR_DRONE:
+                case EntityType.DEFENSE_PLATFORM:
+                case EntityType.INTRADICTOR:
+                case EntityType.MINES:
                     Owned(data, entity);
                     break;
                 case EntityType.ASTEROID:
