@@ -60,6 +60,8 @@ namespace TheInfiniteBlack.StandIn
 
         public int Credits { get { return _credits; } }
 
+        public int BlackDollars { get { return _blackDollars; } }
+
         public List<EquipmentItem> Inventory { get { return _inventory; } }
 
         public override void Connect(Socket socket)
@@ -146,6 +148,9 @@ namespace TheInfiniteBlack.StandIn
                         break;
                     case Requests.AUCTION_BID:
                         _social.OnAuctionBid(this, input.GetInt(), input.GetInt());
+                        break;
+                    case Requests.SET_CORP_SHIP_COLOR:
+                        _social.OnShipColor(this, input.Get());
                         break;
                     default:
                         if (!OnAction(id, input))
@@ -483,6 +488,16 @@ namespace TheInfiniteBlack.StandIn
         private void SendCredits()
         {
             Send(Commands.PlayerCredits(_credits, _blackDollars, _rewardPoints, _combatPoints));
+        }
+
+        /// <summary>
+        /// Adds the credits and BlackDollars (negative amounts pay) and shows the pilot.
+        /// </summary>
+        internal void Earn(int credits, int blackDollars)
+        {
+            _credits += credits;
+            _blackDollars += blackDollars;
+            SendCredits();
         }
 
         private void Record(sbyte id, string fields)

@@ -40,6 +40,7 @@ namespace TheInfiniteBlack.StandIn
         public const sbyte RESOURCE_BUY = -35;
         public const sbyte RESOURCE_SELL = -36;
         public const sbyte ACCOUNT_VARIABLES = -37;
+        public const sbyte SET_CORP_SHIP_COLOR = -38;
         public const sbyte SET_TECHNOLOGY = -39;
         public const sbyte SWAP_SHIP = -40;
         public const sbyte TRANSFER = -41;

@@ -13,18 +13,24 @@ namespace TheInfiniteBlack.StandIn
 {
     /// <summary>
     /// Chat, corporations, alliances and auctions. Chat goes to the players it is meant for. Of
-    /// the ':' commands it acts on :CREATE, :INVITE, :DEPLOYGARRISON, :ALLIANCECREATE,
-    /// :ALLIANCEINVITE, :DEPLOYPLANET and :UNLOCK (a ship for points, see Connection.Unlock) and
-    /// only prints the others (the boost toggles among them). Nothing costs credits here;
-    /// an invite makes the named player a recruit at once and an alliance invite takes the
-    /// corporation in at once, with no accept step. Corporation and alliance news goes to every
-    /// pilot. Callers hold the world's lock.
+    /// the ':' commands it acts on the corporation's (:CREATE, :RENAME, :LEAVE, :INVITE, :KICK,
+    /// :PROMOTE, :DEMOTE, :DEPOSITCREDIT, :DEPOSITBD, :WITHDRAWCREDIT, :WITHDRAWBD,
+    /// :DEPLOYGARRISON, :RECALLGARRISON), the alliance's (:ALLIANCECREATE, :ALLIANCEINVITE,
+    /// :ALLIANCEKICK, :ALLIANCELEADER, :ALLIANCELEAVE, :DEPLOYPLANET, :RECALLPLANET) and :UNLOCK
+    /// (a ship for points, see Connection.Unlock), and only prints the others (the boost toggles
+    /// among them). Ranks follow the library's rules; promoting a Commander to Leader makes the
+    /// old Leader a Commander, and a Leader or a leading corporation leaves only as the last
+    /// one. Each corporation keeps a bank of credits and BlackDollars. Only a second rename and
+    /// the ship colour cost (BlackDollars); an invite makes the named player a recruit at once
+    /// and an alliance invite takes the corporation in at once, with no accept step. Corporation
+    /// and alliance news goes to every pilot. Callers hold the world's lock.
     /// </summary>
     public class Social
     {
         public const int GARRISON_IDS = 3000000;
         public const int PLANET_IDS = 4000000;
         private const int HOUR_MS = 3600000;
+        private const int BLACKDOLLAR_FEE = 1000;
 
         private readonly StandInServer _server;
         private readonly World _world;
@@ -107,8 +113,8 @@ namespace TheInfiniteBlack.StandIn
         /// </summary>
         public void OnTechnology(Connection from, Technology tech)
         {
-            Corporation corp = CorpOf(from.Account);
-            string refusal = corp == null || from.Account.Rank != CorpRankType.Leader ? "Only the corporate leader can research new technology!"
+            Corporation corp = Led(from.Account);
+            string refusal = corp == null ? "Only the corporate leader can research new technology!"
                 : corp.Garrison == null ? "Your Corporation has no Garrison!"
                 : tech.PointsUsed > corp.GarrisonRank ? "Increase Garrison rank to support more technology!" : null;
             Record(Requests.SET_TECHNOLOGY, "points=" + tech.PointsUsed, refusal);
@@ -146,6 +152,22 @@ namespace TheInfiniteBlack.StandIn
         }
 
         /// <summary>
+        /// The leader pays 1,000 BlackDollars for the corporation's ship colour.
+        /// </summary>
+        public void OnShipColor(Connection from, sbyte color)
+        {
+            Corporation corp = Led(from.Account);
+            string refusal = corp == null ? "You are not the leader of a Corporation!"
+                : from.BlackDollars < BLACKDOLLAR_FEE ? "Ship color change requires 1,000 BlackDollars" : null;
+            Record(Requests.SET_CORP_SHIP_COLOR, "color=" + (byte)color, refusal);
+            if (refusal != null)
+                return;
+            from.Earn(0, -BLACKDOLLAR_FEE);
+            corp.ShipColor = color;
+            _world.TellAll(Commands.CorporationUpdate(corp), null);
+        }
+
+        /// <summary>
         /// Acts on the command, alerting the sender; gives the refusal, or null.
         /// </summary>
         private string OnCommand(Connection from, string text)
@@ -159,11 +181,35 @@ namespace TheInfiniteBlack.StandIn
                 case ":CREATE":
                     refusal = Create(from.Account, argument);
                     break;
+                case ":RENAME":
+                    refusal = Rename(from, argument);
+                    break;
+                case ":LEAVE":
+                    refusal = Leave(from.Account);
+                    break;
                 case ":INVITE":
                     refusal = Invite(from.Account, argument);
                     break;
+                case ":KICK":
+                    refusal = Kick(from.Account, argument);
+                    break;
+                case ":PROMOTE":
+                    refusal = Promote(from.Account, argument);
+                    break;
+                case ":DEMOTE":
+                    refusal = Demote(from.Account, argument);
+                    break;
+                case ":DEPOSITCREDIT":
+                case ":DEPOSITBD":
+                case ":WITHDRAWCREDIT":
+                case ":WITHDRAWBD":
+                    refusal = Bank(from, verb, argument);
+                    break;
                 case ":DEPLOYGARRISON":
                     refusal = DeployGarrison(from);
+                    break;
+                case ":RECALLGARRISON":
+                    refusal = RecallGarrison(from.Account);
                     break;
                 case ":ALLIANCECREATE":
                     refusal = CreateAlliance(from.Account);
@@ -171,8 +217,18 @@ namespace TheInfiniteBlack.StandIn
                 case ":ALLIANCEINVITE":
                     refusal = InviteToAlliance(from.Account, argument);
                     break;
+                case ":ALLIANCEKICK":
+                case ":ALLIANCELEADER":
+                    refusal = AllianceMember(from.Account, verb, argument);
+                    break;
+                case ":ALLIANCELEAVE":
+                    refusal = LeaveAlliance(from.Account);
+                    break;
                 case ":DEPLOYPLANET":
                     refusal = DeployPlanet(from);
+                    break;
+                case ":RECALLPLANET":
+                    refusal = RecallPlanet(from.Account);
                     break;
                 case ":UNLOCK":
                     refusal = Unlock(from, argument);
@@ -188,14 +244,57 @@ namespace TheInfiniteBlack.StandIn
         {
             if (leader.CorpId != short.MinValue)
                 return "You are already in a Corporation!";
-            if (name.Length < 3)
-                return "'" + name + "' is too short! (3 letters minimum)";
-            if (_corporations.Any(c => c.Name.Equals(name, StringComparison.OrdinalIgnoreCase)))
-                return "'" + name + "' is already taken!";
+            string refusal = NameRefusal(name);
+            if (refusal != null)
+                return refusal;
             Corporation corp = new Corporation((short)(_corporations.Count + 1), name);
             _corporations.Add(corp);
             _world.TellAll(Commands.CorporationUpdate(corp), null);
             Join(leader, corp, CorpRankType.Leader);
+            return null;
+        }
+
+        /// <summary>
+        /// The first rename is free, each later one costs the leader 1,000 BlackDollars.
+        /// </summary>
+        private string Rename(Connection from, string name)
+        {
+            Corporation corp = Led(from.Account);
+            if (corp == null)
+                return "You are not the leader of a Corporation!";
+            string refusal = NameRefusal(name);
+            if (refusal != null)
+                return refusal;
+            if (corp.Renamed && from.BlackDollars < BLACKDOLLAR_FEE)
+                return "Renaming costs 1,000 BlackDollars!";
+            if (corp.Renamed)
+                from.Earn(0, -BLACKDOLLAR_FEE);
+            corp.Renamed = true;
+            corp.Name = name;
+            _world.TellAll(Commands.CorporationUpdate(corp), null);
+            return null;
+        }
+
+        private string NameRefusal(string name)
+        {
+            if (name.Length < 3)
+                return "'" + name + "' is too short! (3 letters minimum)";
+            if (Named(name) != null)
+                return "'" + name + "' is already taken!";
+            return null;
+        }
+
+        /// <summary>
+        /// The leader leaves only as the last member; the corporation then stays, empty.
+        /// </summary>
+        private string Leave(PlayerAccount account)
+        {
+            Corporation corp = CorpOf(account);
+            if (corp == null)
+                return "You are not in a Corporation!";
+            if (account.Rank == CorpRankType.Leader && _server.Accounts.Count(a => a.CorpId == corp.Id) > 1)
+                return "Promote another member to Leader first!";
+            Join(account, null, CorpRankType.Recruit);
             return null;
         }
 
@@ -219,12 +318,92 @@ namespace TheInfiniteBlack.StandIn
         }
 
         /// <summary>
+        /// Captains and up kick members of a lower rank, or themselves (which is leaving).
+        /// </summary>
+        private string Kick(PlayerAccount by, string name)
+        {
+            PlayerAccount target = Fellow(by, name);
+            if (target == null)
+                return "You are not in " + name + "'s Corporation!";
+            if (!by.Rank.CanKick() || (target != by && target.Rank >= by.Rank))
+                return "You are not high enough rank to kick " + target.Name + "!";
+            if (target == by)
+                return Leave(by);
+            Join(target, null, CorpRankType.Recruit);
+            return null;
+        }
+
+        /// <summary>
+        /// The Leader promotes anyone below it, a Commander those of a lower rank; a member made
+        /// Leader takes the place of the old one, who becomes a Commander.
+        /// </summary>
+        private string Promote(PlayerAccount by, string name)
+        {
+            PlayerAccount target = Fellow(by, name);
+            if (target == null)
+                return "You are not in " + name + "'s Corporation!";
+            if (target.Rank >= CorpRankType.Leader)
+                return target.Name + " cannot be promoted further!";
+            if (by.Rank < CorpRankType.Leader && (!by.Rank.CanPromote() || target.Rank >= by.Rank))
+                return "You are not high enough rank to promote " + target.Name + "!";
+            Corporation corp = CorpOf(by);
+            if (target.Rank + 1 == CorpRankType.Leader)
+                Join(by, corp, CorpRankType.Commander);
+            Join(target, corp, target.Rank + 1);
+            return null;
+        }
+
+        /// <summary>
+        /// Captains and up demote members of a lower rank, or themselves; the Leader keeps its rank.
+        /// </summary>
+        private string Demote(PlayerAccount by, string name)
+        {
+            PlayerAccount target = Fellow(by, name);
+            if (target == null)
+                return "You are not in " + name + "'s Corporation!";
+            if (target.Rank <= CorpRankType.Recruit)
+                return target.Name + " cannot be demoted further!";
+            if (!by.Rank.CanDemote() || (target != by && target.Rank >= by.Rank))
+                return "You are not high enough rank to demote " + target.Name + "!";
+            if (target.Rank == CorpRankType.Leader)
+                return "Promote another member to Leader first!";
+            Join(target, CorpOf(by), target.Rank - 1);
+            return null;
+        }
+
+        /// <summary>
+        /// Any member moves credits or BlackDollars between its own and the corporation's bank, no
+        /// more than the giving side holds.
+        /// </summary>
+        private string Bank(Connection from, string verb, string argument)
+        {
+            Corporation corp = CorpOf(from.Account);
+            bool deposit = verb.StartsWith(":DEPOSIT");
+            bool blackDollars = verb.EndsWith("BD");
+            int amount;
+            if (corp == null)
+                return "You are not in a Corporation!";
+            if (!int.TryParse(argument, out amount) || amount <= 0)
+                return "Usage: " + verb + " <amount>";
+            int held = deposit ? (blackDollars ? from.BlackDollars : from.Credits) : blackDollars ? corp.BlackDollars : corp.Credits;
+            if (amount > held)
+                return (deposit ? "You do not have " : "The Corporation bank does not hold ") + amount.ToString("#,0") + (blackDollars ? " BlackDollars!" : " Credits!");
+            int received = deposit ? -amount : amount;
+            from.Earn(blackDollars ? 0 : received, blackDollars ? received : 0);
+            if (blackDollars)
+                corp.BlackDollars -= received;
+            else
+                corp.Credits -= received;
+            return null;
+        }
+
+        /// <summary>
         /// The garrison is as strong as the corporation's garrison rank.
         /// </summary>
         private string DeployGarrison(Connection from)
         {
-            Corporation corp = CorpOf(from.Account);
-            if (corp == null || from.Account.Rank != CorpRankType.Leader)
+            Corporation corp = Led(from.Account);
+            if (corp == null)
                 return "You are not the leader of a Corporation!";
             if (corp.Garrison != null)
                 return "Garrison already deployed!";
@@ -235,44 +414,111 @@ namespace TheInfiniteBlack.StandIn
             return null;
         }
 
+        private string RecallGarrison(PlayerAccount leader)
+        {
+            Corporation corp = Led(leader);
+            if (corp == null)
+                return "You are not the leader of a Corporation!";
+            if (corp.Garrison == null)
+                return "Garrison is not deployed!";
+            Recall(corp.Garrison);
+            corp.Garrison = null;
+            _world.TellAll(Commands.CorporationUpdate(corp), null);
+            return null;
+        }
+
         private string CreateAlliance(PlayerAccount leader)
         {
-            Corporation corp = CorpOf(leader);
-            if (corp == null || leader.Rank != CorpRankType.Leader)
+            Corporation corp = Led(leader);
+            if (corp == null)
                 return "You are not the leader of a Corporation!";
             if (corp.Alliance != short.MinValue)
                 return "Your Corporation is already in an Alliance!";
             Alliance alliance = new Alliance((short)(_alliances.Count + 1), corp.Id);
             _alliances.Add(alliance);
             _world.TellAll(Commands.AllianceUpdate(alliance), null);
-            Ally(corp, alliance);
+            Ally(corp, alliance.Id);
             return null;
         }
 
         private string InviteToAlliance(PlayerAccount leader, string name)
         {
-            Alliance alliance = AllianceOf(CorpOf(leader));
-            Corporation corp = _corporations.Find(c => c.Name.Equals(name, StringComparison.OrdinalIgnoreCase));
-            if (alliance == null || alliance.Leader != leader.CorpId || leader.Rank != CorpRankType.Leader)
+            Alliance alliance = AllianceLed(leader);
+            Corporation corp = Named(name);
+            if (alliance == null)
                 return "You are not the leader of an Alliance!";
             if (corp == null)
                 return "No Corporation named '" + name + "'!";
             if (corp.Alliance != short.MinValue)
                 return corp.Name + " is already in another Alliance!";
-            Ally(corp, alliance);
+            Ally(corp, alliance.Id);
+            return null;
+        }
+
+        /// <summary>
+        /// Hands the alliance to a corporation in it, or kicks one out; not the leader's own, which
+        /// would leave the alliance without its leader.
+        /// </summary>
+        private string AllianceMember(PlayerAccount leader, string verb, string name)
+        {
+            Alliance alliance = AllianceLed(leader);
+            Corporation corp = Named(name);
+            if (alliance == null)
+                return "You are not the leader of an Alliance!";
+            if (corp == null || corp.Alliance != alliance.Id)
+                return name + " is not in your Alliance!";
+            if (verb == ":ALLIANCELEADER")
+            {
+                alliance.Leader = corp.Id;
+                _world.TellAll(Commands.AllianceUpdate(alliance), null);
+                return null;
+            }
+            if (corp.Id == leader.CorpId)
+                return "You cannot kick your own Corporation!";
+            Ally(corp, short.MinValue);
+            return null;
+        }
+
+        /// <summary>
+        /// The leading corporation leaves only as the last one; the alliance then stays, empty.
+        /// </summary>
+        private string LeaveAlliance(PlayerAccount leader)
+        {
+            Corporation corp = Led(leader);
+            Alliance alliance = AllianceOf(corp);
+            if (corp == null)
+                return "You are not the leader of a Corporation!";
+            if (alliance == null)
+                return "Your Corporation is not in an Alliance!";
+            if (alliance.Leader == corp.Id && _corporations.Count(c => c.Alliance == alliance.Id) > 1)
+                return "Give your Alliance to another Corporation first!";
+            Ally(corp, short.MinValue);
             return null;
         }
 
         private string DeployPlanet(Connection from)
         {
-            Alliance alliance = AllianceOf(CorpOf(from.Account));
-            if (alliance == null || alliance.Leader != from.Account.CorpId || from.Account.Rank != CorpRankType.Leader)
+            Alliance alliance = AllianceLed(from.Account);
+            if (alliance == null)
                 return "You are not the leader of an Alliance!";
             if (alliance.PlanetEntity != null)
                 return "Planet already deployed!";
             if (_world.In(from.Ship.X, from.Ship.Y).Any(e => e.Type == EntityType.PLANET))
                 return "There is a Planet here already!";
             alliance.PlanetEntity = Deploy(from, EntityType.PLANET, PLANET_IDS + alliance.Id, (int)alliance.Planet, (38 + (int)alliance.Planet) * 480);
+            _world.TellAll(Commands.AllianceUpdate(alliance), null);
+            return null;
+        }
+
+        private string RecallPlanet(PlayerAccount leader)
+        {
+            Alliance alliance = AllianceLed(leader);
+            if (alliance == null)
+                return "You are not the leader of an Alliance!";
+            if (alliance.PlanetEntity == null)
+                return "Planet is not deployed!";
+            Recall(alliance.PlanetEntity);
+            alliance.PlanetEntity = null;
             _world.TellAll(Commands.AllianceUpdate(alliance), null);
             return null;
         }
@@ -315,23 +561,36 @@ namespace TheInfiniteBlack.StandIn
             return entity;
         }
 
+        /// <summary>
+        /// A garrison or planet leaves its sector.
+        /// </summary>
+        private void Recall(WorldEntity entity)
+        {
+            _world.Remove(entity);
+            _world.Tell(entity.X, entity.Y, Commands.EntityExit(entity.Id, EntityExitType.Recalled, Direction.None), null);
+        }
+
+        /// <summary>
+        /// The account joins the corporation with the rank, or leaves its own for none.
+        /// </summary>
         private void Join(PlayerAccount account, Corporation corp, CorpRankType rank)
         {
-            account.CorpId = corp.Id;
+            account.CorpId = corp == null ? short.MinValue : corp.Id;
             account.Rank = rank;
             Refresh(account);
         }
 
         /// <summary>
-        /// The corporation, its garrison and its members' ships join the alliance.
+        /// The corporation, its garrison and its members' ships join the alliance, or leave theirs
+        /// for none.
         /// </summary>
-        private void Ally(Corporation corp, Alliance alliance)
+        private void Ally(Corporation corp, short alliance)
         {
-            corp.Alliance = alliance.Id;
+            corp.Alliance = alliance;
             _world.TellAll(Commands.CorporationUpdate(corp), null);
             if (corp.Garrison != null)
             {
-                corp.Garrison.Alliance = alliance.Id;
+                corp.Garrison.Alliance = alliance;
                 _world.Tell(corp.Garrison.X, corp.Garrison.Y, Commands.EntityUpdate(corp.Garrison), null);
             }
             foreach (PlayerAccount member in _server.Accounts.Where(a => a.CorpId == corp.Id))
@@ -387,6 +646,37 @@ namespace TheInfiniteBlack.StandIn
             return corp == null ? null : _alliances.Find(a => a.Id == corp.Alliance);
         }
 
+        /// <summary>
+        /// The corporation the account leads, or null.
+        /// </summary>
+        private Corporation Led(PlayerAccount account)
+        {
+            return account.Rank == CorpRankType.Leader ? CorpOf(account) : null;
+        }
+
+        /// <summary>
+        /// The alliance led by the corporation the account leads, or null.
+        /// </summary>
+        private Alliance AllianceLed(PlayerAccount account)
+        {
+            Alliance alliance = AllianceOf(Led(account));
+            return alliance != null && alliance.Leader == account.CorpId ? alliance : null;
+        }
+
+        private Corporation Named(string name)
+        {
+            return _corporations.Find(c => c.Name.Equals(name, StringComparison.OrdinalIgnoreCase));
+        }
+
+        /// <summary>
+        /// The named player when in the account's corporation, or null.
+        /// </summary>
+        private PlayerAccount Fellow(PlayerAccount account, string name)
+        {
+            PlayerAccount fellow = _server.Find(name);
+            return fellow != null && account.CorpId != short.MinValue && fellow.CorpId == account.CorpId ? fellow : null;
+        }
+
         private void Record(sbyte id, string fields, string refusal)
         {
             _server.Record(new ReceivedRequest(Requests.Name(id), fields + Connection.Refused(refusal)));
@@ -394,7 +684,8 @@ namespace TheInfiniteBlack.StandIn
     }
 
     /// <summary>
-    /// A new corporation's garrison rank is 1, so its garrison holds one technology.
+    /// A new corporation's garrison rank is 1, so its garrison holds one technology. Credits and
+    /// BlackDollars are its bank; Renamed is set by its first, free, rename.
     /// </summary>
     public class Corporation
     {
@@ -405,10 +696,13 @@ namespace TheInfiniteBlack.StandIn
         }
 
         public short Id { get; }
-        public string Name { get; }
+        public string Name { get; set; }
+        public bool Renamed { get; set; }
         public short Alliance { get; set; } = short.MinValue;
         public sbyte GarrisonRank { get; } = 1;
-        public sbyte ShipColor { get; }
+        public sbyte ShipColor { get; set; }
+        public int Credits { get; set; }
+        public int BlackDollars { get; set; }
         public WorldEntity Garrison { get; set; }
         public Technology Tech { get; } = new Technology();
     }
@@ -425,7 +719,7 @@ namespace TheInfiniteBlack.StandIn
         }
 
         public short Id { get; }
-        public short Leader { get; }
+        public short Leader { get; set; }
         public PlanetClass Planet { get; } = PlanetClass.OUTPOST;
         public WorldEntity PlanetEntity { get; set; }
     }

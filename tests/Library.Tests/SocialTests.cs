@@ -10,11 +10,11 @@ using Xunit;
 namespace TheInfiniteBlack.Library.Tests
 {
     /// <summary>
-    /// JOBS D1-D6 through GameState against the stand-in, which charges nothing for corporations
-    /// and alliances (a new player's credits pass the client's own checks for them), makes an
-    /// invited player a recruit at once, and holds three auctions: a common Mass Driver (bid
-    /// 1,000, buyout 5,000) and a common Ripper (no buyout) on the common weapons page, and an
-    /// uncommon armor on another page.
+    /// JOBS D1-D6 through GameState against the stand-in, which charges no credits for
+    /// corporations and alliances (a new player's credits pass the client's own checks for them),
+    /// makes an invited player a recruit at once, and holds three auctions: a common Mass Driver
+    /// (bid 1,000, buyout 5,000) and a common Ripper (no buyout) on the common weapons page, and
+    /// an uncommon armor on another page.
     /// </summary>
     public class SocialTests : StandInTests
     {
@@ -23,9 +23,10 @@ namespace TheInfiniteBlack.Library.Tests
             return ui.Events.OfType<ChatEventArgs>().Any(c => c.Type == type && c.Text.Contains(text));
         }
 
+        // Waits until the stand-in has read the chat line, whether it acted on it or not.
         private void Sent(GameState state, string fields)
         {
-            Pump(state, () => _server.Received.Any(r => r.Name == "RequestChat" && r.Fields == fields));
+            Pump(state, () => _server.Received.Any(r => r.Name == "RequestChat" && r.Fields.StartsWith(fields)));
         }
 
         // The leader's corporation takes in the other player; gives that member as the leader sees it.
@@ -38,6 +39,24 @@ namespace TheInfiniteBlack.Library.Tests
             Pump(leader, () => member.MyCorporation == leader.MyPlayer.MyCorporation && member.Name == other.MyPlayer.Name);
             Pump(other, () => other.MyPlayer.MyCorporation != null);
             return member;
+        }
+
+        // The leader's corporation "Star Fleet" leads an alliance that the other's "Blue Moon" is
+        // in; gives Blue Moon as the leader sees it.
+        private static ClientCorporation Ally(GameState leader, RecordingUI ui, GameState other, RecordingUI otherUi)
+        {
+            CreateCorp(leader, ui, "Star Fleet");
+            CreateCorp(other, otherUi, "Blue Moon");
+            leader.DoAllianceCreate();
+            Accept(leader, ui);
+            Pump(leader, () => leader.MyPlayer.IsAllianceLeader && leader.Corporations.Get("Blue Moon") != null);
+
+            ClientCorporation blueMoon = leader.Corporations.Get("Blue Moon");
+            leader.DoAllianceInvite(blueMoon);
+            Accept(leader, ui);
+            Pump(other, () => other.MyPlayer.MyAlliance?.Name == "Star Fleet");
+            Pump(leader, () => blueMoon.Alliance == leader.MyPlayer.MyAlliance);
+            return blueMoon;
         }
 
         [Fact]
@@ -123,7 +142,7 @@ namespace TheInfiniteBlack.Library.Tests
         }
 
         [Fact]
-        public void D3_Corporation_TakesInAMemberAndDeploysAGarrison()
+        public void D3_Corporation_MemberAndGarrison_ComeAndGo()
         {
             RecordingUI ui = new RecordingUI();
             GameState leader = LogIn(ui, "Admiral");
@@ -143,23 +162,112 @@ namespace TheInfiniteBlack.Library.Tests
             Pump(other, () => other.Local.Garrison?.Relation == RelationType.FRIEND);
             leader.DoCorpDeployGarrison();
             Assert.StartsWith("Garrison already deployed in ", Popup(ui));
+
+            leader.DoCorpPromote(member);
+            Accept(leader, ui);
+            Pump(other, () => other.MyPlayer.Rank == CorpRankType.Member);
+            Pump(leader, () => member.Rank == CorpRankType.Member);
+
+            leader.DoCorpRecallGarrison();
+            Accept(leader, ui);
+            Pump(leader, () => corp.Location == null && leader.Local.Garrison == null);
+            Pump(other, () => other.Local.Garrison == null);
+
+            leader.DoCorpKick(member);
+            Accept(leader, ui);
+            Pump(other, () => other.MyPlayer.MyCorporation == null);
+            Pump(leader, () => !corp.Contains(member));
+            Assert.Equal(RelationType.ENEMY, member.Relation);
         }
 
         [Fact]
-        public void D4_Alliance_TakesInACorporationAndDeploysAPlanet()
+        public void D3_Leadership_PassesByPromotion_AndTheLeaderLeavesLast()
+        {
+            RecordingUI ui = new RecordingUI(), otherUi = new RecordingUI();
+            GameState leader = LogIn(ui, "Founder");
+            GameState other = LogIn(otherUi, "Heir");
+            ClientPlayer heir = Recruit(leader, ui, other);
+
+            // Refused: the leader would leave, or step down, with a member left behind.
+            leader.DoCorpLeave();
+            Accept(leader, ui);
+            leader.DoCorpDemote(leader.MyPlayer);
+            Accept(leader, ui);
+            for (CorpRankType rank = CorpRankType.Member; rank <= CorpRankType.Leader; rank++)
+            {
+                leader.DoCorpPromote(heir);
+                Accept(leader, ui);
+                Pump(leader, () => heir.Rank == rank);
+            }
+            Assert.Equal(CorpRankType.Commander, leader.MyPlayer.Rank);
+            Pump(other, () => other.MyPlayer.IsCorpLeader);
+
+            ClientPlayer founder = other.Players.Get(leader.MyPlayer.ID);
+            Pump(other, () => founder.Name == "Founder" && founder.Rank == CorpRankType.Commander);
+            other.DoCorpDemote(founder);
+            Accept(other, otherUi);
+            Pump(leader, () => leader.MyPlayer.Rank == CorpRankType.Captain);
+
+            leader.DoCorpKick(leader.MyPlayer);
+            Accept(leader, ui);
+            Pump(leader, () => leader.MyPlayer.MyCorporation == null);
+            other.DoCorpLeave();
+            Accept(other, otherUi);
+            Pump(other, () => other.MyPlayer.MyCorporation == null);
+        }
+
+        [Fact]
+        public void D3_Bank_PaysOutNoMoreThanItHolds()
+        {
+            RecordingUI ui = new RecordingUI();
+            GameState state = LogIn(ui, "Treasurer");
+            CreateCorp(state, ui, "Star Fleet");
+            int credits = state.Bank.Credits, blackDollars = state.Bank.BlackDollars;
+            state.DoCorpDeposit(CurrencyType.Credits, 500);
+            Accept(state, ui);
+            state.DoCorpDeposit(CurrencyType.BlackDollars, 5);
+            Accept(state, ui);
+            Pump(state, () => state.Bank.Credits == credits - 500 && state.Bank.BlackDollars == blackDollars - 5);
+
+            state.DoCorpWithdraw(CurrencyType.Credits, 501);
+            Accept(state, ui);
+            state.DoCorpWithdraw(CurrencyType.Credits, 500);
+            Accept(state, ui);
+            state.DoCorpWithdraw(CurrencyType.BlackDollars, 5);
+            Accept(state, ui);
+            Pump(state, () => state.Bank.Credits == credits && state.Bank.BlackDollars == blackDollars);
+        }
+
+        [Fact]
+        public void D3_RenameAndShipColor_CostBlackDollars_ButTheFirstRename()
+        {
+            RecordingUI ui = new RecordingUI();
+            GameState state = LogIn(ui, "Painter");
+            GameState other = LogIn(new RecordingUI(), "Watcher");
+            CreateCorp(state, ui, "Star Fleet");
+            ClientCorporation corp = state.MyPlayer.MyCorporation;
+            int blackDollars = state.Bank.BlackDollars;
+
+            state.DoCorpRename("Red Dawn");
+            Accept(state, ui);
+            state.DoCorpSetShipColor(7);
+            Accept(state, ui);
+            Pump(state, () => corp.Name == "Red Dawn" && corp.ShipColor == 7 && state.Bank.BlackDollars == blackDollars - 1000);
+            state.DoCorpRename("Blue Moon");
+            Accept(state, ui);
+            Pump(state, () => corp.Name == "Blue Moon");
+            Assert.Equal(blackDollars - 2000, state.Bank.BlackDollars);
+            ClientCorporation seen = other.Corporations.Get(corp.ID);
+            Pump(other, () => seen.Name == "Blue Moon" && seen.ShipColor == 7);
+        }
+
+        [Fact]
+        public void D4_Alliance_CorporationsAndPlanet_ComeAndGo()
         {
             RecordingUI ui = new RecordingUI(), otherUi = new RecordingUI();
             GameState leader = LogIn(ui, "Chancellor");
             GameState other = LogIn(otherUi, "Consul");
-            CreateCorp(leader, ui, "Star Fleet");
-            CreateCorp(other, otherUi, "Blue Moon");
-            leader.DoAllianceCreate();
-            Accept(leader, ui);
-            Pump(leader, () => leader.MyPlayer.IsAllianceLeader && leader.Corporations.Get("Blue Moon") != null);
-
-            leader.DoAllianceInvite(leader.Corporations.Get("Blue Moon"));
-            Accept(leader, ui);
-            Pump(other, () => other.MyPlayer.MyAlliance?.Name == "Star Fleet");
+            ClientCorporation blueMoon = Ally(leader, ui, other, otherUi);
             ClientPlayer consul = leader.Players.Get(other.MyPlayer.ID);
             Pump(leader, () => consul.Relation == RelationType.FRIEND);
 
@@ -170,6 +278,38 @@ namespace TheInfiniteBlack.Library.Tests
             Deploy(leader, ui, leader.DoAllianceDeployPlanet, () => alliance.Location == leader.MyLoc && leader.Local.Planet != null);
             Assert.Same(alliance, leader.Local.Planet.Alliance);
             Assert.Equal(PlanetClass.OUTPOST, leader.Local.Planet.Class);
+
+            leader.DoAllianceRecallPlanet();
+            Accept(leader, ui);
+            Pump(leader, () => alliance.Location == null && leader.Local.Planet == null);
+            leader.DoAllianceLeader(blueMoon);
+            Accept(leader, ui);
+            Pump(other, () => other.MyPlayer.IsAllianceLeader);
+            Pump(leader, () => alliance.Leader == blueMoon && !leader.MyPlayer.IsAllianceLeader);
+
+            other.DoAllianceKick(other.Corporations.Get("Star Fleet"));
+            Accept(other, otherUi);
+            Pump(leader, () => leader.MyPlayer.MyAlliance == null && consul.Relation == RelationType.ENEMY);
+        }
+
+        [Fact]
+        public void D4_LeadingCorporation_LeavesTheAllianceLast()
+        {
+            RecordingUI ui = new RecordingUI(), otherUi = new RecordingUI();
+            GameState leader = LogIn(ui, "Chancellor");
+            GameState other = LogIn(otherUi, "Consul");
+            ClientCorporation blueMoon = Ally(leader, ui, other, otherUi);
+
+            leader.DoAllianceLeave();
+            Accept(leader, ui);
+            Sent(leader, "type=SECTOR text=:ALLIANCELEAVE CONFIRM");
+            other.DoAllianceLeave();
+            Accept(other, otherUi);
+            Pump(leader, () => blueMoon.Alliance == null);
+            Assert.NotNull(leader.MyPlayer.MyAlliance);
+            leader.DoAllianceLeave();
+            Accept(leader, ui);
+            Pump(leader, () => leader.MyPlayer.MyAlliance == null);
         }
 
         [Fact]
