@@ -474,7 +474,7 @@ namespace TheInfiniteBlack.StandIn
         /// <summary>
         /// The item as the library names it, and its no-drop or bind-on-equip flag.
         /// </summary>
-        private static string Item(EquipmentItem item)
+        internal static string Item(EquipmentItem item)
         {
             return "item=" + (item == null ? "unknown" : item.LongName + (item.NoDrop ? " (no-drop)" : item.BindOnEquip ? " (bind-on-equip)" : string.Empty));
         }

@@ -149,6 +149,15 @@ namespace TheInfiniteBlack.StandIn
                     case Requests.AUCTION_BID:
                         _social.OnAuctionBid(this, input.GetInt(), input.GetInt());
                         break;
+                    case Requests.AUCTION_BUYOUT:
+                        _social.OnAuctionBuyout(this, input.GetInt(), input.GetBool());
+                        break;
+                    case Requests.AUCTION_CANCEL:
+                        _social.OnAuctionCancel(this, input.GetInt());
+                        break;
+                    case Requests.AUCTION_SELL:
+                        _social.OnAuctionSell(this, EquipmentItem.Execute(input), input.GetInt(), input.GetInt());
+                        break;
                     case Requests.SET_CORP_SHIP_COLOR:
                         _social.OnShipColor(this, input.Get());
                         break;
@@ -498,6 +507,26 @@ namespace TheInfiniteBlack.StandIn
             _credits += credits;
             _blackDollars += blackDollars;
             SendCredits();
+        }
+
+        internal bool Holds(EquipmentItem item)
+        {
+            return _inventory.Contains(item) || _bank.Contains(item);
+        }
+
+        /// <summary>
+        /// Takes the item from the inventory, or else from the bank, and shows the pilot that list.
+        /// </summary>
+        internal void Take(EquipmentItem item)
+        {
+            bool banked = !_inventory.Remove(item) && _bank.Remove(item);
+            Send(banked ? Commands.PlayerBank(_bank) : Commands.EntityInventory(_ship.Id, _inventory));
+        }
+
+        internal void Give(EquipmentItem item)
+        {
+            _inventory.Add(item);
+            Send(Commands.EntityInventory(_ship.Id, _inventory));
         }
 
         private void Record(sbyte id, string fields)

@@ -9,7 +9,10 @@ namespace TheInfiniteBlack.StandIn
         public const sbyte ALIVE = -1;
         public const sbyte ATTACK = -2;
         public const sbyte AUCTION_BID = -3;
+        public const sbyte AUCTION_BUYOUT = -4;
+        public const sbyte AUCTION_CANCEL = -5;
         public const sbyte AUCTION_PAGE = -6;
+        public const sbyte AUCTION_SELL = -7;
         public const sbyte BUY_SHIP = -8;
         public const sbyte CHAT = -9;
         public const sbyte CORP_ROSTER = -10;

@@ -23,7 +23,9 @@ namespace TheInfiniteBlack.StandIn
     /// one. Each corporation keeps a bank of credits and BlackDollars. Only a second rename and
     /// the ship colour cost (BlackDollars); an invite makes the named player a recruit at once
     /// and an alliance invite takes the corporation in at once, with no accept step. Corporation
-    /// and alliance news goes to every pilot. Callers hold the world's lock.
+    /// and alliance news goes to every pilot. An own auction costs its posting fee and holds the
+    /// item until a cancel gives it back or a buyout gives it to the buyer (the seller is not
+    /// paid). Callers hold the world's lock.
     /// </summary>
     public class Social
     {
@@ -37,6 +39,7 @@ namespace TheInfiniteBlack.StandIn
         private readonly List<Corporation> _corporations = new List<Corporation>();
         private readonly List<Alliance> _alliances = new List<Alliance>();
         private readonly List<Auction> _auctions = new List<Auction>();
+        private int _lastAuctionId;
 
         /// <summary>
         /// Two sellers' auctions: two common weapons (one without a buyout) and an uncommon armor.
@@ -50,6 +53,7 @@ namespace TheInfiniteBlack.StandIn
             _auctions.Add(new Auction(1, WeaponCache.Get(WeaponClass.MASS_DRIVER, 3, ItemRarity.COMMON, 100, false, false), trader, 1000, 5000, HOUR_MS));
             _auctions.Add(new Auction(2, WeaponCache.Get(WeaponClass.RIPPER, 2, ItemRarity.COMMON, 100, false, false), broker, 2500, 0, 2 * HOUR_MS));
             _auctions.Add(new Auction(3, ArmorCache.Get(ArmorClass.TITANIUM_HULL, 4, ItemRarity.UNCOMMON, 100, false, false), broker, 8000, 20000, 3 * HOUR_MS));
+            _lastAuctionId = _auctions.Count;
         }
 
         /// <summary>
@@ -149,6 +153,52 @@ namespace TheInfiniteBlack.StandIn
             auction.Bid = amount;
             auction.Bidder = from.Account.PlayerId;
             _world.TellAll(Commands.AuctionUpdate(auction), null);
+        }
+
+        /// <summary>
+        /// The library's own checks; the poster pays the posting fee and the item leaves its
+        /// inventory or bank for a day's auction.
+        /// </summary>
+        public void OnAuctionSell(Connection from, EquipmentItem item, int bid, int buyout)
+        {
+            string refusal = item == null || !from.Holds(item) ? "not held" : !item.CanAuction ? "cannot be auctioned"
+                : buyout != 0 && bid > buyout ? "bid above the buyout" : item.AuctionPostCost > from.Credits ? "not enough credits for the fee" : null;
+            Record(Requests.AUCTION_SELL, Connection.Item(item) + " bid=" + bid + " buyout=" + buyout, refusal);
+            if (refusal != null)
+                return;
+            from.Take(item);
+            from.Earn(-item.AuctionPostCost, 0);
+            Auction auction = new Auction(++_lastAuctionId, item, from.Account.PlayerId, bid, buyout, 24 * HOUR_MS);
+            _auctions.Add(auction);
+            _world.TellAll(Commands.AuctionUpdate(auction), null);
+        }
+
+        /// <summary>
+        /// The owner gets the item back; the fee stays paid.
+        /// </summary>
+        public void OnAuctionCancel(Connection from, int auctionId)
+        {
+            Auction auction = _auctions.Find(a => a.Id == auctionId);
+            string refusal = auction == null ? "no such auction" : auction.Owner != from.Account.PlayerId ? "not the owner" : null;
+            Record(Requests.AUCTION_CANCEL, "auction=" + auctionId, refusal);
+            if (refusal == null)
+                End(auction, from);
+        }
+
+        /// <summary>
+        /// The buyer pays the buyout, in credits or its BlackDollar worth, and gets the item.
+        /// </summary>
+        public void OnAuctionBuyout(Connection from, int auctionId, bool blackDollars)
+        {
+            Auction auction = _auctions.Find(a => a.Id == auctionId);
+            int price = auction == null ? 0 : blackDollars ? EquipmentItem.GetBlackDollarValue(auction.Buyout) : auction.Buyout;
+            string refusal = auction == null ? "no such auction" : auction.Owner == from.Account.PlayerId ? "own auction" : auction.Buyout <= 0 ? "no buyout"
+                : price > (blackDollars ? from.BlackDollars : from.Credits) ? "not enough " + (blackDollars ? "BlackDollars" : "credits") : null;
+            Record(Requests.AUCTION_BUYOUT, "auction=" + auctionId + " blackDollars=" + blackDollars, refusal);
+            if (refusal != null)
+                return;
+            from.Earn(blackDollars ? 0 : -price, blackDollars ? -price : 0);
+            End(auction, from);
         }
 
         /// <summary>
@@ -677,6 +727,17 @@ namespace TheInfiniteBlack.StandIn
             return fellow != null && account.CorpId != short.MinValue && fellow.CorpId == account.CorpId ? fellow : null;
         }
 
+        /// <summary>
+        /// The auction ends, told to everyone with no time left, and its item goes to the pilot.
+        /// </summary>
+        private void End(Auction auction, Connection to)
+        {
+            _auctions.Remove(auction);
+            auction.EndsAt = Environment.TickCount64;
+            _world.TellAll(Commands.AuctionUpdate(auction), null);
+            to.Give(auction.Item);
+        }
+
         private void Record(sbyte id, string fields, string refusal)
         {
             _server.Record(new ReceivedRequest(Requests.Name(id), fields + Connection.Refused(refusal)));
@@ -745,6 +806,6 @@ namespace TheInfiniteBlack.StandIn
         public int Bid { get; set; }
         public int Buyout { get; }
         public int Bidder { get; set; } = int.MinValue;
-        public long EndsAt { get; }
+        public long EndsAt { get; set; }
     }
 }

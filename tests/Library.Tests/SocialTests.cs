@@ -356,11 +356,46 @@ namespace TheInfiniteBlack.Library.Tests
 
             auction.IsWatched = true;
             Assert.Contains(auction, state.MySettings.AuctionWatch);
-            state.DoAuctionPost(state.MyShip.Inventory[0], 100, 50);
+            EquipmentItem item = state.MyShip.Inventory[0];
+            int credits = state.Bank.Credits;
+            state.DoAuctionPost(item, 100, 50);
             Assert.True(Heard(ui, ChatType.ALERT, "Minimum bid may not be higher than the buyout!"));
-            state.DoAuctionPost(state.MyShip.Inventory[0], 100, 0);
+            state.DoAuctionPost(item, 100, 5000);
             Accept(state, ui);
-            Pump(state, () => _server.Received.Any(r => r.Name == "RequestAuctionSell"));
+            Pump(state, () => state.Auctions.Any(a => a.Owner == state.MyPlayer));
+            ClientAuction mine = state.Auctions.Single(a => a.Owner == state.MyPlayer);
+            Assert.Same(item, mine.Item);
+            Assert.Empty(state.MyShip.Inventory);
+            Assert.Equal(credits - item.AuctionPostCost, state.Bank.Credits);
+
+            // The Rival holds the same starting item, so the bought one makes two.
+            ClientAuction seen = other.Auctions.Get(mine.ID);
+            Pump(other, () => seen.Owner?.Name == "Buyer");
+            other.DoAuctionBuyout(seen, CurrencyType.BlackDollars);
+            Accept(other, otherUi);
+            Pump(other, () => other.MyShip.Inventory.Count(i => i == item) == 2);
+            Assert.True(seen.Time.IsFinished);
+            Assert.Equal(5000 - seen.BuyoutBlackDollars, other.Bank.BlackDollars);
+            Pump(state, () => mine.Time.IsFinished);
+        }
+
+        [Fact]
+        public void D6_OwnAuction_CancelGivesTheBankedItemBack()
+        {
+            RecordingUI ui = new RecordingUI();
+            GameState state = LogIn(ui, "Seller");
+            EquipmentItem engine = state.Bank.Items.Single(i => i.Type == ItemType.ENGINE);
+            state.DoAuctionPost(engine, 1000, 0);
+            Accept(state, ui);
+            Pump(state, () => state.Auctions.Any(a => a.Owner == state.MyPlayer));
+            ClientAuction auction = state.Auctions.Single(a => a.Owner == state.MyPlayer);
+            Assert.DoesNotContain(engine, state.Bank.Items);
+            Assert.False(auction.Time.IsFinished);
+
+            state.DoAuctionCancel(auction);
+            Accept(state, ui);
+            Pump(state, () => state.MyShip.Inventory.Contains(engine));
+            Assert.True(auction.Time.IsFinished);
         }
 
         [Fact]
