@@ -60,6 +60,8 @@ namespace TheInfiniteBlack.StandIn
 
         public int Credits { get { return _credits; } }
 
+        public int BlackDollars { get { return _blackDollars; } }
+
         public List<EquipmentItem> Inventory { get { return _inventory; } }
 
         public override void Connect(Socket socket)
@@ -146,6 +148,18 @@ namespace TheInfiniteBlack.StandIn
                         break;
                     case Requests.AUCTION_BID:
                         _social.OnAuctionBid(this, input.GetInt(), input.GetInt());
+                        break;
+                    case Requests.AUCTION_BUYOUT:
+                        _social.OnAuctionBuyout(this, input.GetInt(), input.GetBool());
+                        break;
+                    case Requests.AUCTION_CANCEL:
+                        _social.OnAuctionCancel(this, input.GetInt());
+                        break;
+                    case Requests.AUCTION_SELL:
+                        _social.OnAuctionSell(this, EquipmentItem.Execute(input), input.GetInt(), input.GetInt());
+                        break;
+                    case Requests.SET_CORP_SHIP_COLOR:
+                        _social.OnShipColor(this, input.Get());
                         break;
                     default:
                         if (!OnAction(id, input))
@@ -483,6 +497,36 @@ namespace TheInfiniteBlack.StandIn
         private void SendCredits()
         {
             Send(Commands.PlayerCredits(_credits, _blackDollars, _rewardPoints, _combatPoints));
+        }
+
+        /// <summary>
+        /// Adds the credits and BlackDollars (negative amounts pay) and shows the pilot.
+        /// </summary>
+        internal void Earn(int credits, int blackDollars)
+        {
+            _credits += credits;
+            _blackDollars += blackDollars;
+            SendCredits();
+        }
+
+        internal bool Holds(EquipmentItem item)
+        {
+            return _inventory.Contains(item) || _bank.Contains(item);
+        }
+
+        /// <summary>
+        /// Takes the item from the inventory, or else from the bank, and shows the pilot that list.
+        /// </summary>
+        internal void Take(EquipmentItem item)
+        {
+            bool banked = !_inventory.Remove(item) && _bank.Remove(item);
+            Send(banked ? Commands.PlayerBank(_bank) : Commands.EntityInventory(_ship.Id, _inventory));
+        }
+
+        internal void Give(EquipmentItem item)
+        {
+            _inventory.Add(item);
+            Send(Commands.EntityInventory(_ship.Id, _inventory));
         }
 
         private void Record(sbyte id, string fields)

@@ -9,7 +9,10 @@ namespace TheInfiniteBlack.StandIn
         public const sbyte ALIVE = -1;
         public const sbyte ATTACK = -2;
         public const sbyte AUCTION_BID = -3;
+        public const sbyte AUCTION_BUYOUT = -4;
+        public const sbyte AUCTION_CANCEL = -5;
         public const sbyte AUCTION_PAGE = -6;
+        public const sbyte AUCTION_SELL = -7;
         public const sbyte BUY_SHIP = -8;
         public const sbyte CHAT = -9;
         public const sbyte CORP_ROSTER = -10;
@@ -40,6 +43,7 @@ namespace TheInfiniteBlack.StandIn
         public const sbyte RESOURCE_BUY = -35;
         public const sbyte RESOURCE_SELL = -36;
         public const sbyte ACCOUNT_VARIABLES = -37;
+        public const sbyte SET_CORP_SHIP_COLOR = -38;
         public const sbyte SET_TECHNOLOGY = -39;
         public const sbyte SWAP_SHIP = -40;
         public const sbyte TRANSFER = -41;
