@@ -13,9 +13,7 @@ namespace TheInfiniteBlack.Library.Entities
 		Subspace = 4,
 		Jumped = 5,
 		LoggedOut = 6,
-		Cloaked = 7,
 		Looted = 8,
-		Harvested = 9,
 		Recalled = 10,
 	}
 }

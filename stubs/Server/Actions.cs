@@ -12,7 +12,7 @@ using TheInfiniteBlack.Library.Network;
 namespace TheInfiniteBlack.StandIn
 {
     /// <summary>
-    /// The player's actions (JOBS part E). Each request is printed with its decoded fields and
+    /// The player's actions. Each request is printed with its decoded fields and
     /// done when the stand-in's few rules allow it, or printed with its refusal. Resources trade
     /// at a starport for 100 credits each; transfers top up the other ship's hold and lose the
     /// rest; developing a planet or garrison in the sector takes the whole resource or the

@@ -10,10 +10,10 @@ using Xunit;
 namespace TheInfiniteBlack.Library.Tests
 {
     /// <summary>
-    /// JOBS C1-C6 through GameState against the stand-in's world: Earth and a starport at Sol
-    /// (39,39), an asteroid east, a Wyrd scout north (engagement pending), cargo south, the
-    /// player's drone west, a pirate raider two jumps east, and an enemy corporation's holdings
-    /// two columns west: all five kinds at (37,39), a planet and a defense platform at (37,38),
+    /// The world, flying, tapping, fighting, repairing, harvesting and looting, through GameState
+    /// against the stand-in's world: Earth and a starport at Sol (39,39), an asteroid east, a Wyrd
+    /// scout north (engagement pending), cargo south, the player's drone west, a pirate raider two
+    /// jumps east, and an enemy corporation's holdings two columns west: all five kinds at (37,39), a planet and a defense platform at (37,38),
     /// a planet and an intradictor at (37,40), a garrison and an intradictor at (37,41).
     /// </summary>
     public class WorldTests : StandInTests
