@@ -42,8 +42,9 @@ namespace TheInfiniteBlack.StandIn
         private WorldEntity _ship;
         private WorldEntity _target;
         private bool _grappled;
-        // Enough for the dearest thing a player can start: an alliance.
-        private int _credits = 10000000;
+        // Twice the dearest thing a player can start, an alliance, so spending elsewhere leaves
+        // enough for it.
+        private int _credits = 20000000;
         private long _harvestAt;
         private long _repairAt;
 

@@ -12,7 +12,7 @@ namespace TheInfiniteBlack.Library.Tests
     /// The player's actions on resources, items, ships, purchases and boosts, through GameState
     /// against the stand-in. A new player starts at Earth beside a starport: 8 gas, 5 metals,
     /// 4 radioactives (hold 15), an uncommon weapon in the inventory, one item of each type in
-    /// the bank (harvester and special no-drop, armor and engine bind-on-equip), 10,000,000
+    /// the bank (harvester and special no-drop, armor and engine bind-on-equip), 20,000,000
     /// credits, 5,000 BlackDollars, 120.5 reward and 1,200 combat points, shuttle and interceptor
     /// unlocked, hyper drive and super charge off, tactics on.
     /// </summary>
@@ -68,7 +68,7 @@ namespace TheInfiniteBlack.Library.Tests
             Pump(state, () => state.Bank.BlackDollars == 4990 && state.MyShip.Organics == 2 && state.Local.Planet.Progress > 0);
 
             Assert.Equal(new[] { 0, 0, 0 }, new[] { state.MyShip.Gas, state.MyShip.Metals, state.MyShip.Radioactives });
-            Assert.Equal(10000000 + 10 * 100 - 2 * 100, state.Bank.Credits);
+            Assert.Equal(20000000 + 10 * 100 - 2 * 100, state.Bank.Credits);
             Pump(other, () => other.MyShip.Gas == 9 && other.MyShip.Metals == 7);
             Assert.Equal(new[] { "organics=0 gas=1 metals=0 radioactives=0 darkMatter=0" }, Got("RequestJettison"));
             Assert.Equal(new[] { "organics=0 gas=1 metals=2 radioactives=0 darkMatter=0 target=" + hauler.ID }, Got("RequestTransfer"));
@@ -138,7 +138,7 @@ namespace TheInfiniteBlack.Library.Tests
             Pump(state, () => state.MyShip.Inventory.Count == 0 && ui.Events.OfType<InventoryChangedEventArgs>().Count(e => e.Entity == port) > shown);
 
             Assert.Null(state.MyShip.GetEquippedItem(ItemType.WEAPON));
-            Assert.Equal(10000000 + storage.StarPortSellValue, state.Bank.Credits);
+            Assert.Equal(20000000 + storage.StarPortSellValue, state.Bank.Credits);
             Assert.True(Alerted(ui, "Un-Equipping"));
             Assert.Equal(new[] { Item(storage) }, Got("RequestItemRemoveFromBank"));
             Assert.Equal(new[] { Item(cannon) }, Got("RequestItemMoveToBank"));

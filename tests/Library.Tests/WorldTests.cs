@@ -54,7 +54,7 @@ namespace TheInfiniteBlack.Library.Tests
             Assert.True(At(state, 38, 38).CapturePoint);
             Assert.Same(state.MyLoc, state.MyPlayer.Location);
             Assert.Equal(1000, state.MyPlayer.PvpRating);
-            Assert.Equal(10000000, state.Bank.Credits);
+            Assert.Equal(20000000, state.Bank.Credits);
             Assert.Equal(10, state.Buyables.HyperDrive);
             Assert.True(state.Ships[ShipClass.Interceptor]);
             Assert.Single(state.MyShip.Inventory);
@@ -340,7 +340,7 @@ namespace TheInfiniteBlack.Library.Tests
             foreach (CargoEntity cargo in state.Local.Values.OfType<CargoEntity>().ToList())
                 cargo.OnClick();
             Pump(state, () => state.Local.Count == 0 && state.MyShip.Inventory.Count == 2
-                && state.Bank.Credits == 10005000 && state.MyShip.Organics == 4);
+                && state.Bank.Credits == 20005000 && state.MyShip.Organics == 4);
 
             Assert.Equal(3, ui.Events.OfType<EntityExitEventArgs>().Count(e => e.Type == EntityExitType.Looted));
         }
