@@ -373,17 +373,11 @@ namespace TheInfiniteBlack.StandIn
             _world.Remove(cargo);
             _world.Tell(_ship.X, _ship.Y, Commands.EntityExit(cargo.Id, EntityExitType.Looted, Direction.None), null);
             if (cargo.Type == EntityType.CARGO_MONEY)
-            {
-                _credits += cargo.Amount;
-                SendCredits();
-            }
+                Earn(cargo.Amount, 0);
             else if (cargo.Type == EntityType.CARGO_RESOURCE)
                 Stow(cargo.Kind, cargo.Amount);
             else
-            {
-                _inventory.Add(cargo.Items[0]);
-                Send(Commands.EntityInventory(_ship.Id, _inventory));
-            }
+                Give(cargo.Items[0]);
         }
 
         /// <summary>
