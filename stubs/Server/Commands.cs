@@ -129,13 +129,13 @@ namespace TheInfiniteBlack.StandIn
         }
 
         /// <summary>
-        /// One byte per ship class; 0 marks an unlocked class.
+        /// One byte per ship class; a non-zero byte marks an unlocked class.
         /// </summary>
         public static INetworkData PlayerShips(bool[] unlocked)
         {
             RequestBuffer data = new RequestBuffer(10, 19);
             foreach (bool open in unlocked)
-                data.Write(open ? (sbyte)0 : (sbyte)1);
+                data.Write(open ? (sbyte)1 : (sbyte)0);
             return data;
         }
 

@@ -12,7 +12,7 @@ namespace TheInfiniteBlack.Library.Network.Commands
         protected internal UpdatePlayerShips(IByteBuffer input)
         {
             for (int i = 0; i < _bank.Length; i++)
-                _bank[i] = input.Get() == 0;
+                _bank[i] = input.Get() != 0;
         }
         public override void Execute(GameState state)
         {
