@@ -31,33 +31,33 @@ namespace TheInfiniteBlack.Library.Items
 			// One lock guards every level of the nested dictionaries.
 			lock (_cache)
 			{
-				Dictionary<ShipClass, Dictionary<ItemRarity, Dictionary<sbyte, ComputerItem[]>>> cache1;
-				if (!_cache.TryGetValue(type, out cache1))
+				Dictionary<ShipClass, Dictionary<ItemRarity, Dictionary<sbyte, ComputerItem[]>>> cachedType;
+				if (!_cache.TryGetValue(type, out cachedType))
 				{
-					cache1 = new Dictionary<ShipClass, Dictionary<ItemRarity, Dictionary<sbyte, ComputerItem[]>>>();
-					_cache[type] = cache1;
+					cachedType = new Dictionary<ShipClass, Dictionary<ItemRarity, Dictionary<sbyte, ComputerItem[]>>>();
+					_cache[type] = cachedType;
 				}
-				Dictionary<ItemRarity, Dictionary<sbyte, ComputerItem[]>> cache2;
-				if (!cache1.TryGetValue(ship, out cache2))
+				Dictionary<ItemRarity, Dictionary<sbyte, ComputerItem[]>> cachedShip;
+				if (!cachedType.TryGetValue(ship, out cachedShip))
 				{
-					cache2 = cache1[ship] = new Dictionary<ItemRarity, Dictionary<sbyte, ComputerItem[]>>();
+					cachedShip = cachedType[ship] = new Dictionary<ItemRarity, Dictionary<sbyte, ComputerItem[]>>();
 				}
-				Dictionary<sbyte, ComputerItem[]> cache3;
-				if (!cache2.TryGetValue(rarity, out cache3))
+				Dictionary<sbyte, ComputerItem[]> cachedRarity;
+				if (!cachedShip.TryGetValue(rarity, out cachedRarity))
 				{
-					cache3 = cache2[rarity] = new Dictionary<sbyte, ComputerItem[]>();
+					cachedRarity = cachedShip[rarity] = new Dictionary<sbyte, ComputerItem[]>();
 				}
-				ComputerItem[] cache4;
-				if (!cache3.TryGetValue(durability, out cache4))
+				ComputerItem[] cachedDurability;
+				if (!cachedRarity.TryGetValue(durability, out cachedDurability))
 				{
-					cache4 = cache3[durability] = new ComputerItem[4];
+					cachedDurability = cachedRarity[durability] = new ComputerItem[4];
 				}
 				// Slot order matches SpecialCache: noDrop+bind 0, noDrop 1, bind 2, neither 3.
-				int num = !noDrop ? (bindOnEquip ? 2 : 3) : (!bindOnEquip ? 1 : 0);
-				ComputerItem computerItem = cache4[num];
+				int slot = !noDrop ? (bindOnEquip ? 2 : 3) : (!bindOnEquip ? 1 : 0);
+				ComputerItem computerItem = cachedDurability[slot];
 				if (computerItem == null)
 				{
-					computerItem = cache4[num] = new ComputerItem(type, ship, rarity, durability, noDrop, bindOnEquip);
+					computerItem = cachedDurability[slot] = new ComputerItem(type, ship, rarity, durability, noDrop, bindOnEquip);
 				}
 				return computerItem;
 			}

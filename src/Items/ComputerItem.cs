@@ -190,7 +190,7 @@ namespace TheInfiniteBlack.Library.Items
                     case ComputerClass.DRONE_MK_4:
                         // This is a penalty that is negative for every rarity below 10. For
                         // example, rarity 4 gives -6.
-                        return (float)((int)Rarity - 10);
+                        return (int)Rarity - 10;
 
                     case ComputerClass.A1_HAVOK:
                         return 8.0f + ((int)Rarity * 1.75f);
@@ -265,13 +265,13 @@ namespace TheInfiniteBlack.Library.Items
                     case ComputerClass.WARRIOR_MK_3:
                         // Penalty of rarity minus 10, so it stays negative for rarity values below
                         // 10.
-                        return (float)((int)Rarity - 10);
+                        return (int)Rarity - 10;
 
                     case ComputerClass.TOIL_MK_1:
                     case ComputerClass.CABAL_MK_4:
                     case ComputerClass.WARRIOR_MK_4:
                         // Penalty of rarity minus 7, reaching 0 at rarity 7.
-                        return (float)((int)Rarity - 7);
+                        return (int)Rarity - 7;
 
                     case ComputerClass.AGENT_MK_3:
                         return 6.0f + ((int)Rarity * 1.5f);
@@ -317,7 +317,7 @@ namespace TheInfiniteBlack.Library.Items
                     case ComputerClass.HAVOK_MK_4:
                     case ComputerClass.CABAL_MK_1:
                         // Splash penalty of rarity minus 7, reaching 0 at rarity 7.
-                        return (float)((int)Rarity - 7);
+                        return (int)Rarity - 7;
 
                     case ComputerClass.DRONE_MK_1:
                     case ComputerClass.DRONE_MK_2:
@@ -674,10 +674,10 @@ namespace TheInfiniteBlack.Library.Items
         /// Class and required ship are fixed at construction. Every stat, the name, the price and
         /// the wire format derive from them plus the base rarity.
         /// </summary>
-        protected internal ComputerItem(ComputerClass computerItemClass, ShipClass requiredShipClass, ItemRarity rarity, sbyte durability, bool noDrop, bool bindOnEquip)
+        protected internal ComputerItem(ComputerClass computerClass, ShipClass requiredShipClass, ItemRarity rarity, sbyte durability, bool noDrop, bool bindOnEquip)
             : base(rarity, durability, noDrop, bindOnEquip)
         {
-            _class = computerItemClass;
+            _class = computerClass;
             _requiredShip = requiredShipClass;
         }
 
@@ -717,7 +717,7 @@ namespace TheInfiniteBlack.Library.Items
         {
             // Rarity values 0 and 1 block every engineering action, including deconstruct and
             // unbind, before the type is even checked.
-            if ((int)Rarity <= 1)
+            if (Rarity <= ItemRarity.COMMON)
             {
                 return false;
             }
@@ -743,15 +743,15 @@ namespace TheInfiniteBlack.Library.Items
                 case EngineeringType.CLASS_UP:
                     // Ship class 14 is the top bound for class-up and 0 the bottom for class-down.
                     // These limits track the ShipClass enum's integer values.
-                    return (int)_requiredShip < 14;
+                    return _requiredShip < ShipClass.All;
 
                 case EngineeringType.CLASS_DOWN:
-                    return (int)_requiredShip > 0;
+                    return _requiredShip > ShipClass.TempTECH;
 
                 case EngineeringType.RARITY:
                     // Rarity 7 is the cap for rarity upgrades. Many penalty formulas in this class
                     // reach zero exactly at that rarity.
-                    return ((int)Rarity < 7);
+                    return Rarity < ItemRarity.ULTIMATE;
 
                 case EngineeringType.UNBIND:
                     // Unbind is only offered when the item is flagged NoDrop.

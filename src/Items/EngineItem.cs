@@ -132,11 +132,11 @@ namespace TheInfiniteBlack.Library.Items {
         /// Construction is limited to this assembly and subclasses so instances normally come
         /// through EngineCache and stay shared.
         /// </summary>
-        internal protected EngineItem(EngineClass engineItemClass, ItemRarity rarity, sbyte durability,
+        internal protected EngineItem(EngineClass engineClass, ItemRarity rarity, sbyte durability,
             bool noDrop,
             bool bindOnEquip)
             : base(rarity, durability, noDrop, bindOnEquip) {
-            _class = engineItemClass;
+            _class = engineClass;
         }
 
         /// <summary>

@@ -41,7 +41,7 @@ namespace TheInfiniteBlack.Library.Items {
         public float DeconstructRewardPointValue {
             // One reward point per 200000 credits of current value; 145800 credits gives about
             // 0.729.
-            get { return ((float) ActualCreditValue)/2000f*0.01f; }
+            get { return ActualCreditValue/2000f*0.01f; }
         }
 
         public bool CanAuction {
@@ -52,8 +52,8 @@ namespace TheInfiniteBlack.Library.Items {
         public int AuctionPostCost {
             get {
                 // Posting costs 3% of current value, capped at 15000; 145800 credits gives 4374.
-                int bposhCost = ActualCreditValue*3/100;
-                return (bposhCost > 15000) ? 15000 : bposhCost;
+                int postCost = ActualCreditValue*3/100;
+                return (postCost > 15000) ? 15000 : postCost;
             }
         }
 
@@ -659,7 +659,7 @@ namespace TheInfiniteBlack.Library.Items {
         /// With markup the rarity name gives way to its markup tag, closed by "[-]" after the
         /// bracketed name; durability then follows as a percent.
         /// </summary>
-        public void AppendLongName(StringBuilder sb, bool markup, bool durability) {
+        public void AppendLongName(StringBuilder sb, bool markup, bool showDurability) {
             if (!markup) {
                 sb.Append(_rarity.Name());
                 sb.Append(" ");
@@ -675,7 +675,7 @@ namespace TheInfiniteBlack.Library.Items {
             if (markup) {
                 sb.Append("[-]");
             }
-            if (durability) {
+            if (showDurability) {
                 sb.Append(" ");
                 sb.Append(_durability);
                 sb.Append("%");
@@ -758,25 +758,25 @@ namespace TheInfiniteBlack.Library.Items {
                     }
 
                 case EngineeringType.RARITY:
-                    // Despite its name, this holds the fourth power of rarity; for an engine at
-                    // rarity 3 it gives 81*10/2 = 405.
-                    int half = (int) _rarity;
-                    half = half*half*half*half;
+                    // This holds the fourth power of rarity; for an engine at rarity 3 it gives
+                    // 81*10/2 = 405.
+                    int rarityPow4 = (int) _rarity;
+                    rarityPow4 = rarityPow4*rarityPow4*rarityPow4*rarityPow4;
                     switch (Type) {
                         case ItemType.WEAPON:
-                            return half*6/2;
+                            return rarityPow4*6/2;
                         case ItemType.ARMOR:
-                            return half*5/2;
+                            return rarityPow4*5/2;
                         case ItemType.STORAGE:
-                            return half*4/2;
+                            return rarityPow4*4/2;
                         case ItemType.COMPUTER:
-                            return half*6/2;
+                            return rarityPow4*6/2;
                         case ItemType.HARVESTER:
-                            return half*8/2;
+                            return rarityPow4*8/2;
                         case ItemType.ENGINE:
-                            return half*10/2;
+                            return rarityPow4*10/2;
                         case ItemType.SPECIAL:
-                            return half*10/2;
+                            return rarityPow4*10/2;
                         default:
                             return Int32.MaxValue;
                     }

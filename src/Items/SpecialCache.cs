@@ -30,34 +30,34 @@ namespace TheInfiniteBlack.Library.Items
 			// concurrent writers.
 			lock (_cache)
 			{
-				Dictionary<ShipClass, Dictionary<ItemRarity, Dictionary<sbyte, SpecialItem[]>>> cache1;
-				if (!_cache.TryGetValue(type, out cache1))
+				Dictionary<ShipClass, Dictionary<ItemRarity, Dictionary<sbyte, SpecialItem[]>>> cachedType;
+				if (!_cache.TryGetValue(type, out cachedType))
 				{
-					cache1 = new Dictionary<ShipClass, Dictionary<ItemRarity, Dictionary<sbyte, SpecialItem[]>>>();
-					_cache[type] = cache1;
+					cachedType = new Dictionary<ShipClass, Dictionary<ItemRarity, Dictionary<sbyte, SpecialItem[]>>>();
+					_cache[type] = cachedType;
 				}
-				Dictionary<ItemRarity, Dictionary<sbyte, SpecialItem[]>> cache2;
-				if (!cache1.TryGetValue(ship, out cache2))
+				Dictionary<ItemRarity, Dictionary<sbyte, SpecialItem[]>> cachedShip;
+				if (!cachedType.TryGetValue(ship, out cachedShip))
 				{
-					cache2 = cache1[ship] = new Dictionary<ItemRarity, Dictionary<sbyte, SpecialItem[]>>();
+					cachedShip = cachedType[ship] = new Dictionary<ItemRarity, Dictionary<sbyte, SpecialItem[]>>();
 				}
-				Dictionary<sbyte, SpecialItem[]> cache3;
-				if (!cache2.TryGetValue(rarity, out cache3))
+				Dictionary<sbyte, SpecialItem[]> cachedRarity;
+				if (!cachedShip.TryGetValue(rarity, out cachedRarity))
 				{
-					cache3 = cache2[rarity] = new Dictionary<sbyte, SpecialItem[]>();
+					cachedRarity = cachedShip[rarity] = new Dictionary<sbyte, SpecialItem[]>();
 				}
-				SpecialItem[] cache4;
-				if (!cache3.TryGetValue(durability, out cache4))
+				SpecialItem[] cachedDurability;
+				if (!cachedRarity.TryGetValue(durability, out cachedDurability))
 				{
-					cache4 = cache3[durability] = new SpecialItem[4];
+					cachedDurability = cachedRarity[durability] = new SpecialItem[4];
 				}
 				// Maps the two flags to a slot: noDrop+bind 0, noDrop only 1, bind only 2, neither
 				// 3.
-				int num = !noDrop ? (bindOnEquip ? 2 : 3) : (!bindOnEquip ? 1 : 0);
-				SpecialItem specialItem = cache4[num];
+				int slot = !noDrop ? (bindOnEquip ? 2 : 3) : (!bindOnEquip ? 1 : 0);
+				SpecialItem specialItem = cachedDurability[slot];
 				if (specialItem == null)
 				{
-					specialItem = cache4[num] = new SpecialItem(type, ship, rarity, durability, noDrop, bindOnEquip);
+					specialItem = cachedDurability[slot] = new SpecialItem(type, ship, rarity, durability, noDrop, bindOnEquip);
 				}
 				return specialItem;
 			}

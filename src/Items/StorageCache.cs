@@ -28,35 +28,35 @@ namespace TheInfiniteBlack.Library.Items
 			// A single lock covers all nested dictionary reads and inserts.
 			lock (_cache)
 			{
-				Dictionary<sbyte, Dictionary<ItemRarity, Dictionary<sbyte, StorageItem[]>>> cache1;
-				if (!_cache.TryGetValue(type, out cache1))
+				Dictionary<sbyte, Dictionary<ItemRarity, Dictionary<sbyte, StorageItem[]>>> cachedType;
+				if (!_cache.TryGetValue(type, out cachedType))
 				{
-					cache1 = new Dictionary<sbyte, Dictionary<ItemRarity, Dictionary<sbyte, StorageItem[]>>>();
-					_cache[type] = cache1;
+					cachedType = new Dictionary<sbyte, Dictionary<ItemRarity, Dictionary<sbyte, StorageItem[]>>>();
+					_cache[type] = cachedType;
 				}
-				Dictionary<ItemRarity, Dictionary<sbyte, StorageItem[]>> cache2;
-				if (!cache1.TryGetValue(ep, out cache2))
+				Dictionary<ItemRarity, Dictionary<sbyte, StorageItem[]>> cachedEp;
+				if (!cachedType.TryGetValue(ep, out cachedEp))
 				{
-					cache2 = cache1[ep] = new Dictionary<ItemRarity, Dictionary<sbyte, StorageItem[]>>();
+					cachedEp = cachedType[ep] = new Dictionary<ItemRarity, Dictionary<sbyte, StorageItem[]>>();
 				}
-				Dictionary<sbyte, StorageItem[]> cache3;
-				if (!cache2.TryGetValue(rarity, out cache3))
+				Dictionary<sbyte, StorageItem[]> cachedRarity;
+				if (!cachedEp.TryGetValue(rarity, out cachedRarity))
 				{
-					cache3 = cache2[rarity] = new Dictionary<sbyte, StorageItem[]>();
+					cachedRarity = cachedEp[rarity] = new Dictionary<sbyte, StorageItem[]>();
 				}
-				StorageItem[] cache4;
-				if (!cache3.TryGetValue(durability, out cache4))
+				StorageItem[] cachedDurability;
+				if (!cachedRarity.TryGetValue(durability, out cachedDurability))
 				{
-					cache4 = cache3[durability] = new StorageItem[4];
+					cachedDurability = cachedRarity[durability] = new StorageItem[4];
 				}
 				// Slot order matches SpecialCache: noDrop+bind 0, noDrop 1, bind 2, neither 3.
-				int num = !noDrop ? (bindOnEquip ? 2 : 3) : (!bindOnEquip ? 1 : 0);
-				StorageItem specialItem = cache4[num];
-				if (specialItem == null)
+				int slot = !noDrop ? (bindOnEquip ? 2 : 3) : (!bindOnEquip ? 1 : 0);
+				StorageItem storageItem = cachedDurability[slot];
+				if (storageItem == null)
 				{
-					specialItem = cache4[num] = new StorageItem(type, ep, rarity, durability, noDrop, bindOnEquip);
+					storageItem = cachedDurability[slot] = new StorageItem(type, ep, rarity, durability, noDrop, bindOnEquip);
 				}
-				return specialItem;
+				return storageItem;
 			}
 		}
 
