@@ -62,12 +62,12 @@ namespace TheInfiniteBlack.Library.Items
                     cachedRarity[durability] = cachedDurability;
                 }
                 // Slot per flag pair: noDrop+bind 0, noDrop only 1, bind only 2, neither 3.
-                int d = (noDrop ? (bindOnEquip ? 0 : 1) : (bindOnEquip ? 2 : 3));
-                item = cachedDurability[d];
+                int slot = (noDrop ? (bindOnEquip ? 0 : 1) : (bindOnEquip ? 2 : 3));
+                item = cachedDurability[slot];
                 if(item == null)
                 {
                     item = new ArmorItem(type, ep, rarity, durability, noDrop, bindOnEquip);
-                    cachedDurability[d] = item;
+                    cachedDurability[slot] = item;
                 }
                 return item;
             }
@@ -91,7 +91,7 @@ namespace TheInfiniteBlack.Library.Items
                 return Get(item.Class, (sbyte)(item.BaseEP - 1), item.Rarity, item.Durability, item.NoDrop, item.BindOnEquip);
                 case EngineeringType.RARITY:
                 // Rarity goes up one step; CanUpgrade allows it only below rarity 7.
-                return Get(item.Class, item.BaseEP, (ItemRarity)(item.Rarity + 1), item.Durability, item.NoDrop, item.BindOnEquip);
+                return Get(item.Class, item.BaseEP, item.Rarity + 1, item.Durability, item.NoDrop, item.BindOnEquip);
                 default: return null;
             }
         }

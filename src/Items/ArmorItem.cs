@@ -352,7 +352,7 @@ namespace TheInfiniteBlack.Library.Items
         /// </summary>
         public override bool CanUpgrade(EngineeringType type)
         {
-            if((int)Rarity <= 1) return false;
+            if(Rarity <= ItemRarity.COMMON) return false;
             switch(type)
             {
                 case EngineeringType.DECONSTRUCT: return true;
@@ -362,7 +362,7 @@ namespace TheInfiniteBlack.Library.Items
                 // Rank down is blocked once the EP cost would drop to 1 or below, not by base EP
                 // itself.
                 case EngineeringType.RANK_DOWN: return EPCost > 1;
-                case EngineeringType.RARITY: return (int)Rarity < 7;
+                case EngineeringType.RARITY: return Rarity < ItemRarity.ULTIMATE;
                 case EngineeringType.UNBIND: return NoDrop;
                 default: return false;
             }

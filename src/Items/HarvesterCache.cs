@@ -58,7 +58,7 @@ namespace TheInfiniteBlack.Library.Items {
                 case EngineeringType.RARITY:
                     // A rarity upgrade moves to the next enum value and keeps durability and both
                     // flags.
-                    return Get(item.Class, (ItemRarity)((int)item.Rarity + 1), item.Durability, item.NoDrop, item.BindOnEquip);
+                    return Get(item.Class, item.Rarity + 1, item.Durability, item.NoDrop, item.BindOnEquip);
                 default:
                     return null;
             }

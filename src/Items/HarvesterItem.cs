@@ -694,19 +694,19 @@ namespace TheInfiniteBlack.Library.Items
             // Every engineering action depends on this gate. Any rarity whose enum value is below
             // UNCOMMON is rejected before the type is looked at, so such items cannot even be
             // deconstructed.
-            if ((int) Rarity < (int) ItemRarity.UNCOMMON) return false;
+            if (Rarity < ItemRarity.UNCOMMON) return false;
             switch (type)
             {
                 case EngineeringType.REPAIR:
                     // Repair needs durability strictly between 1 and 100. An item at 100 has
                     // nothing to repair, and an item at 1 or lower is also refused.
-                    return Durability > (sbyte)1 && Durability < (sbyte)100;
+                    return Durability > 1 && Durability < 100;
                 case EngineeringType.DECONSTRUCT:
                     return true;
                 case EngineeringType.RARITY:
                     // Rarity upgrades stop at ULTIMATE. Any rarity whose enum value is at or above
                     // it is refused.
-                    return (int)Rarity < (int)ItemRarity.ULTIMATE;
+                    return Rarity < ItemRarity.ULTIMATE;
                 case EngineeringType.UNBIND:
                     // Unbinding is offered only while the item is flagged NoDrop.
                     return NoDrop;

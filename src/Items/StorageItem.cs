@@ -175,7 +175,7 @@ namespace TheInfiniteBlack.Library.Items
         /// </summary>
         public override bool CanUpgrade(EngineeringType type)
         {
-            if((int)Rarity <= 1) return false;
+            if(Rarity <= ItemRarity.COMMON) return false;
             switch(type)
             {
                 case EngineeringType.DECONSTRUCT: return true;

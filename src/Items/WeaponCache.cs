@@ -85,7 +85,7 @@ namespace TheInfiniteBlack.Library.Items
                 case EngineeringType.REPAIR: return Get(item.Class, item.BaseEP, item.Rarity, (sbyte)(item.Durability + 10 >= 100 ? 100 : item.Durability + 10), item.NoDrop, item.BindOnEquip);
                 case EngineeringType.RANK_UP: return Get(item.Class, (sbyte)(item.BaseEP + 1), item.Rarity, item.Durability, item.NoDrop, item.BindOnEquip);
                 case EngineeringType.RANK_DOWN: return Get(item.Class, (sbyte)(item.BaseEP - 1), item.Rarity, item.Durability, item.NoDrop, item.BindOnEquip);
-                case EngineeringType.RARITY: return Get(item.Class, item.BaseEP, (ItemRarity)((int)item.Rarity + 1), item.Durability, item.NoDrop, item.BindOnEquip);
+                case EngineeringType.RARITY: return Get(item.Class, item.BaseEP, item.Rarity + 1, item.Durability, item.NoDrop, item.BindOnEquip);
             }
             // Engineering types not listed above also yield null.
             return null;

@@ -179,7 +179,7 @@ namespace TheInfiniteBlack.Library.Items
         /// <summary>
         /// MUTILATOR to ERADICATOR, the named weapons numbered 70 and up.
         /// </summary>
-        public override float GrappleChance { get { return (int)_class >= 70 ? (_baseEp + (int)Rarity) * 0.75f : 0f; } }
+        public override float GrappleChance { get { return _class >= WeaponClass.MUTILATOR ? (_baseEp + (int)Rarity) * 0.75f : 0f; } }
 
         public WeaponClass Class { get { return _class; } }
         public sbyte BaseEP { get { return _baseEp; } }
@@ -215,7 +215,7 @@ namespace TheInfiniteBlack.Library.Items
         /// </summary>
         public override bool CanUpgrade(EngineeringType type)
         {
-            if((int)Rarity <= 1) return false;
+            if(Rarity <= ItemRarity.COMMON) return false;
             switch(type)
             {
                 case EngineeringType.DECONSTRUCT: return true;
