@@ -48,9 +48,7 @@ namespace TheInfiniteBlack.Library.Entities
 		public override bool CanLoot (Ship ship) {
 			if (_count <= 0 || _resource == ResourceType.NULL)
 				return false;
-			var shipCapacity = ship.ResourceCapacity;
-			var count = ship.GetResourceCount (_resource);
-			return count < shipCapacity;
+			return ship.GetResourceCount (_resource) < ship.ResourceCapacity;
 		}
 	}
 }

@@ -1,8 +1,7 @@
 namespace TheInfiniteBlack.Library.Entities
 {
 	/// <summary>
-	/// The three immobile bases (Hive, Stronghold, SeedWorld) and the classes the stand-in's NPCs
-	/// fly.
+	/// The three immobile bases (Hive, Stronghold, SeedWorld) and the classes that NPCs fly.
 	/// </summary>
 	public enum NpcClass : int
 	{

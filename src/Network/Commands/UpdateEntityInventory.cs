@@ -12,12 +12,12 @@ namespace TheInfiniteBlack.Library.Network.Commands
     /// </summary>
     public class UpdateEntityInventory : Command
     {
-        private readonly int _sourceId;
+        private readonly int _entityId;
         private readonly List<EquipmentItem> _items;
 
         protected internal UpdateEntityInventory(IByteBuffer input)
         {
-            _sourceId = input.GetInt();
+            _entityId = input.GetInt();
             // The item count is a single signed byte, so a count above 127 would read as negative
             // and the loop would add nothing.
             int count = input.Get();
@@ -32,7 +32,7 @@ namespace TheInfiniteBlack.Library.Network.Commands
         }
         public override void Execute(GameState state)
         {
-            var entity = state.Entities.Get<Entity>(_sourceId);
+            var entity = state.Entities.Get<Entity>(_entityId);
             // Other entity types keep their inventory, but the inventory-changed event is still
             // raised for them.
             switch (entity.Type)

@@ -26,41 +26,41 @@ namespace TheInfiniteBlack.Library.Network.Commands
             _x = input.Get();
             _y = input.Get();
             _linkConfig = input.Get();
-            // s1 packs status with a +100 rift flag; s2 packs asteroid class with a +100 starport
-            // flag or a negative marker.
-            sbyte s1 = input.Get();
-            sbyte s2 = input.Get();
-            if(s1 >= 100)
+            // statusByte packs status with a +100 rift flag; asteroidByte packs asteroid class
+            // with a +100 starport flag or a negative marker.
+            sbyte statusByte = input.Get();
+            sbyte asteroidByte = input.Get();
+            if(statusByte >= 100)
             {
                 _rift = true;
-                s1 -= 100;
+                statusByte -= 100;
             }
             else _rift = false;
-            // Any negative s2 other than -128 means a starport with no asteroid, so s2 is set to
-            // -128.
-            if(s2 < 0)
+            // Any negative asteroidByte other than -128 means a starport with no asteroid, so
+            // asteroidByte is set to -128.
+            if(asteroidByte < 0)
             {
-                if(s2 == -128)
+                if(asteroidByte == -128)
                 {
                     _starPort = false;
                 }
                 else
                 {
-                    s2 = -128;
+                    asteroidByte = -128;
                     _starPort = true;
                 }
             }
-            else if(s2 >= 100)
+            else if(asteroidByte >= 100)
             {
                 _starPort = true;
-                s2 -= 100;
+                asteroidByte -= 100;
             }
             else
             {
                 _starPort = false;
             }
-            _status = (SectorStatus)s1;
-            _asteroid = (AsteroidClass)s2;
+            _status = (SectorStatus)statusByte;
+            _asteroid = (AsteroidClass)asteroidByte;
             // The timer int is present only for statuses that have a timer; the read must follow
             // the status decode.
             _statusTimeMS = (_status.HasStatusTimer() ? input.GetInt() : 0);
