@@ -77,9 +77,8 @@ namespace TheInfiniteBlack.Library.Client
 				try
 				{
 					_pathOpen.Add(source);
-					// 6400 equals SIZE*SIZE, the number of sectors in one layer, which caps the
-					// search.
-					int iLoop = 6400;
+					// The number of sectors in one layer caps the search.
+					int iLoop = SIZE * SIZE;
 					while (iLoop > 0)
 					{
 						iLoop--;
@@ -109,11 +108,11 @@ namespace TheInfiniteBlack.Library.Client
 					// step. A null Parent leaves it empty.
 					if (target.Parent != null)
 					{
-						Sector path = target;
-						while (path != source)
+						Sector step = target;
+						while (step != source)
 						{
-							retval.Add(path);
-							path = path.Parent;
+							retval.Add(step);
+							step = step.Parent;
 						}
 						retval.Reverse();
 					}

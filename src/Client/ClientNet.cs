@@ -114,10 +114,10 @@ namespace TheInfiniteBlack.Library.Client
 			}
 			// Taking the sender and setting the field to null first makes a Send running at the
 			// same time drop its data instead of writing to a closed sender.
-			DataSender temp = _sender;
+			DataSender sender = _sender;
 			_sender = null;
-			if (temp != null)
-				temp.Disconnect(reason);
+			if (sender != null)
+				sender.Disconnect(reason);
 		}
 
 		public void Send(INetworkData data)

@@ -39,7 +39,7 @@ namespace TheInfiniteBlack.Library.Client {
             Ship ship = _state.MyShip;
             Sector prev = _state.MyLoc;
             Sector current = prev;
-            List<Sector> disconnected = null;
+            List<Sector> trimmed = null;
             // Not located yet, as after a reconnect until the login's sector arrives.
             if (prev == null) return;
 
@@ -47,15 +47,15 @@ namespace TheInfiniteBlack.Library.Client {
             // reachable one is dropped, and the trimmed list replaces the course.
             foreach (Sector sector in _values) {
                 if (!current.IsConnected(sector)) {
-                    if (disconnected == null)
-                        disconnected = new List<Sector>(_values);
-                    disconnected.Remove(sector);
+                    if (trimmed == null)
+                        trimmed = new List<Sector>(_values);
+                    trimmed.Remove(sector);
                 } else {
                     current = sector;
                 }
             }
-            if (disconnected != null) {
-                Set(disconnected);
+            if (trimmed != null) {
+                Set(trimmed);
                 return;
             }
 

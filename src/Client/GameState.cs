@@ -1038,7 +1038,7 @@ namespace TheInfiniteBlack.Library.Client
         /// Swapping the ship class needs the class to be unlocked, differ from the current one, and
         /// a friendly planet present. The skin is updated independently, even when no swap happens.
         /// </summary>
-        public void     DoSwapShips(Library.Entities.ShipClass ship, sbyte shipSkin)
+        public void     DoSwapShips(ShipClass ship, sbyte shipSkin)
         {
             if (ship != _myShip.Class && _ships[ship])
             {
@@ -1064,7 +1064,7 @@ namespace TheInfiniteBlack.Library.Client
             }
         }
 
-        public bool     CanBuyShip(Library.Entities.ShipClass ship, CurrencyType currency)
+        public bool     CanBuyShip(ShipClass ship, CurrencyType currency)
         {
             // Same rules as DoBuyShip, returned as a bool without showing any UI. A currency not
             // in the switch returns false.
@@ -1095,7 +1095,7 @@ namespace TheInfiniteBlack.Library.Client
             return false;
         }
 
-        public void     DoBuyShip(Library.Entities.ShipClass ship, CurrencyType currency)
+        public void     DoBuyShip(ShipClass ship, CurrencyType currency)
         {
             if (ship != _myShip.Class && !_ships[ship])
             {
@@ -1122,59 +1122,59 @@ namespace TheInfiniteBlack.Library.Client
                     int cost = ship.GetCost(currency);
                     // The amount held is a float because reward points are fractional, as the
                     // "#,0.0" and "#,0.##" formats show.
-                    float bank = _bank[currency];
-                    if (cost <= bank)
+                    float balance = _bank[currency];
+                    if (cost <= balance)
                     {
-                        StringBuilder cmd = new StringBuilder(200);
+                        StringBuilder sb = new StringBuilder(200);
                         INetworkData packet;
                         switch (currency)
                         {
                             case CurrencyType.Credits:
                                 packet = RequestBuyShip.Create(ship, false);
-                                cmd.Append("Unlock the ");
-                                cmd.Append(shipName);
-                                cmd.Append(" for $");
-                                cmd.Append(ship.CreditCost().ToString("#,0"));
-                                cmd.Append(" Credits");
+                                sb.Append("Unlock the ");
+                                sb.Append(shipName);
+                                sb.Append(" for $");
+                                sb.Append(ship.CreditCost().ToString("#,0"));
+                                sb.Append(" Credits");
                                 break;
                             case CurrencyType.BlackDollars:
                                 switch (ship)
                                 {
                                     // These three ships are unlocked by the purchase packet of the
                                     // matching PurchaseItem; all others use RequestBuyShip.
-                                    case Library.Entities.ShipClass.WyrdInvader: packet = PurchaseItem.WyrdInvader.Data; break;
-                                    case Library.Entities.ShipClass.WyrdAssassin: packet = PurchaseItem.WyrdAssassin.Data; break;
-                                    case Library.Entities.ShipClass.WyrdReaper: packet = PurchaseItem.WyrdReaper.Data; break;
+                                    case ShipClass.WyrdInvader: packet = PurchaseItem.WyrdInvader.Data; break;
+                                    case ShipClass.WyrdAssassin: packet = PurchaseItem.WyrdAssassin.Data; break;
+                                    case ShipClass.WyrdReaper: packet = PurchaseItem.WyrdReaper.Data; break;
                                     default: packet = RequestBuyShip.Create(ship, true); break;
                                 }
-                                cmd.Append("Unlock the ");
-                                cmd.Append(shipName);
-                                cmd.Append(" for ");
-                                cmd.Append(ship.BlackDollarCost().ToString("#,0"));
-                                cmd.Append(" BlackDollars");
+                                sb.Append("Unlock the ");
+                                sb.Append(shipName);
+                                sb.Append(" for ");
+                                sb.Append(ship.BlackDollarCost().ToString("#,0"));
+                                sb.Append(" BlackDollars");
                                 break;
                             case CurrencyType.RewardPoints:
                                 // Point unlocks are sent as a chat command. Spaces are removed
                                 // from the ship name, so a two-word name becomes one word.
                                 packet = RequestChat.Create(":UNLOCK " + _myPlayer.Name + " " + shipName.Replace(" ", string.Empty), ChatType.SECTOR);
-                                cmd.Append("Unlock the ");
-                                cmd.Append(shipName);
-                                cmd.Append(" for ");
-                                cmd.Append(ship.RewardPointCost().ToString("#,0.0"));
-                                cmd.Append(" :REWARD Points");
+                                sb.Append("Unlock the ");
+                                sb.Append(shipName);
+                                sb.Append(" for ");
+                                sb.Append(ship.RewardPointCost().ToString("#,0.0"));
+                                sb.Append(" :REWARD Points");
                                 break;
                             case CurrencyType.CombatPoints:
                                 packet = RequestChat.Create(":UNLOCK " + _myPlayer.Name + " " + shipName.Replace(" ", string.Empty), ChatType.SECTOR);
-                                cmd.Append("Unlock the ");
-                                cmd.Append(shipName);
-                                cmd.Append(" for ");
-                                cmd.Append(ship.CombatPointCost().ToString("#,0"));
-                                cmd.Append(" :COMBAT Points");
+                                sb.Append("Unlock the ");
+                                sb.Append(shipName);
+                                sb.Append(" for ");
+                                sb.Append(ship.CombatPointCost().ToString("#,0"));
+                                sb.Append(" :COMBAT Points");
                                 break;
                             default:
                                 return;
                         }
-                        ShowAcceptDecline("Ship - Unlock - " + shipName, cmd.ToString(), packet, null);
+                        ShowAcceptDecline("Ship - Unlock - " + shipName, sb.ToString(), packet, null);
                     }
                     else
                     {
@@ -1187,14 +1187,14 @@ namespace TheInfiniteBlack.Library.Client
                         sb.Append(cost.ToString("#,0"));
                         sb.Append(" ");
                         sb.Append(currency.Name());
-                        if (bank <= 0)
+                        if (balance <= 0)
                             sb.Append("!\nYou don't have any!");
                         else
                         {
                             sb.Append("!\nYou only have ");
                             if (currency == CurrencyType.Credits)
                                 sb.Append("$");
-                            sb.Append(bank.ToString("#,0.##"));
+                            sb.Append(balance.ToString("#,0.##"));
                             sb.Append("...");
                         }
                         switch (currency)
@@ -1266,7 +1266,8 @@ namespace TheInfiniteBlack.Library.Client
                     // Collapses runs of spaces, filters through Util.Regex, then truncates to 18
                     // characters. Names under 3 characters after this are refused. "  Star   Fleet
                     // " becomes "Star Fleet".
-                    for (; name.Contains("  "); name = name.Replace("  ", " ")) ;
+                    while (name.Contains("  "))
+                        name = name.Replace("  ", " ");
                     name = Util.Regex(name.Trim(), true, true, true);
                     if (name.Length > 18)
                         name = name.Substring(0, 18);
@@ -1283,7 +1284,7 @@ namespace TheInfiniteBlack.Library.Client
                             ShowPopup("'" + name + "' is already taken!", true);
                     }
                     else
-                        ShowPopup("'" + name + "' is too short! (" + 3 + " letters minimum)", true);
+                        ShowPopup("'" + name + "' is too short! (3 letters minimum)", true);
                 }
                 else
                     ShowPopup("Corporations cost $1,000,000 Credits to create!", true);
@@ -1297,7 +1298,8 @@ namespace TheInfiniteBlack.Library.Client
             if (_myPlayer.IsCorpLeader)
             {
                 // Same name rules as corporation creation.
-                for (; name.Contains("  "); name = name.Replace("  ", " ")) ;
+                while (name.Contains("  "))
+                    name = name.Replace("  ", " ");
                 name = Util.Regex(name.Trim(), true, true, true);
                 if (name.Length > 18)
                     name = name.Substring(0, 18);
@@ -1312,7 +1314,7 @@ namespace TheInfiniteBlack.Library.Client
                         ShowPopup("'" + name + "' is already taken!", true);
                 }
                 else
-                    ShowPopup("'" + name + "' is too short! (" + 3 + " letters minimum)", true);
+                    ShowPopup("'" + name + "' is too short! (3 letters minimum)", true);
             }
             else
                 ShowPopup("You are not the leader of a Corporation!", true);

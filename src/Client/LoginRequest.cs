@@ -90,7 +90,7 @@ namespace TheInfiniteBlack.Library.Client
         protected internal INetworkData Serialize(byte[] iv, sbyte[] skey, string deviceId, string deviceType)
         {
             INetworkData req = new RequestBuffer((sbyte)-67, 1024);
-            IByteBuffer buf = (IByteBuffer)req;
+            IByteBuffer buf = req;
             // Util.ASCII decides how characters outside its range are encoded.
             byte[] c_name = Util.ASCII.GetBytes(Name);
             byte[] c_pass = Util.ASCII.GetBytes(Password);

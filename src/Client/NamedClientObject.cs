@@ -19,7 +19,7 @@ namespace TheInfiniteBlack.Library.Client
         /// <summary>
         /// Builds the plain name without markup each time it is read.
         /// </summary>
-        public virtual string Name { get { var a = new StringBuilder(200); AppendName(a, false); return a.ToString(); } }
+        public virtual string Name { get { var sb = new StringBuilder(200); AppendName(sb, false); return sb.ToString(); } }
 
         protected NamedClientObject(IGameState state)
         {

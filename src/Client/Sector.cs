@@ -31,7 +31,7 @@ namespace TheInfiniteBlack.Library.Client
         /// <summary>
         /// Sol is the non-rift sector at zero-based position 39,39, shown to players as 40 / 40.
         /// </summary>
-        public bool IsSol { get { return !Rift && _x == 39 && _y == 39; } }
+        public bool IsSol { get { return !Rift && _x == ClientMap.CENTER && _y == ClientMap.CENTER; } }
         public int X { get { return _x; } }
         public int Y { get { return _y; } }
         public SectorClass Class { get { return _class; } }
@@ -236,8 +236,8 @@ namespace TheInfiniteBlack.Library.Client
                 return SectorClass.PROTECTED;
             if (rift)
                 return SectorClass.CONTESTED;
-            double cX = 39 - x;
-            double cY = 39 - y;
+            double cX = ClientMap.CENTER - x;
+            double cY = ClientMap.CENTER - y;
             var dist = Math.Sqrt(cX * cX + cY * cY);
             if (dist > 10)
                 return SectorClass.CONTESTED;
