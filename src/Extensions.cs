@@ -571,9 +571,9 @@ namespace TheInfiniteBlack.Library {
             // The four MK classes of a family are neighbours (SAGE_MK_1 = 0 to WARRIOR_MK_4 = 27);
             // each tech class (A1_SAGE = 28 to A3_WARRIOR = 48) has its own icon.
             int value = (int)type;
-            if (value < 0 || value > 48)
+            if (value < (int)ComputerClass.SAGE_MK_1 || value > (int)ComputerClass.A3_WARRIOR)
                 return "ERR";
-            int icon = value < 28 ? 1 + value / 4 : value - 20;
+            int icon = value < (int)ComputerClass.A1_SAGE ? 1 + value / 4 : value - 20;
             return "item_06_" + icon.ToString("00");
         }
 
@@ -678,7 +678,7 @@ namespace TheInfiniteBlack.Library {
         public static string IconTag(this HarvesterClass type) {
             // Families are twelve values apart, LCD_V1 = 0 to DCD_V12 = 47.
             int value = (int)type;
-            return value >= 0 && value <= 47 ? "item_04_0" + (1 + value / 6) : "ERR";
+            return value >= (int)HarvesterClass.LCD_V1 && value <= (int)HarvesterClass.DCD_V12 ? "item_04_0" + (1 + value / 6) : "ERR";
         }
 
         /// <summary>
@@ -686,7 +686,7 @@ namespace TheInfiniteBlack.Library {
         /// </summary>
         public static string Name(this HarvesterClass type) {
             int value = (int)type;
-            return value >= 0 && value <= 47 ? type.ToString().Replace('_', ' ') : "ERR";
+            return value >= (int)HarvesterClass.LCD_V1 && value <= (int)HarvesterClass.DCD_V12 ? type.ToString().Replace('_', ' ') : "ERR";
         }
 
         /// <summary>
