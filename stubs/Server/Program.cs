@@ -1,4 +1,4 @@
-// Stand-in game server: not the real server, only enough of one for the library's jobs to run.
+// Stand-in game server: not the real server, only enough of one for the library to run.
 using System;
 using System.Threading;
 

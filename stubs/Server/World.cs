@@ -1,4 +1,4 @@
-// Stand-in game server: not the real server, only enough of one for the library's jobs to run.
+// Stand-in game server: not the real server, only enough of one for the library to run.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -21,7 +21,7 @@ namespace TheInfiniteBlack.StandIn
     /// </summary>
     public class World : IDisposable
     {
-        public const int SOL = 39;
+        public const int SOL = ClientMap.CENTER;
         public const int TICK_MS = 250;
         public const int DRONE_IDS = 2000000;
         // The enemy corporation's and its alliance's id: players' are counted up from 1.
