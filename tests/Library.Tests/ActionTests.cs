@@ -52,7 +52,7 @@ namespace TheInfiniteBlack.Library.Tests
         }
 
         [Fact]
-        public void E1_Resources_LeaveTheHoldAndComeIn()
+        public void Resources_LeaveTheHoldAndComeIn()
         {
             GameState state = LogIn(new RecordingUI(), "Merchant");
             GameState other = LogIn(new RecordingUI(), "Hauler");
@@ -79,7 +79,7 @@ namespace TheInfiniteBlack.Library.Tests
         }
 
         [Fact]
-        public void E1_Development_RaisesAGarrisonsProgress()
+        public void Development_RaisesAGarrisonsProgress()
         {
             RecordingUI ui = new RecordingUI();
             GameState state = LogIn(ui, "Builder");
@@ -101,7 +101,7 @@ namespace TheInfiniteBlack.Library.Tests
         [InlineData("sell", "RequestResourceSell", "resource=GAS amount=8|resource=RADIOACTIVE amount=2")]
         [InlineData("buy", "RequestResourceBuy", "resource=ORGANIC amount=3|resource=GAS amount=7|resource=RADIOACTIVE amount=2")]
         [InlineData("nothing", "RequestJettison", "")]
-        public void E1_Amounts_AreClampedToTheHoldAndItsRoom(string action, string request, string expected)
+        public void Amounts_AreClampedToTheHoldAndItsRoom(string action, string request, string expected)
         {
             // Asked: 3 organics, 100 gas, -5 metals, 2 radioactives, no dark matter.
             GameState state = LogIn(new RecordingUI(), "Clamper");
@@ -119,7 +119,7 @@ namespace TheInfiniteBlack.Library.Tests
         }
 
         [Fact]
-        public void E2_Items_MoveBetweenBankInventorySlotsAndStarPort()
+        public void Items_MoveBetweenBankInventorySlotsAndStarPort()
         {
             RecordingUI ui = new RecordingUI();
             GameState state = LogIn(ui, "Steward");
@@ -149,7 +149,7 @@ namespace TheInfiniteBlack.Library.Tests
         }
 
         [Fact]
-        public void E2_Items_GoToAndFromAFriendlyGarrison()
+        public void Items_GoToAndFromAFriendlyGarrison()
         {
             RecordingUI ui = new RecordingUI();
             GameState state = LogIn(ui, "Keeper");
@@ -173,7 +173,7 @@ namespace TheInfiniteBlack.Library.Tests
         [Theory]
         [InlineData(true, "[y]Request Failed - Bank is full!")]
         [InlineData(false, "[y]Request Failed - Inventory is full!")]
-        public void E2_FullBankOrInventory_KeepsTheItem(bool toBank, string alert)
+        public void FullBankOrInventory_KeepsTheItem(bool toBank, string alert)
         {
             RecordingUI ui = new RecordingUI();
             GameState state = LogIn(ui, "Hoarder");
@@ -194,7 +194,7 @@ namespace TheInfiniteBlack.Library.Tests
         [InlineData("garrison", ItemType.HARVESTER, "Request Failed - Item is NO DROP", null)]
         [InlineData("equip", ItemType.SPECIAL, "[g]Equipping ", "RequestItemEquip")]
         [InlineData("equip", ItemType.ENGINE, "WARNING - Bind On Equip", "RequestItemEquip")]
-        public void E2_NoDropAndBindOnEquip(string action, ItemType type, string shown, string request)
+        public void NoDropAndBindOnEquip(string action, ItemType type, string shown, string request)
         {
             RecordingUI ui = new RecordingUI();
             GameState state = LogIn(ui, "Binder");
@@ -221,7 +221,7 @@ namespace TheInfiniteBlack.Library.Tests
         [Theory]
         [InlineData(ItemType.WEAPON, true)]
         [InlineData(ItemType.COMPUTER, false)]
-        public void E2_Equip_UnequipsTheFilledSlotFirst(ItemType type, bool filled)
+        public void Equip_UnequipsTheFilledSlotFirst(ItemType type, bool filled)
         {
             RecordingUI ui = new RecordingUI();
             GameState state = LogIn(ui, "Fitter");
@@ -237,7 +237,7 @@ namespace TheInfiniteBlack.Library.Tests
         }
 
         [Fact]
-        public void E3_SwapShips_ChangesClassAndSkinOnce()
+        public void SwapShips_ChangesClassAndSkinOnce()
         {
             RecordingUI ui = new RecordingUI();
             GameState state = LogIn(ui, "Swapper");
@@ -264,7 +264,7 @@ namespace TheInfiniteBlack.Library.Tests
         [InlineData(ShipClass.Devastator, CurrencyType.Credits, false, "The Devastator can not be purchased with Credits!", null)]
         [InlineData(ShipClass.Corvette, CurrencyType.Credits, true, "You may only do that at a friendly planet!", null)]
         [InlineData(ShipClass.Shuttle, CurrencyType.Credits, false, null, null)]
-        public void E3_BuyShip_InEachCurrency(ShipClass ship, CurrencyType currency, bool away, string shown, string request)
+        public void BuyShip_InEachCurrency(ShipClass ship, CurrencyType currency, bool away, string shown, string request)
         {
             RecordingUI ui = new RecordingUI();
             GameState state = LogIn(ui, "Buyer");
@@ -283,7 +283,7 @@ namespace TheInfiniteBlack.Library.Tests
         }
 
         [Fact]
-        public void E4_Purchases_JumpRepairAndUnlock()
+        public void Purchases_JumpRepairAndUnlock()
         {
             RecordingUI ui = new RecordingUI();
             GameState state = LogIn(ui, "Jumper");
@@ -308,7 +308,7 @@ namespace TheInfiniteBlack.Library.Tests
         [InlineData(0, 1, 5000, "[y]Earth Jump Failed - You're already at Earth!", 0)]
         [InlineData(2, 2, 5000, "[y]Repair Failed - Wait 3 seconds!", 1)]
         [InlineData(1, 1, 249, "[y]Corp Jump Failed - Requires 250 BlackDollars!", 0)]
-        public void E4_Purchase_Refusals(int purchase, int times, int blackDollars, string alert, int sent)
+        public void Purchase_Refusals(int purchase, int times, int blackDollars, string alert, int sent)
         {
             RecordingUI ui = new RecordingUI();
             GameState state = LogIn(ui, "Spender");
@@ -323,7 +323,7 @@ namespace TheInfiniteBlack.Library.Tests
         }
 
         [Fact]
-        public void E5_Boosts_ToggleWithTheirAlerts()
+        public void Boosts_ToggleWithTheirAlerts()
         {
             RecordingUI ui = new RecordingUI();
             GameState state = LogIn(ui, "Booster");
@@ -346,7 +346,7 @@ namespace TheInfiniteBlack.Library.Tests
         [InlineData("engineer", "Item - Engineering - Rank Up", "RequestItemEngineer", " type=RANK_UP", 1)]
         [InlineData("buy", "Item - StarPort - Buy", "RequestItemBuy", " starport={port} blackDollars=False", 2)]
         [InlineData("buy with BlackDollars", "Item - StarPort - Buy", "RequestItemBuy", " starport={port} blackDollars=True", 2)]
-        public void E6_AcceptedConfirmation_ReachesTheStandIn(string action, string title, string request, string rest, int left)
+        public void AcceptedConfirmation_ReachesTheStandIn(string action, string title, string request, string rest, int left)
         {
             RecordingUI ui = new RecordingUI();
             GameState state = LogIn(ui, "Confirmer");

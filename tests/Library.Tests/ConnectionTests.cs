@@ -15,7 +15,7 @@ namespace TheInfiniteBlack.Library.Tests
     public class ConnectionTests : StandInTests
     {
         [Fact]
-        public void B1_LogIn_SetsPlayerShipAndAccount()
+        public void LogIn_SetsPlayerShipAndAccount()
         {
             LogIn(new RecordingUI(), new AccountManager(), "Nova", "secret", true).Disconnect("done");
             RecordingUI ui = new RecordingUI();
@@ -32,7 +32,7 @@ namespace TheInfiniteBlack.Library.Tests
         }
 
         [Fact]
-        public void B2_NewAccount_SendsLookBytesAndKeepsHardcore()
+        public void NewAccount_SendsLookBytesAndKeepsHardcore()
         {
             GameState state = LogIn(new RecordingUI(), new AccountManager(), "Rookie", "pass", true, true);
             GameState other = LogIn(new RecordingUI(), "Watcher");
@@ -45,7 +45,7 @@ namespace TheInfiniteBlack.Library.Tests
         }
 
         [Fact]
-        public void B3_ServerRefusal_ShowsReasonAndDisconnects()
+        public void ServerRefusal_ShowsReasonAndDisconnects()
         {
             string reason = "Login Failed - Wrong password!";
             LogIn(new RecordingUI(), new AccountManager(), "Taken", "secret", true).Disconnect("done");
@@ -60,7 +60,7 @@ namespace TheInfiniteBlack.Library.Tests
         }
 
         [Fact]
-        public void B4_AliveReply_SetsPing()
+        public void AliveReply_SetsPing()
         {
             GameState state = LogIn(new RecordingUI(), new AccountManager(), "Pinger", "secret", true);
             ClientNet net = (ClientNet)state.Net;
@@ -70,7 +70,7 @@ namespace TheInfiniteBlack.Library.Tests
         }
 
         [Fact]
-        public void B5_Disconnect_RefreshesAccountAndShowsReason()
+        public void Disconnect_RefreshesAccountAndShowsReason()
         {
             AccountManager accounts = new AccountManager();
             accounts.System.RememberPassword = true;
@@ -85,7 +85,7 @@ namespace TheInfiniteBlack.Library.Tests
         }
 
         [Fact]
-        public void B5_Reconnect_FliesTheCourseSetBefore()
+        public void Reconnect_FliesTheCourseSetBefore()
         {
             LogIn(new RecordingUI(), new AccountManager(), "Rover", "secret", true).Disconnect("done");
             GameState state = LogIn(new RecordingUI(), new AccountManager(), "Rover", "secret", false);
@@ -100,7 +100,7 @@ namespace TheInfiniteBlack.Library.Tests
         }
 
         [Fact]
-        public void B5_LostConnection_Disconnects()
+        public void LostConnection_Disconnects()
         {
             RecordingUI ui = new RecordingUI();
             GameState state = LogIn(ui, new AccountManager(), "Dropped", "secret", true);
@@ -111,7 +111,7 @@ namespace TheInfiniteBlack.Library.Tests
         }
 
         [Fact]
-        public void B6_AccountKeepsPasswordOnlyWhenRemembered_TutorialShownOnce()
+        public void AccountKeepsPasswordOnlyWhenRemembered_TutorialShownOnce()
         {
             AccountManager accounts = new AccountManager();
             RecordingUI first = new RecordingUI();
@@ -126,7 +126,7 @@ namespace TheInfiniteBlack.Library.Tests
         }
 
         [Fact]
-        public void B6_LocalColumns_FollowAccountSettings()
+        public void LocalColumns_FollowAccountSettings()
         {
             GameState state = LogIn(new RecordingUI(), new AccountManager(), "Viewer", "secret", true);
             Npc npc = new Npc(state, 900);

@@ -60,7 +60,7 @@ namespace TheInfiniteBlack.Library.Tests
         }
 
         [Fact]
-        public void D1_Chat_ReachesThePlayersItIsMeantFor()
+        public void Chat_ReachesThePlayersItIsMeantFor()
         {
             RecordingUI aliceUi = new RecordingUI(), bobUi = new RecordingUI();
             GameState alice = LogIn(aliceUi, "Alice");
@@ -87,7 +87,7 @@ namespace TheInfiniteBlack.Library.Tests
         [Theory]
         [InlineData(":friend", "[b]Friending 'Zed'", "[b]No longer friending 'Zed'")]
         [InlineData(":ignore", "[r]Ignoring 'Zed'", "[r]No longer ignoring 'Zed'")]
-        public void D1_FriendAndIgnore_ToggleLocally(string command, string on, string off)
+        public void FriendAndIgnore_ToggleLocally(string command, string on, string off)
         {
             RecordingUI ui = new RecordingUI();
             GameState state = LogIn(ui, "Social");
@@ -105,7 +105,7 @@ namespace TheInfiniteBlack.Library.Tests
         }
 
         [Fact]
-        public void D1_Replies_CycleNewestFirstAndWrap()
+        public void Replies_CycleNewestFirstAndWrap()
         {
             // Eleven senders overflow the ten kept, the own name is skipped and a repeat moves to
             // the front; the list is shared by every GameState, so this fills all of it.
@@ -120,7 +120,7 @@ namespace TheInfiniteBlack.Library.Tests
         }
 
         [Fact]
-        public void D2_UnknownPlayer_IsAskedForOnce()
+        public void UnknownPlayer_IsAskedForOnce()
         {
             GameState roamer = LogIn(new RecordingUI(), "Roamer");
             roamer.Course.Set(roamer.Map.Get(false, 40, 39));
@@ -142,7 +142,7 @@ namespace TheInfiniteBlack.Library.Tests
         }
 
         [Fact]
-        public void D3_Corporation_MemberAndGarrison_ComeAndGo()
+        public void Corporation_MemberAndGarrison_ComeAndGo()
         {
             RecordingUI ui = new RecordingUI();
             GameState leader = LogIn(ui, "Admiral");
@@ -181,7 +181,7 @@ namespace TheInfiniteBlack.Library.Tests
         }
 
         [Fact]
-        public void D3_Leadership_PassesByPromotion_AndMembersLeave()
+        public void Leadership_PassesByPromotion_AndMembersLeave()
         {
             RecordingUI ui = new RecordingUI(), otherUi = new RecordingUI();
             GameState leader = LogIn(ui, "Founder");
@@ -211,7 +211,7 @@ namespace TheInfiniteBlack.Library.Tests
         }
 
         [Fact]
-        public void D3_Bank_TakesDepositsAndPaysOut()
+        public void Bank_TakesDepositsAndPaysOut()
         {
             RecordingUI ui = new RecordingUI();
             GameState state = LogIn(ui, "Treasurer");
@@ -231,7 +231,7 @@ namespace TheInfiniteBlack.Library.Tests
         }
 
         [Fact]
-        public void D3_RenameAndShipColor_CostBlackDollars_ButTheFirstRename()
+        public void RenameAndShipColor_CostBlackDollars_ButTheFirstRename()
         {
             RecordingUI ui = new RecordingUI();
             GameState state = LogIn(ui, "Painter");
@@ -254,7 +254,7 @@ namespace TheInfiniteBlack.Library.Tests
         }
 
         [Fact]
-        public void D4_Alliance_CorporationsAndPlanet_ComeAndGo()
+        public void Alliance_CorporationsAndPlanet_ComeAndGo()
         {
             RecordingUI ui = new RecordingUI(), otherUi = new RecordingUI();
             GameState leader = LogIn(ui, "Chancellor");
@@ -285,7 +285,7 @@ namespace TheInfiniteBlack.Library.Tests
         }
 
         [Fact]
-        public void D4_Corporations_LeaveTheAlliance()
+        public void Corporations_LeaveTheAlliance()
         {
             RecordingUI ui = new RecordingUI(), otherUi = new RecordingUI();
             GameState leader = LogIn(ui, "Chancellor");
@@ -301,7 +301,7 @@ namespace TheInfiniteBlack.Library.Tests
         }
 
         [Fact]
-        public void D5_Research_AtTheOwnGarrisonUpToItsRank()
+        public void Research_AtTheOwnGarrisonUpToItsRank()
         {
             RecordingUI ui = new RecordingUI();
             GameState state = LogIn(ui, "Scientist");
@@ -317,7 +317,7 @@ namespace TheInfiniteBlack.Library.Tests
         }
 
         [Fact]
-        public void D6_Auctions_ArriveAndTakeBidsFromBothPlayers()
+        public void Auctions_ArriveAndTakeBidsFromBothPlayers()
         {
             RecordingUI ui = new RecordingUI(), otherUi = new RecordingUI();
             GameState state = LogIn(ui, "Buyer");
@@ -368,7 +368,7 @@ namespace TheInfiniteBlack.Library.Tests
         }
 
         [Fact]
-        public void D6_OwnAuction_CancelGivesTheBankedItemBack()
+        public void OwnAuction_CancelGivesTheBankedItemBack()
         {
             RecordingUI ui = new RecordingUI();
             GameState state = LogIn(ui, "Seller");
@@ -387,7 +387,7 @@ namespace TheInfiniteBlack.Library.Tests
         }
 
         [Fact]
-        public void D6_EachPage_IsRequestedOnce()
+        public void EachPage_IsRequestedOnce()
         {
             GameState state = LogIn(new RecordingUI(), "Browser");
             state.DoAuctionRequestPage(ItemType.WEAPON, ItemRarity.COMMON);
@@ -406,7 +406,7 @@ namespace TheInfiniteBlack.Library.Tests
         [InlineData(CurrencyType.Credits, false, 25000, 500, null)]
         [InlineData(CurrencyType.BlackDollars, true, 0, 6, "Buyout for 6 BlackDollars")]
         [InlineData(CurrencyType.BlackDollars, true, 0, 5, null)]
-        public void D6_BidAndBuyout_WithinTheMoneyAndTheBuyout(CurrencyType? buyout, bool hasBuyout, int credits, int blackDollars, string shown)
+        public void BidAndBuyout_WithinTheMoneyAndTheBuyout(CurrencyType? buyout, bool hasBuyout, int credits, int blackDollars, string shown)
         {
             RecordingUI ui = new RecordingUI();
             GameState state = LogIn(ui, "Bidder");
@@ -430,7 +430,7 @@ namespace TheInfiniteBlack.Library.Tests
         [InlineData(true, " Red  Dawn", "Rename Corporation to 'Red Dawn'")]
         [InlineData(true, "x", "'x' is too short! (3 letters minimum)")]
         [InlineData(true, "star fleet", "'star fleet' is already taken!")]
-        public void D3_CorporationNames_AreCleanedAndChecked(bool rename, string name, string shown)
+        public void CorporationNames_AreCleanedAndChecked(bool rename, string name, string shown)
         {
             RecordingUI ui = new RecordingUI();
             GameState state = LogIn(ui, "Founder");
@@ -457,7 +457,7 @@ namespace TheInfiniteBlack.Library.Tests
         [InlineData("demote", CorpRankType.Captain, CorpRankType.Member, null)]
         [InlineData("demote", CorpRankType.Officer, CorpRankType.Member, "You are not high enough rank to demote Crew!")]
         [InlineData("demote", CorpRankType.Captain, CorpRankType.Recruit, "Crew cannot be demoted further!")]
-        public void D3_KickPromoteDemote_FollowTheRanks(string action, CorpRankType mine, CorpRankType theirs, string refusal)
+        public void KickPromoteDemote_FollowTheRanks(string action, CorpRankType mine, CorpRankType theirs, string refusal)
         {
             RecordingUI ui = new RecordingUI();
             GameState state = LogIn(ui, "Boss");

@@ -35,7 +35,7 @@ namespace TheInfiniteBlack.Library.Tests
         }
 
         [Fact]
-        public void C1_World_LandsInTheModel()
+        public void World_LandsInTheModel()
         {
             RecordingUI ui = new RecordingUI();
             GameState state = LogIn(ui, "Mapper");
@@ -63,7 +63,7 @@ namespace TheInfiniteBlack.Library.Tests
         }
 
         [Fact]
-        public void C1_EnemyHoldings_ArriveAsEnemies()
+        public void EnemyHoldings_ArriveAsEnemies()
         {
             GameState state = LogIn(new RecordingUI(), "Scout");
             Fly(state, 37, 39);
@@ -74,7 +74,7 @@ namespace TheInfiniteBlack.Library.Tests
         }
 
         [Fact]
-        public void C2_Arrival_SetsLocationAndShowsOthersComingAndGoing()
+        public void Arrival_SetsLocationAndShowsOthersComingAndGoing()
         {
             RecordingUI ui = new RecordingUI();
             GameState first = LogIn(ui, "Watcher");
@@ -98,7 +98,7 @@ namespace TheInfiniteBlack.Library.Tests
         }
 
         [Fact]
-        public void C3_Course_FliesSectorBySector()
+        public void Course_FliesSectorBySector()
         {
             RecordingUI ui = new RecordingUI();
             GameState state = LogIn(ui, "Pilot");
@@ -129,7 +129,7 @@ namespace TheInfiniteBlack.Library.Tests
         }
 
         [Fact]
-        public void C3_PausedCourse_WaitsForResume()
+        public void PausedCourse_WaitsForResume()
         {
             GameState state = LogIn(new RecordingUI(), "Stopper");
             state.Course.Set(At(state, 41, 39));
@@ -146,7 +146,7 @@ namespace TheInfiniteBlack.Library.Tests
         }
 
         [Fact]
-        public void C3_CourseWhoseLinkVanished_StopsAtTheLastLinkedSector()
+        public void CourseWhoseLinkVanished_StopsAtTheLastLinkedSector()
         {
             GameState state = LogIn(new RecordingUI(), "Cutter");
             state.Course.Set(At(state, 41, 39));
@@ -160,7 +160,7 @@ namespace TheInfiniteBlack.Library.Tests
         }
 
         [Fact]
-        public void C3_HyperDrive_HalvesMoveCooldown()
+        public void HyperDrive_HalvesMoveCooldown()
         {
             GameState state = LogIn(new RecordingUI(), "Racer");
             state.Course.Set(At(state, 41, 39));
@@ -187,7 +187,7 @@ namespace TheInfiniteBlack.Library.Tests
         }
 
         [Fact]
-        public void C4_Taps_DoWhatEachClassSays()
+        public void Taps_DoWhatEachClassSays()
         {
             RecordingUI ui = new RecordingUI();
             GameState state = LogIn(ui, "Tapper");
@@ -210,7 +210,7 @@ namespace TheInfiniteBlack.Library.Tests
         }
 
         [Fact]
-        public void C4_EnemyTaps_ShowOrAttack()
+        public void EnemyTaps_ShowOrAttack()
         {
             RecordingUI ui = new RecordingUI();
             GameState state = LogIn(ui, "Prober");
@@ -236,7 +236,7 @@ namespace TheInfiniteBlack.Library.Tests
         [InlineData(37, 39, EntityType.GARRISON, "Garrison is protected by a Defense Platform!")]
         [InlineData(37, 41, EntityType.GARRISON, "Garrison is protected by an Intradictor!")]
         [InlineData(37, 39, EntityType.INTRADICTOR, "Intradictor is protected by a Defense Platform!")]
-        public void C5_ProtectedTargets_AreNotAttacked(int x, int y, EntityType type, string alert)
+        public void ProtectedTargets_AreNotAttacked(int x, int y, EntityType type, string alert)
         {
             RecordingUI ui = new RecordingUI();
             GameState state = LogIn(ui, "Besieger");
@@ -249,7 +249,7 @@ namespace TheInfiniteBlack.Library.Tests
         }
 
         [Fact]
-        public void C5_Attack_WearsTheNpcDownUntilItDies()
+        public void Attack_WearsTheNpcDownUntilItDies()
         {
             RecordingUI ui = new RecordingUI();
             GameState state = LogIn(ui, "Hunter");
@@ -280,7 +280,7 @@ namespace TheInfiniteBlack.Library.Tests
         }
 
         [Fact]
-        public void C5_AttackTarget_DroppedAfter30sWithoutAHit()
+        public void AttackTarget_DroppedAfter30sWithoutAHit()
         {
             GameState state = LogIn(new RecordingUI(), "Idler");
             Npc ghost = new Npc(state, 999);
@@ -298,7 +298,7 @@ namespace TheInfiniteBlack.Library.Tests
         }
 
         [Fact]
-        public void C5_AttackAndFollow_Refusals()
+        public void AttackAndFollow_Refusals()
         {
             RecordingUI ui = new RecordingUI();
             GameState state = LogIn(ui, "Pacifist");
@@ -330,7 +330,7 @@ namespace TheInfiniteBlack.Library.Tests
         }
 
         [Fact]
-        public void C6_Loot_TakesEachKindOfCargo()
+        public void Loot_TakesEachKindOfCargo()
         {
             RecordingUI ui = new RecordingUI();
             GameState state = LogIn(ui, "Looter");
@@ -346,7 +346,7 @@ namespace TheInfiniteBlack.Library.Tests
         }
 
         [Fact]
-        public void C6_Harvest_WaitsForTheCooldown()
+        public void Harvest_WaitsForTheCooldown()
         {
             RecordingUI ui = new RecordingUI();
             GameState state = LogIn(ui, "Miner");
@@ -364,7 +364,7 @@ namespace TheInfiniteBlack.Library.Tests
         }
 
         [Fact]
-        public void C6_Repair_MendsTheDroneAndKeepsTheRules()
+        public void Repair_MendsTheDroneAndKeepsTheRules()
         {
             RecordingUI ui = new RecordingUI();
             GameState state = LogIn(ui, "Mender");
